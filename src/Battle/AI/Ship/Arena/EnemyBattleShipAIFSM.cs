@@ -1,0 +1,18 @@
+using UnityEngine;
+using DRADELOR.Master;
+using DRADELOR.Utility;
+using UniRx;
+
+namespace DRADELOR.Battle.AI.Ship.Arena
+{
+	/// <summary>
+	/// Enemy ships use the shared ship AI unchanged.
+	/// </summary>
+	public class EnemyBattleShipAIFSM : AbstractBattleShipAIFSM
+	{
+		public EnemyBattleShipAIFSM(BattleShip ship)
+			: base(ship)
+		{
+		}
+	}
+}

@@ -1,0 +1,36 @@
+namespace DRADELOR.DTO
+{
+    /// <summary>
+    /// Reply to saving the arena defense deck. It carries only the common reply fields.
+    /// </summary>
+    public struct Arena_DefenseDeck : IResponse
+    {
+        #region IResponse Members
+
+        public int res_status
+        {
+            get;
+            set;
+        }
+
+        public int sv
+        {
+            get;
+            set;
+        }
+
+        public int now
+        {
+            get;
+            set;
+        }
+
+        public string err_msg
+        {
+            get;
+            set;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace DRADELOR.MissionMap{
+	/// <summary>
+	/// Animated map objects, keyed by type.
+	/// </summary>
+	public enum AnimationObjectType{
+		BeamExplosion,
+	}
+}

@@ -1,0 +1,121 @@
+using UnityEngine;
+using DRADELOR.DTO;
+using DRADELOR.Mixin;
+using UniRx;
+using Quest = DRADELOR.Master.Quest;
+using System.Linq;
+
+namespace DRADELOR.MissionMap
+{
+	public class WorldIndices : MonoBehaviour, System.IDisposable, IWorldIndices, Mixin.InjectSetParent
+	{
+		int _areaNo;
+		public int AreaNo
+		{
+			get {
+				return _areaNo;
+			}
+		}
+
+
+		public GameObject go
+		{
+			get {
+				return (this.gameObject != null) ? this.gameObject : null;
+			}
+		}
+        
+
+        public IObservable<WorldIndex> SelectedIndex { get; private set; }
+		
+        
+		WorldIndex[] worldIndex;
+
+		/// <summary>
+		/// Looks up the child index whose quest matches; the child list is cached on first use.
+		/// </summary>
+		public GameObject getIndexByQuestId(int _questId) 
+		{
+			if (worldIndex == null || worldIndex.Length == 0)
+			{
+				worldIndex = gameObject.GetComponentsInChildren<WorldIndex>();
+			}
+
+			var tmp = worldIndex.FirstOrDefault(a => a.Quest.quest_id == _questId);
+			if (tmp != null)
+			{
+				return tmp.gameObject;
+			}
+			return null;
+		}
+
+
+		public void Init(int AreaNo, UnityEngine.Transform parent)
+		{
+			this.SetParentObject(parent, transform);
+			this._areaNo = AreaNo;
+			GenerateIndices();
+		}
+
+		public void Dispose()
+		{
+			if (worldIndex == null || worldIndex.Length == 0)
+			{
+				worldIndex = gameObject.GetComponentsInChildren<WorldIndex>();
+			}
+			foreach (var w in worldIndex)
+			{
+				w.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// 必要なステージの情報を渡します。
+		/// 美術的にちょっと違うので移植で切り分けています。
+		/// </summary>
+		private void GenerateIndices()
+		{
+			if (worldIndex == null || worldIndex.Length == 0)
+			{
+				worldIndex = gameObject.GetComponentsInChildren<WorldIndex>();
+			}
+
+			// Order 0 quests are skipped. The range check uses index minus one, but the quest
+			// taken is at loop position i, so child order must match stage order.
+			var quests = Quest.GetNormalByAreaNo(AreaNo).Where(qu => qu.order != 0).ToArray();
+			for (var i = 0; i < worldIndex.Length; i++)
+			{
+				var w = worldIndex[i];
+				var idx = w.index - 1;
+				if (0 <= idx && idx < quests.Length)
+				{
+					var quest = quests[i];
+					w.Init(quest);
+				}
+			}
+
+            // Only indices below 100 count as selectable stages; clicks from all of them are
+            // merged into one stream.
+            SelectedIndex = worldIndex.Where(w => w.index < 100).Select(w => w.OnClickAsObservable.Select(_ => w)).Merge().AsObservable();
+
+
+            if (SydaBex.Line.APIManager.Instance.LoginType == SydaBex.Line.LoginType.LINE && !Tutorial.TutorialStatus.IsTutorialMode)
+            {
+                FriendQuestProgressManager.Instance.Get(AreaNo)
+				.Subscribe(r =>
+				{
+					foreach (var p in r.progress_list)
+					{
+						// FirstOrDefault gives null for a friend on a quest with no index in this
+						// area.
+						var w = worldIndex.FirstOrDefault(q => q.Quest.quest_id == p.quest_id);
+
+						w.AddLineFriendIcon(p);
+					}
+				}, err => { }, () => { })
+				.AddTo(this);
+            }
+		}
+
+	}
+}

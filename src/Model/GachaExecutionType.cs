@@ -1,0 +1,10 @@
+namespace DRADELOR.Model {
+    /// <summary>
+    /// Single draw or a run of draws.
+    /// </summary>
+    public enum GachaExecutionType {
+        SINGLE,
+        SEQUENTIAL
+    }
+
+}

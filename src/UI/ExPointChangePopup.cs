@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using NGUIExtensions;
+using UniRx;
+using DRADELOR.Model;
+using DRADELOR.Master;
+using System.Linq;
+using System.Collections;
+
+namespace DRADELOR.UI{
+   /// <summary>
+   /// Popup for trading surplus plans for EX points; CreateListIcons fills the icon list once, and
+   /// UpdateIcons later refreshes those same icons in place.
+   /// </summary>
+   public class ExPointChangePopup : UIPopup {
+      // Inspector上でSetしてもらうもの
+      [SerializeField] UIButton negative;
+      [SerializeField] UIButton active;
+      [SerializeField] UIGrid grid;
+      [SerializeField] PartsPlanIconSellPrefab unitPrefab;
+      [SerializeField] UILabel totalPoint;
+      [SerializeField] UILabel cantChange;
+      [SerializeField] GameObject selectPlanStatus;
+      [SerializeField] GameObject notSelectPlanStatus;
+      [SerializeField] GameObject confirmCantChangePlans;
+      // Variables
+      PartsPlanIconSellPrefab partsPlanIconSellPrefab;
+      // Lists
+      private List<PartsPlanIconSellPrefab> icons;
+      private List<SelectPlan> selectPlan;
+      // only to make the list once
+      bool firstOnly;
+
+      private void Awake() {
+         this.icons = new List<PartsPlanIconSellPrefab>();
+         this.selectPlan = new List<SelectPlan>();
+
+         //初期状態 条件を満たしてないときの表示
+         selectPlanStatus.SetActive(false);
+         notSelectPlanStatus.SetActive(true);
+         active.isEnabled = false;
+         active.enabled = false;
+
+         // icons is still empty when Awake runs, so this Merge has no sources and never fires; the
+         // totals shown later come from UpdateIcons.
+         Observable.Merge(icons.Select(i => i.TotalPrice.AsObservable()))
+            .Subscribe(_ => {
+               var total = icons.Sum(i => i.TotalPrice.Value);
+               // The status objects are swapped here relative to their names: when total > 0,
+               // selectPlanStatus is hidden and notSelectPlanStatus is shown, the same pattern
+               // UpdateIcons uses.
+               var isSelected = total > 0;
+               this.selectPlanStatus.SetActive(!isSelected);
+               this.notSelectPlanStatus.SetActive(isSelected);
+               this.active.isEnabled = isSelected;
+               this.active.enabled = isSelected;
+               this.totalPoint.text = total.ToString();
+            })
+            .AddTo(this);
+
+         //初期状態でPlanが手持ちしてないとき
+         this.cantChange.gameObject.SetActive((icons.Count <= 0));
+         this.grid.enabled = true;
+      }
+
+      public IObservable<Unit> OnNegativeClicked {
+         get { return negative.OnClickAsObservable(); }
+      }
+
+      public IObservable<Unit> OnActiveClicked {
+         get { return active.OnClickAsObservable(); }
+      }
+
+      public void CreateListIcons(IEnumerable<Character> characterlist) {
+         // Runs only once per popup instance, so a second call with a different list is ignored
+         // and the first list stays.
+         if (firstOnly) {
+            return;
+         }
+         firstOnly = true;
+
+         // 最初のPopupだけ動かして、移行は親の値を使う
+         foreach (var localCharacter in characterlist) {
+            Debug.Log("UnitId:" + localCharacter.ID.ToString());
+            Debug.Log(string.Empty + localCharacter.PlanCnt.Value);
+            var partsPlanIconSellPrefab = UIUtils
+               .MakePrefab(unitPrefab.gameObject, grid.transform)
+               .GetComponent<PartsPlanIconSellPrefab>();
+            //IconListに詰める
+            icons.Add(partsPlanIconSellPrefab);
+
+            // Maxplans is called before SetUnitPrice and Render; this order is kept for every
+            // icon.
+            partsPlanIconSellPrefab.Maxplans(localCharacter.PlanCnt.Value);
+            if (localCharacter.IsShip()) {
+               // Ships and MS units are read from different master tables by the same ID, and
+               // their rarity sets the unit price.
+               var ship = DRADELOR.Master.Ship.Get(localCharacter.ID);
+               partsPlanIconSellPrefab.SetUnitPrice(ship.rarity);
+               partsPlanIconSellPrefab.Render(localCharacter as DRADELOR.Model.Ship);
+            } else {
+               var unit = DRADELOR.Master.MS.Get(localCharacter.ID);
+               partsPlanIconSellPrefab.SetUnitPrice(unit.rarity);
+               partsPlanIconSellPrefab.Render(localCharacter as DRADELOR.Model.Unit);
+            }
+         }
+      }
+
+      public static ExPointChangePopup Create() {
+         var popupUri = "Prefabs/UI/Popups/ExPointChangePopup";
+
+         var popupObj = GameObject.Instantiate(Assets.Load<GameObject>(popupUri)) as GameObject;
+         // worldPositionStays is true here, unlike PurchaseResultPopup, so localScale is reset on
+         // the next line.
+         popupObj.transform.SetParent(GameObject.Find("UI Root/Camera").transform, worldPositionStays: true);
+         popupObj.transform.localScale = Vector3.one;
+
+         var popup = popupObj.GetComponent<ExPointChangePopup>();
+
+         return popup;
+      }
+
+      /// <summary>
+      /// Rebuilds and returns the shared selectPlan list, so a list returned earlier is cleared and
+      /// refilled by each call.
+      /// </summary>
+      public List<SelectPlan> GetSelectedPlansList() {
+         selectPlan.Clear();
+         for (int i = icons.Count, j = 0; j < i; j++) {
+            var check = icons[j];
+            //選んだ数がゼロ以上ならば
+            if (check.ChangePlants.Value > 0) {
+               var select = new SelectPlan(check.character.ID, check.ChangePlants.Value, check.UnitPrice.Value);
+               selectPlan.Add(select);
+            }
+         }
+         return selectPlan;
+      }
+
+      public void UpdateIcons() {
+         // Only characters with Rarity 6 or above are considered, the same set the icons are
+         // expected to represent.
+         IEnumerable<Character> localCharacters =
+             DRADELOR.Model.LocalUser.Instance.UserMSList.Cast<Character>()
+                   .Concat(DRADELOR.Model.LocalUser.Instance.UserShipList.Cast<Character>())
+                   .Where(cha => (int)cha.Rarity.Value >= 6);
+
+         int PlanHaveNum = 0;
+
+         foreach (var localCharacter in localCharacters) {
+            for (int i = icons.Count, j = 0; j < i; j++) {
+               var check = icons[j];
+               // Matches icons by planId against the character ID; characters with no matching
+               // icon are skipped, and icons with no matching character are left untouched.
+               if (check.planId == localCharacter.ID) {
+                  check.InitializationUpdate(localCharacter.PlanCnt.Value);
+                  // Icons for characters holding zero plans are hidden and are not counted in
+                  // PlanHaveNum.
+                  var isShown = localCharacter.PlanCnt.Value > 0;
+                  check.gameObject.SetActive(isShown);
+                  if (isShown) PlanHaveNum++;
+                  break;
+               }
+            }
+         }
+
+         int TotalPointNum = icons.Sum(i => i.TotalPrice.Value);
+         {
+            // IconListのポイントが０以上ならば
+            var AbleTo = TotalPointNum > 0 && PlanHaveNum != 0;
+            this.selectPlanStatus.SetActive(!AbleTo);
+            this.notSelectPlanStatus.SetActive(AbleTo);
+            this.confirmCantChangePlans.SetActive(PlanHaveNum == 0);
+            this.active.isEnabled = AbleTo;
+            this.active.enabled = AbleTo;
+            this.totalPoint.text = TotalPointNum.ToString();
+            this.grid.enabled = true;
+            this.grid.Reposition();
+         }
+      }
+   }
+}

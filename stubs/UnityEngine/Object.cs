@@ -1,0 +1,120 @@
+// Stand-in for the game engine's UnityEngine.Object: names, Unity's "destroyed equals null", Instantiate and Destroy.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        public string name { get; set; }
+        internal bool destroyed;
+
+        public override string ToString() => name;
+        public override bool Equals(object o) => o is Object other ? this == other : base.Equals(o);
+        public override int GetHashCode() => base.GetHashCode();
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        public static void Destroy(Object obj, float t = 0f)
+        {
+            if (IsNull(obj)) return;
+            if (t > 0f) { float at = Time.time + t; EngineLoop.Delayed(at, () => Destroy(obj)); return; }
+            EngineLoop.QueueDestroy(obj);
+        }
+        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
+        public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
+        public static void DontDestroyOnLoad(Object obj)
+        {
+            var go = obj as GameObject ?? (obj as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+        public static Object[] FindObjectsOfType(Type t) =>
+            EngineLoop.AllObjects().Where(g => g.activeInHierarchy)
+                .SelectMany(g => t == typeof(GameObject) ? new Object[] { g } : g.components.Where(c => t.IsInstanceOfType(c)).Cast<Object>())
+                .ToArray();
+
+        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            var o = Instantiate(original);
+            var go = o as GameObject ?? (o as Component)?.gameObject;
+            if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
+            return o;
+        }
+        public static Object Instantiate(Object original) => Instantiate(original, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate<Object>(original, position, rotation);
+
+        static Object Instantiate(Object original, Transform parent)
+        {
+            if (original is GameObject go) return CloneTree(go, parent);
+            if (original is Component c) { var clone = CloneTree(c.gameObject, parent); return clone.components[c.gameObject.components.IndexOf(c)]; }
+            var copy = (Object)original.MemberwiseClone();
+            copy.name = original.name + "(Clone)";
+            return copy;
+        }
+
+        // Copies a hierarchy with its components; references inside the copied tree point at the copies.
+        static GameObject CloneTree(GameObject source, Transform parent)
+        {
+            var map = new Dictionary<Object, Object>();
+            var clone = CopyObjects(source, map);
+            clone.name = source.name + "(Clone)";
+            foreach (var pair in map.ToList())
+                if (pair.Value is Component comp) Remap(comp, map);
+            clone.transform.SetParent(parent, false);
+            if (parent == null) EngineLoop.AddRoot(clone);
+            EngineLoop.Awaken(clone);
+            return clone;
+        }
+
+        static GameObject CopyObjects(GameObject source, Dictionary<Object, Object> map)
+        {
+            var copy = new GameObject(source.name, false) { activeSelf_ = source.activeSelf, placeholder = source.placeholder, tag = source.tag, layer = source.layer };
+            map[source] = copy;
+            map[source.transform] = copy.transform;
+            copy.transform.CopyLocal(source.transform);
+            foreach (var c in source.components)
+            {
+                if (c is Transform) continue;
+                var cc = (Component)c.MemberwiseClone();
+                cc.Attach(copy);
+                map[c] = cc;
+            }
+            foreach (Transform child in source.transform.Children.ToList())
+                CopyObjects(child.gameObject, map).transform.SetParent(copy.transform, false);
+            return copy;
+        }
+
+        static void Remap(Component comp, Dictionary<Object, Object> map)
+        {
+            for (var t = comp.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    var v = f.GetValue(comp);
+                    if (v is Object o && map.TryGetValue(o, out var n)) f.SetValue(comp, n);
+                    else if (v is Array arr && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
+                    {
+                        var na = (Array)arr.Clone();
+                        for (int i = 0; i < na.Length; i++) if (na.GetValue(i) is Object e && map.TryGetValue(e, out var ne)) na.SetValue(ne, i);
+                        f.SetValue(comp, na);
+                    }
+                    else if (v is System.Collections.IList list && f.FieldType.IsGenericType && typeof(Object).IsAssignableFrom(f.FieldType.GetGenericArguments()[0]))
+                    {
+                        var nl = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+                        foreach (var e in list) nl.Add(e is Object eo && map.TryGetValue(eo, out var ne) ? ne : e);
+                        f.SetValue(comp, nl);
+                    }
+                }
+        }
+    }
+}

@@ -107,7 +107,7 @@ namespace DRADELOR
 
         private static IEnumerator DownloadCore(IObserver<float> observer, CancellationToken token, DTO.m_asset[] m_asset_list)
         {
-            string parentDirectory = Path.Combine(Application.persistentDataPath, "Assets");
+            string parentDirectory = System.IO.Path.Combine(Application.persistentDataPath, "Assets");
             if (!Directory.Exists(parentDirectory)) Directory.CreateDirectory(parentDirectory);
 
             // Skipped files never add to savedSize, so progress jumps past them and reaches 1.0
@@ -151,7 +151,7 @@ namespace DRADELOR
 
                 // Creates any subdirectories in the asset's relative path; this does nothing if
                 // they already exist.
-                Directory.CreateDirectory(Path.GetDirectoryName(outPath));
+                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(outPath));
 
                 string url = Environment.IMG_ROOT + "Assets/" + m_asset.path;
 
@@ -180,15 +180,15 @@ namespace DRADELOR
 
         public static string GetAssetPath(string relativePath)
         {
-            return Path.Combine(Application.persistentDataPath, "Assets/" + relativePath);
+            return System.IO.Path.Combine(Application.persistentDataPath, "Assets/" + relativePath);
         }
 
         private static bool IsInsideDirectory(string path, string directory)
         {
-            string fullPath = Path.GetFullPath(path);
+            string fullPath = System.IO.Path.GetFullPath(path);
             // The trailing separator makes "Assets2/x" fail the prefix test against "Assets/";
             // without it a sibling directory sharing the prefix would pass.
-            string fullDirectory = Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string fullDirectory = System.IO.Path.GetFullPath(directory).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
             return fullPath.StartsWith(fullDirectory, StringComparison.Ordinal);
         }
     }

@@ -1,4 +1,5 @@
 namespace DRADELOR {
+    using System;
     using System.Collections.Generic;
     using UnityEngine;
     using UniRx;

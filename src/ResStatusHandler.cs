@@ -18,7 +18,7 @@ namespace DRADELOR {
         /// 204 セッションとれなかった
         /// 300 銀行口座がロック中
         /// </summary>
-        public static UniRx.IObservable<T> CheckResStatus<T>(T response, string rawText, bool checkSV) where T : IResponse {
+        public static IObservable<T> CheckResStatus<T>(T response, string rawText, bool checkSV) where T : IResponse {
             // Every outcome, success or failure, comes back as an observable rather than a thrown
             // exception, so callers handle errors in the Rx chain.
             int resStatus = response.res_status;

@@ -5,7 +5,7 @@ namespace DRADELOR {
     /// </summary>
     public enum WaveResult {
         MissionClear             = 0,
-        WaveÇlear                = 1,
+        WaveClear                = 1,
         FailureByTotalDestructed = 2,
         FailureByShipDestructed  = 3,
         FailureByTimeUp          = 4,

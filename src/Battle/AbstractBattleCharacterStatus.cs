@@ -6,6 +6,7 @@ using System;
 using UniRx;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DRADELOR.Model;
+using DRADELOR.SkillSystem;
 
 namespace DRADELOR.Battle
 {

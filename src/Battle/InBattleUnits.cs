@@ -1,4 +1,3 @@
-using DRADELOR.Battle.AI.BattleUnit;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using DRADELOR.Model;
+using DRADELOR.SkillSystem;
 using UniRx;
 
 namespace DRADELOR.Battle

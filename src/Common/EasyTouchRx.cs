@@ -1,5 +1,6 @@
 namespace DRADELOR.Common
 {
+    using System;
     using UniRx;
 
     /// <summary>

@@ -8,10 +8,8 @@ using DRADELOR.DTO;
 using System;
 using System.Linq;
 using SydaBex;
-using SydaBex.AddressablesHandling;
 using SydaBex.Line;
 using UniRx;
-using UnityDI;
 using UnityEngine;
 
 namespace DRADELOR.Friend
@@ -352,8 +350,8 @@ namespace DRADELOR.Friend
                 if (items.Count != friendList.TotalCount)
                 {
                     var nextPage = loadedPageNum + 1;
-                    // Pages beyond TotalPage - 1 are never requested.
-                    if (nextPage >= friendList.TotalPage)
+                    // Pages beyond TotalPage are never requested.
+                    if (nextPage > friendList.TotalPage)
                     {
                         return;
                     }
@@ -363,12 +361,12 @@ namespace DRADELOR.Friend
             }
         }
 
-        IObservable<Unit> UpdateFriendListAsync(int page)
+        IObservable<UniRx.Unit> UpdateFriendListAsync(int page)
         {
             // Thrown immediately when called, not when the observable is subscribed.
             if (page <= 0) throw new ArgumentOutOfRangeException();
 
-            return Observable.Create<Unit>(observer =>
+            return Observable.Create<UniRx.Unit>(observer =>
             {
                 var requestObservable = API.Friend_GetInviteeFriendList(page).Select(r => r.Response);
 
@@ -385,7 +383,7 @@ namespace DRADELOR.Friend
                         cointAmount.Value = r.coin_amount;
                         totalInvitation.Value = r.total_invitation;
 
-                        observer.OnNext(Unit.Default);
+                        observer.OnNext(UniRx.Unit.Default);
                     }, observer.OnError, observer.OnCompleted);
             });
         }

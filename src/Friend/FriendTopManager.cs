@@ -2,10 +2,8 @@ using UnityEngine;
 using DRADELOR.Model;
 using DRADELOR.Tutorial;
 using DRADELOR.MyPage;
-using DRADELOR.Extensions;
 using DRADELOR.FSM;
 using UniRx;
-using UnityDI;
 using System;
 
 namespace DRADELOR.Friend

@@ -1,3 +1,4 @@
+using System;
 using DRADELOR.UI;
 using UnityEngine;
 using UniRx;

@@ -26,7 +26,7 @@ namespace DRADELOR.GachaResult
 
 		public bool IsClosed { get; private set; }
 
-		public IObservable<Unit> NextButtonClickAsObservable;
+		public IObservable<UniRx.Unit> NextButtonClickAsObservable;
 
 		public void DrawResult(Model.GachaResult[] gachaResults, ResourcePair[] bounus)
 		{

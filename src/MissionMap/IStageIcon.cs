@@ -1,6 +1,6 @@
+using System;
 using DRADELOR.Master;
 using UnityEngine;
-using UnityEngine.UI;
 using UniRx;
 
 namespace DRADELOR.MissionMap{

@@ -1,5 +1,5 @@
+using System;
 using UnityEngine;
-using UnityEngine.UI;
 using UniRx;
 
 namespace DRADELOR.MissionMap{

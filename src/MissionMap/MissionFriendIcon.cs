@@ -33,7 +33,7 @@ namespace DRADELOR.MissionMap
         /// Reads friendButton when accessed, so friendButton must be assigned before anyone
         /// subscribes.
         /// </summary>
-        public IObservable<Unit> OnFriendIconIsClicked { get { return friendButton.OnClickAsObservable(); } }
+        public IObservable<UniRx.Unit> OnFriendIconIsClicked { get { return friendButton.OnClickAsObservable(); } }
         public bool IsInitialized { get; private set; }
 
         public void Hide()

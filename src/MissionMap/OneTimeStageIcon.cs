@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using DRADELOR.Master;
 using UniRx;
@@ -97,7 +98,7 @@ namespace DRADELOR.MissionMap
 				var unlock = Constants.Unlocks.Where (t => t.Item2 == quest.quest_id)
 				.Select (t => (UnlockType)t.Item1)
 				.FirstOrDefault ();
-				if (unlock != UnlockType.CLEAR) {
+				if (unlock != UnlockType.NONE) {
                     
 					// Guest logins get no hint for BATTLE_LEADER_RENTAL.
 					if (unlock == UnlockType.BATTLE_LEADER_RENTAL && SydaBex.Line.APIManager.Instance.LoginType == SydaBex.Line.LoginType.GUEST) {

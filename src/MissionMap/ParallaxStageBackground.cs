@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using UniRx;
-using DRADELOR.VO;
 using DRADELOR.Mixin;
 using DRADELOR.Master;
 

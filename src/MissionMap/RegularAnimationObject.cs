@@ -1,4 +1,3 @@
-using DRADELOR.VO;
 using UnityEngine;
 
 namespace DRADELOR.MissionMap

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Linq;
 using DRADELOR.DTO;
@@ -53,7 +54,7 @@ namespace DRADELOR.MissionMap
 
 		private ReleaseEffectHandler handler;
 
-		public IObservable<Unit> OnFriendIconIsClicked
+		public IObservable<UniRx.Unit> OnFriendIconIsClicked
 		{
 			get
 			{

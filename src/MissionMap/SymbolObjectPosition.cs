@@ -1,5 +1,3 @@
-using CriMana;
-using DRADELOR.Common.Util;
 using DRADELOR.Master;
 using UniRx;
 using UnityEngine;

@@ -119,6 +119,25 @@ namespace DRADELOR.MissionMap
 			EasyTouch.SetEnabled(true);
 		}
 
+		/// <summary>
+		/// Binds the slot to its quest: the stage icon goes to the scope position of its kind
+		/// (one-time or round stage), with the collider sized to it; the path to a reachable stage
+		/// is drawn blue, to a locked one gray, and only a reachable stage takes taps.
+		/// </summary>
+		public void Init(Master.Quest quest)
+		{
+			Quest = quest;
+			ScopePosition = quest.one_time_flag ? oneTimeStageScopePos : roundStageScopePos;
+			Collider.size = quest.one_time_flag ? ONE_TIME_OBJECT_COLLIDER_SIZE : ROUND_OBJECT_COLLIDER_SIZE;
+			normalArrow.SetActive(quest.CanAccess);
+			grayArrow.SetActive(!quest.CanAccess);
+			button.isEnabled = quest.CanAccess;
+			_icon = WorldQuestIndicesFactory.Instance.CreateStageObjectIcon();
+			_icon.transform.SetParent(ScopePosition, false);
+			_icon.Init(quest, this);
+			icon.Value = _icon;
+		}
+
 		public void ResetInitialStatus()
 		{
 			button.isEnabled = true;

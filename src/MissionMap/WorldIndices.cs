@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using DRADELOR.DTO;
 using DRADELOR.Mixin;
@@ -80,8 +81,8 @@ namespace DRADELOR.MissionMap
 				worldIndex = gameObject.GetComponentsInChildren<WorldIndex>();
 			}
 
-			// Order 0 quests are skipped. The range check uses index minus one, but the quest
-			// taken is at loop position i, so child order must match stage order.
+			// Order 0 quests are skipped. Each slot takes the quest at its own index minus one,
+			// whatever the order of the children.
 			var quests = Quest.GetNormalByAreaNo(AreaNo).Where(qu => qu.order != 0).ToArray();
 			for (var i = 0; i < worldIndex.Length; i++)
 			{
@@ -89,7 +90,7 @@ namespace DRADELOR.MissionMap
 				var idx = w.index - 1;
 				if (0 <= idx && idx < quests.Length)
 				{
-					var quest = quests[i];
+					var quest = quests[idx];
 					w.Init(quest);
 				}
 			}
@@ -106,11 +107,10 @@ namespace DRADELOR.MissionMap
 				{
 					foreach (var p in r.progress_list)
 					{
-						// FirstOrDefault gives null for a friend on a quest with no index in this
-						// area.
-						var w = worldIndex.FirstOrDefault(q => q.Quest.quest_id == p.quest_id);
+						// A friend on a quest with no index in this area is skipped.
+						var w = worldIndex.FirstOrDefault(q => q.Quest != null && q.Quest.quest_id == p.quest_id);
 
-						w.AddLineFriendIcon(p);
+						if (w != null) w.AddLineFriendIcon(p);
 					}
 				}, err => { }, () => { })
 				.AddTo(this);

@@ -29,7 +29,7 @@ namespace DRADELOR.Model
             // Ship stays null when the wave has no enemy ship, so every use of Ship below checks
             // for null.
             if (wave.enemy_ship != null)
-                Ship = new NPCBattleShipStatus(new EnemyShip(wave.enemy_ship));
+                Ship = new NPCBattleShipStatus(new EnemyShip(wave.enemy_ship), false);
         }
 
         public BattleWave(ReadOnlyDeck enemyDeck)
@@ -37,7 +37,7 @@ namespace DRADELOR.Model
             // Deck battles always use a fixed 90-second limit.
             Timer = new BattleTimer(90);
             Members = new BattleUnitStatusList(enemyDeck.Members);
-            Ship = new PCBattleShipStatus(enemyDeck.Ship.Value);
+            Ship = new PCBattleShipStatus(enemyDeck.Ship.Value, false);
         }
 
         public int WaveNo { get; private set; }

@@ -71,7 +71,7 @@ namespace DRADELOR.Model
         {
             get
             {
-                return (DRADELOR.Model.ResourceType)m_gacha.resource_type;
+                return (DRADELOR.ResourceType)m_gacha.resource_type;
             }
         }
         public DateTime FromDate

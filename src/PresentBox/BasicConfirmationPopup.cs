@@ -1,6 +1,6 @@
+using System;
 using DRADELOR.Model;
 using DRADELOR.UI;
-using NGUIExtension;
 using UniRx;
 using UnityEngine;
 
@@ -37,7 +37,7 @@ namespace DRADELOR.PresentBox {
         /// <summary>
         /// Each read gives a new click stream from the same button.
         /// </summary>
-        public IObservable<Unit> OnYesClicked { get { return button.OnClickAsObservable(); } }
+        public IObservable<UniRx.Unit> OnYesClicked { get { return button.OnClickAsObservable(); } }
         public void Init(Present present) {
             // Friend gifts get a fixed title instead of the resource name.
             titleLabel.text = present.PresentType == PresentType.Friend

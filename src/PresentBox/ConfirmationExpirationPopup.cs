@@ -1,8 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using DRADELOR.Model;
 using DRADELOR.UI;
-using NGUIExtension;
 using UniRx;
 using UnityEngine;
 
@@ -25,7 +25,7 @@ namespace DRADELOR.PresentBox {
             return popup;
         }
 
-        public IObservable<Unit> OnYesClicked { get { return btn.OnClickAsObservable(); } }
+        public IObservable<UniRx.Unit> OnYesClicked { get { return btn.OnClickAsObservable(); } }
         public void Init(IEnumerable<Present> notReceveid) {
             // One resource name per line; an empty input leaves the label empty.
             string text = string.Join("\n", (from p in notReceveid

@@ -1,7 +1,7 @@
+using System;
 using DRADELOR.Common.UI;
 using DRADELOR.Model;
 using DRADELOR.UI;
-using NGUIExtension;
 using UniRx;
 using UnityEngine;
 
@@ -19,7 +19,7 @@ namespace DRADELOR.PresentBox {
         [SerializeField]
         private UIButton btn;
 
-        public IObservable<Unit> OnYesClicked { get { return btn.OnClickAsObservable(); } }
+        public IObservable<UniRx.Unit> OnYesClicked { get { return btn.OnClickAsObservable(); } }
 
         public static EarlyConfirmationPopup Create() {
             GameObject go = UnityEngine.Object.Instantiate(Assets.Load<GameObject>("Prefabs/UI/PresentBox/EarlyConfirmationPopup"));

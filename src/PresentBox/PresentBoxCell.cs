@@ -1,7 +1,6 @@
 using System;
 using DRADELOR.Model;
 using DRADELOR.UI;
-using NGUIExtension;
 using UniRx;
 using UnityEngine;
 
@@ -27,7 +26,7 @@ namespace DRADELOR.PresentBox {
 
         public Present present { get; private set; }
 
-        public IObservable<Unit> OnClicked { get { return btn.OnClickAsObservable(); } }
+        public IObservable<UniRx.Unit> OnClicked { get { return btn.OnClickAsObservable(); } }
         public static PresentBoxCell Create(Present present) {
             GameObject go = UnityEngine.Object.Instantiate(Assets.Load<GameObject>("Prefabs/UI/PresentBox/PresentBoxCell"));
             var cell = go.GetComponent<PresentBoxCell>();

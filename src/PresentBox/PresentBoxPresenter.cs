@@ -8,8 +8,6 @@ using DRADELOR.Model;
 using DRADELOR.MyPage;
 using DRADELOR.MyPage.UI;
 using DRADELOR.UI;
-using DRADELOR.UI.Background;
-using NGUIExtension;
 using UniRx;
 using UnityEngine;
 
@@ -76,7 +74,7 @@ namespace DRADELOR.PresentBox {
             // Subscriptions are wired only on the first activation; later entries reuse them so
             // handlers are not stacked and fired more than once.
             if (isFirstActivation) {
-                Observable.Merge(header.HomeButtonClicked, new IObservable<Unit>[]{ header.OnClickedBack })
+                Observable.Merge(header.HomeButtonClicked, new IObservable<UniRx.Unit>[]{ header.OnClickedBack })
                     .Subscribe(_ => {
                     // Set when the player leaves by the home or back button, so the state machine
                     // can tell a cancel apart from another exit.
@@ -242,7 +240,7 @@ namespace DRADELOR.PresentBox {
             popup.Init(list.Select((Present r) => r.ResourcePair));
             // Take(1) closes the popup on the first press only, so later clicks on the reused
             // popup do not pop it again.
-            popup.OnYesClicked.Take(1).Subscribe(delegate (Unit _) {
+            popup.OnYesClicked.Take(1).Subscribe(delegate (UniRx.Unit _) {
                 UIPopup.Pop(1);
             }).AddTo(this);
             SoundManager.Instance.PlaySE("20026");
@@ -259,14 +257,14 @@ namespace DRADELOR.PresentBox {
             if (present.IsSpecialPresent) {
                 EarlyConfirmationPopup popup = PopupLocator.Instance.Get<EarlyConfirmationPopup>();
                 popup.Init(present.ResourcePair);
-                popup.OnYesClicked.Take(1).Subscribe(delegate (Unit _) {
+                popup.OnYesClicked.Take(1).Subscribe(delegate (UniRx.Unit _) {
                     UIPopup.Pop(1);
                 }).AddTo(this);
                 UIPopup.Push(popup);
             } else {
                 BasicConfirmationPopup popup = PopupLocator.Instance.Get<BasicConfirmationPopup>();
                 popup.Init(present);
-                popup.OnYesClicked.Take(1).Subscribe(delegate (Unit _) {
+                popup.OnYesClicked.Take(1).Subscribe(delegate (UniRx.Unit _) {
                     UIPopup.Pop(1);
                 }).AddTo(this);
                 UIPopup.Push(popup);
@@ -276,7 +274,7 @@ namespace DRADELOR.PresentBox {
         private void ShowNotReceivedPopup(IEnumerable<Present> notReceived) {
             ConfirmationExpirationPopup popup = PopupLocator.Instance.Get<ConfirmationExpirationPopup>();
             popup.Init(notReceived);
-            popup.OnYesClicked.Take(1).Subscribe(delegate (Unit _) {
+            popup.OnYesClicked.Take(1).Subscribe(delegate (UniRx.Unit _) {
                 UIPopup.Pop(1);
             }).AddTo(this);
             UIPopup.Push(popup);

@@ -1,4 +1,3 @@
-using NGUIExtensions;
 using UniRx;
 using UnityEngine;
 using DRADELOR.Model;
@@ -33,7 +32,7 @@ namespace DRADELOR.Shop {
          return comp;
       }
 
-      public IObservable<Unit> OnClickAsObservable {
+      public IObservable<UniRx.Unit> OnClickAsObservable {
          get { return btn.OnClickAsObservable(); }
       }
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using DRADELOR.Model;
 using UniRx;
 using System;
-using NGUIExtensions;
 
 namespace DRADELOR.Shop {
    /// <summary>

@@ -1,4 +1,4 @@
-using NGUIExtensions;
+using System;
 using UniRx;
 using UnityEngine;
 using DRADELOR.Model;
@@ -22,7 +22,7 @@ namespace DRADELOR.Shop {
       [SerializeField]
       UIButton PositiveBtn;
 
-      public IObservable<Unit> OnPositiveBtnClicked {
+      public IObservable<UniRx.Unit> OnPositiveBtnClicked {
          get {
             return PositiveBtn.OnClickAsObservable();
          }

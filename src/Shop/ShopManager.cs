@@ -1,6 +1,5 @@
 using UnityEngine;
 using DRADELOR.FSM;
-using DRADELOR.Message;
 using System;
 using UniRx;
 

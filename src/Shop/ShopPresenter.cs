@@ -1,16 +1,12 @@
 using System;
 using System.Linq;
 using DRADELOR.Billing;
-using DRADELOR.Billing.Utils;
 using DRADELOR.Model;
 using DRADELOR.UI;
 using DRADELOR.Event;
-using DRADELOR.Character;
 using DRADELOR.Shop.UI;
-using DRADELOR.Alert.UI;
 using UniRx;
 using UnityEngine;
-using DRADELOR.Item.UI;
 
 namespace DRADELOR.Shop {
 	public class ShopPresenter : DRADELOR.FSM.StateMonoBehaviour {

@@ -25,7 +25,7 @@ namespace DRADELOR.SkillSystem {
     private IEnumerable<GameObject> enemies;
     private TargetSelector[] targets;
     private ISkillComponent[] components;
-    private Subject<Unit> onSkillEnd = new Subject<Unit>();
+    private Subject<UniRx.Unit> onSkillEnd = new Subject<UniRx.Unit>();
     /// <summary>
     /// 再生中か
     /// </summary>
@@ -65,7 +65,7 @@ namespace DRADELOR.SkillSystem {
     }
     public CharacterSkill Model { get; private set; }
     public ITime Time { get; private set; }
-    public IObservable<Unit> OnSkillEnd {
+    public IObservable<UniRx.Unit> OnSkillEnd {
       get {
         return onSkillEnd.AsObservable ();
       }
@@ -142,13 +142,13 @@ namespace DRADELOR.SkillSystem {
       }).AddTo(this);
 
       var area = GetComponentsInChildren<Area>(true).FirstOrDefault ();
-      IObservable<Unit> run = null;
+      IObservable<UniRx.Unit> run = null;
       // The countdown is shown only when it is requested, an Area exists, and it has a positive
       // display time. Otherwise the components begin immediately.
       if (areaVisibility && area != null && 0 < area.displayTime) {
-        run = Observable.FromCoroutine<Unit> ((observer, token) => CountDown (observer, token, area));
+        run = Observable.FromCoroutine<UniRx.Unit> ((observer, token) => CountDown (observer, token, area));
       } else {
-        run = Observable.Return (Unit.Default);
+        run = Observable.Return (UniRx.Unit.Default);
       }
       var countDownDisposable = run.Subscribe (_ => {
         // 独自処理開始
@@ -180,12 +180,12 @@ namespace DRADELOR.SkillSystem {
         isPlaying = false;
         // isPlaying is cleared before subscribers are notified, so they can call Play again from
         // the handler.
-        onSkillEnd.OnNext (Unit.Default);
+        onSkillEnd.OnNext (UniRx.Unit.Default);
         isControllingUnit.Value = false;
       }).AddTo (this);
     }
 
-    private System.Collections.IEnumerator CountDown(IObserver<Unit> observer, CancellationToken token, Area area) {
+    private System.Collections.IEnumerator CountDown(IObserver<UniRx.Unit> observer, CancellationToken token, Area area) {
       // カウントダウン
       area.Show ();
       var effect = EffectManager.Instance.GetEffectInstance ("PrefabBattleEffect/CountDownText", true) as CountDown;
@@ -200,7 +200,7 @@ namespace DRADELOR.SkillSystem {
       if (token.IsCancellationRequested) {
         yield break;
       }
-      observer.OnNext (Unit.Default);
+      observer.OnNext (UniRx.Unit.Default);
       observer.OnCompleted ();
     }
 

@@ -3,7 +3,6 @@ using System.Linq;
 using DRADELOR.Model;
 using DRADELOR.Master;
 using DRADELOR.UI;
-using TableWebUtility;
 using UniRx;
 using UnityEngine;
 
@@ -35,14 +34,14 @@ namespace DRADELOR.StoryMission
         public bool SwapDifficulty(bool isHard)
         {
             var difficulty = isHard
-                ? STORY_DIFFICULTY_FILTER_TYPE.HARD_ONLY
-                : STORY_DIFFICULTY_FILTER_TYPE.NORMAL_ONLY;
+                ? STORY_DIFFICULTY_FILTER_TYPE.HARD
+                : STORY_DIFFICULTY_FILTER_TYPE.NORMAL;
 
             // The previous quest is kept so the unlock check looks at the stage being swapped
             // from, not at the hard quest.
             var prev = quest;
-            // quest is replaced before the check, so on a false return it already holds the hard
-            // quest while the display still shows the earlier one.
+            // quest is replaced before the check and put back on a false return, so the card keeps
+            // the stage it shows.
             quest = StoryQuestRepository.Get(quest.series_id, quest.order, difficulty);
 
             if (quest.quest_mode == QuestMissionMode.HARD_STORY)
@@ -51,6 +50,7 @@ namespace DRADELOR.StoryMission
 
                 if (clearAlready == null || clearAlready.ClearFlag == 0)
                 {
+                    quest = prev;
                     return false;
                 }
             }

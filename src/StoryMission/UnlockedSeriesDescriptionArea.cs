@@ -1,6 +1,5 @@
 using DRADELOR.Master;
 using DRADELOR.UI;
-using TableWebUtility;
 using UniRx;
 using UnityEngine;
 

@@ -68,7 +68,7 @@ namespace DRADELOR.StoryMission
 
         readonly Color grayBackgroundColor = new Color(189 / 255f, 189 / 255f, 189 / 255f, 1f);
 
-        public UniRx.IObservable<WorldItem> OnClickAsObservable
+        public IObservable<WorldItem> OnClickAsObservable
         {
             // Clicks count only while this item is centred (THIRD depth), so tapping a side item
             // in the carousel does nothing.

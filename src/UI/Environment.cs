@@ -5,8 +5,6 @@ namespace DRADELOR.UI
     using UnityEngine;
     using UniRx;
     using DRADELOR.Model;
-    using DRADELOR.Message;
-    using DRADELOR.DataTable;
 
     /// <summary>
     /// Shows a friend's avatar. SetImage stores the MID first, so the fetch triggered by the URL

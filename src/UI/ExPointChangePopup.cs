@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using NGUIExtensions;
 using UniRx;
 using DRADELOR.Model;
 using DRADELOR.Master;
@@ -42,9 +41,9 @@ namespace DRADELOR.UI{
          active.isEnabled = false;
          active.enabled = false;
 
-         // icons is still empty when Awake runs, so this Merge has no sources and never fires; the
-         // totals shown later come from UpdateIcons.
-         Observable.Merge(icons.Select(i => i.TotalPrice.AsObservable()))
+         // icons is still empty when Awake runs, so the sum of their totals is watched each frame;
+         // the icons CreateListIcons adds later count as soon as they are made.
+         this.ObserveEveryValueChanged(p => p.icons.Sum(i => i.TotalPrice.Value))
             .Subscribe(_ => {
                var total = icons.Sum(i => i.TotalPrice.Value);
                // The status objects are swapped here relative to their names: when total > 0,
@@ -64,15 +63,15 @@ namespace DRADELOR.UI{
          this.grid.enabled = true;
       }
 
-      public IObservable<Unit> OnNegativeClicked {
+      public IObservable<UniRx.Unit> OnNegativeClicked {
          get { return negative.OnClickAsObservable(); }
       }
 
-      public IObservable<Unit> OnActiveClicked {
+      public IObservable<UniRx.Unit> OnActiveClicked {
          get { return active.OnClickAsObservable(); }
       }
 
-      public void CreateListIcons(IEnumerable<Character> characterlist) {
+      public void CreateListIcons(IEnumerable<Model.Character> characterlist) {
          // Runs only once per popup instance, so a second call with a different list is ignored
          // and the first list stays.
          if (firstOnly) {
@@ -141,9 +140,9 @@ namespace DRADELOR.UI{
       public void UpdateIcons() {
          // Only characters with Rarity 6 or above are considered, the same set the icons are
          // expected to represent.
-         IEnumerable<Character> localCharacters =
-             DRADELOR.Model.LocalUser.Instance.UserMSList.Cast<Character>()
-                   .Concat(DRADELOR.Model.LocalUser.Instance.UserShipList.Cast<Character>())
+         IEnumerable<Model.Character> localCharacters =
+             DRADELOR.Model.LocalUser.Instance.UserMSList.Cast<Model.Character>()
+                   .Concat(DRADELOR.Model.LocalUser.Instance.UserShipList.Cast<Model.Character>())
                    .Where(cha => (int)cha.Rarity.Value >= 6);
 
          int PlanHaveNum = 0;

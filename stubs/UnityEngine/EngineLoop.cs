@@ -88,6 +88,14 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
+        /// <summary>Start-up: invokes every static method of the game marked [RuntimeInitializeOnLoadMethod].</summary>
+        public static void Boot(Assembly game)
+        {
+            foreach (var m in game.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+                if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)))
+                    try { m.Invoke(null, null); } catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        }
+
         /// <summary>Destroys every root object that is not kept between scenes.</summary>
         public static void ClearScene()
         {

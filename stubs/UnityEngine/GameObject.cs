@@ -42,6 +42,8 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (!components.Any(r.m_Type0.IsInstanceOfType)) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             if (placeholder) Placeholders.Fill(c);

@@ -87,6 +87,7 @@ namespace UnityEngine
             {
                 if (c is Transform) continue;
                 var cc = (Component)c.MemberwiseClone();
+                if (c is MonoBehaviour) Unshare(cc);
                 cc.Attach(copy);
                 map[c] = cc;
             }
@@ -95,9 +96,26 @@ namespace UnityEngine
             return copy;
         }
 
-        static void Remap(Component comp, Dictionary<Object, Object> map)
+        /// <summary>Unity copies only a script's serialized fields: the engine's state and the script's other fields
+        /// (readonly or private ones, reactive values and other plain objects) start as in a new instance.</summary>
+        static void Unshare(Component clone)
         {
-            for (var t = comp.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            var fresh = Activator.CreateInstance(clone.GetType(), true);
+            for (var t = clone.GetType(); t != typeof(Behaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (t == typeof(MonoBehaviour) || (t.Assembly != typeof(Object).Assembly && !Serialized(f))) f.SetValue(clone, f.GetValue(fresh));
+        }
+
+        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+        static bool IsSerializableClass(Type t) => t.IsClass && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false);
+
+        static bool Serialized(FieldInfo f) => !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+            && (f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsArray
+                || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)));
+
+        static void Remap(object comp, Dictionary<Object, Object> map)
+        {
+            for (var t = comp.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     var v = f.GetValue(comp);
@@ -106,6 +124,14 @@ namespace UnityEngine
                     {
                         var na = (Array)arr.Clone();
                         for (int i = 0; i < na.Length; i++) if (na.GetValue(i) is Object e && map.TryGetValue(e, out var ne)) na.SetValue(ne, i);
+                        f.SetValue(comp, na);
+                    }
+                    else if (v is Array sa && IsSerializableClass(f.FieldType.GetElementType()))
+                    {
+                        // Unity copies [Serializable] classes by value: each element is copied, its references remapped.
+                        var na = (Array)sa.Clone();
+                        for (int i = 0; i < na.Length; i++)
+                            if (na.GetValue(i) is object e) { var ec = memberwiseClone.Invoke(e, null); Remap(ec, map); na.SetValue(ec, i); }
                         f.SetValue(comp, na);
                     }
                     else if (v is System.Collections.IList list && f.FieldType.IsGenericType && typeof(Object).IsAssignableFrom(f.FieldType.GetGenericArguments()[0]))

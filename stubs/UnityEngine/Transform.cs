@@ -49,13 +49,15 @@ namespace UnityEngine
         public void DetachChildren() { foreach (var c in Children.ToList()) c.SetParent(null); }
         public bool IsChildOf(Transform t) { for (var p = this; p != null; p = p.parent_) if (p == t) return true; return false; }
 
-        /// <summary>A child by name or by a path of names separated by '/'.</summary>
+        /// <summary>A child by name or by a path of names separated by '/'. A placeholder stands for a scene or prefab
+        /// part whose children are not written, so a name missing under it is made as a blank child.</summary>
         public Transform Find(string path)
         {
             var t = this;
             foreach (var part in path.Split('/'))
             {
-                t = t.Children.FirstOrDefault(c => c.gameObject.name == part);
+                var child = t.Children.FirstOrDefault(c => c.gameObject.name == part);
+                t = child ?? (t.gameObject.placeholder ? Placeholders.NewObject(part, t).transform : null);
                 if (t == null) return null;
             }
             return t;

@@ -1,3 +1,4 @@
+using System;
 using DRADELOR.Master;
 using DRADELOR.Model;
 using NGUI.Meiosis;
@@ -34,7 +35,7 @@ namespace DRADELOR.Arena.UI
 		[SerializeField]
 		private UIButton btnYes;
 
-		public UniRx.IObservable<UniRx.Unit> OnYes { get { return btnYes.OnClickAsObservable(); } }
+		public IObservable<UniRx.Unit> OnYes { get { return btnYes.OnClickAsObservable(); } }
 
 		[SerializeField]
 		private UIGrid grid;

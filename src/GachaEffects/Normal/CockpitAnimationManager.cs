@@ -1,11 +1,10 @@
+using System;
 using UnityEngine;
 using System.Linq;
 using System.Collections;
 using DRADELOR.Model;
 using System.Collections.Generic;
 using UniRx;
-using DRADELOR.Extensions;
-using DRADELOR.Utils;
 using DRADELOR;
 
 namespace DRADELOR.GachaEffects.Normal

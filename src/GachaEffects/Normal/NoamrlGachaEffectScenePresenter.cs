@@ -5,7 +5,6 @@ using System.Linq;
 using DRADELOR.UI;
 using System.Collections;
 using DRADELOR.Model;
-using DRADELOR.Shared;
 using UniRx;
 
 namespace DRADELOR.GachaEffects.Normal
@@ -91,7 +90,7 @@ namespace DRADELOR.GachaEffects.Normal
 			
 				// A tap moves START to TOUCH_SCREEN, then TOUCH_SCREEN to ITEM. Taps at any later
 				// step do nothing.
-				if (step == STEP.START) {
+				if (step == STEP.STANBY) {
 
 					cockpitAnimationManager.BeginAnimation ();
 				

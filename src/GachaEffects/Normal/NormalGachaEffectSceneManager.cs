@@ -3,14 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DRADELOR.FSM;
-using DRADELOR.FSM.Extensions;
 using DRADELOR.GachaEffects.Normal;
 using DRADELOR.Model;
 using DRADELOR.DTO;
 using DRADELOR.Gacha;
 using UniRx;
 using UnityEngine;
-using Tuple = UniRx.Tuple;
 
 namespace DRADELOR.GachaEffects.Normal
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DRADELOR.FSM;
-using DRADELOR.FSM.Extensions;
 using DRADELOR.GachaEffects;
 using DRADELOR.Master;
 using DRADELOR.Model;
@@ -12,7 +11,6 @@ using DRADELOR.Gacha;
 using DRADELOR.Tutorial;
 using UniRx;
 using UnityEngine;
-using Tuple = UniRx.Tuple;
 
 namespace DRADELOR.GachaEffects.Unit
 {

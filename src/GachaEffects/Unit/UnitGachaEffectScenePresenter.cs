@@ -1,3 +1,4 @@
+using System;
 using DRADELOR.FSM;
 using DRADELOR.Master;
 using System.Collections.Generic;

@@ -23,6 +23,8 @@ namespace DRADELOR.GachaResult.UI
 					resultItems[i].Init(element, parent);
 				}
 			}
+			// The row goes under parent, as GachaResultLine puts itself.
+			transform.SetParent(parent, false);
 		}
 	}
 }

@@ -60,7 +60,7 @@ namespace DRADELOR.Shop.UI
         /// <summary>
         /// A new click stream is returned on each access, so every subscriber gets its own stream.
         /// </summary>
-        public IObservable<Unit> OnPositiveClicked
+        public IObservable<UniRx.Unit> OnPositiveClicked
         {
             get { return positiveBtn.OnClickAsObservable();}
         }

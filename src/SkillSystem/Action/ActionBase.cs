@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using DG.Tweening;
 using UniRx;
 using UnityEngine;

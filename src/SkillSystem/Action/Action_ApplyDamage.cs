@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using DG.Tweening;
 using UniRx;
 using UniRx.Triggers;
+using DRADELOR.Battle;
 using UnityEngine;
 using Model = DRADELOR.Model;
 
@@ -94,8 +94,8 @@ namespace DRADELOR.SkillSystem.Action
                 // 自分の命中、スキルユーザーの操縦士命中を加算し、相手の回避、敵回避を引いた値に、補正無しの場合98%命中補正値
                 var attacker = skill.User;
                 #region パッシブスキル(攻撃、被攻撃)イベント発動
-                Battle.PassiveSkillManager.Instance.RaiseEvent(PassiveSkillEvent.OnAttack, attacker, targetUnit);
-                Battle.PassiveSkillManager.Instance.RaiseEvent(PassiveSkillEvent.OnAttacked, targetUnit, attacker);
+                Battle.PassiveSkillManager.Instance.RaiseEvent(PassiveSkillEvent.OnAttack, attacker, new[] { targetUnit });
+                Battle.PassiveSkillManager.Instance.RaiseEvent(PassiveSkillEvent.OnAttacked, targetUnit, new[] { attacker });
                 #endregion
                 float atkHit = attacker.Status.Hit.Value;
                 float atkPilotHit = (attacker as DRADELOR.Battle.BattleUnit) != null? (attacker as DRADELOR.Battle.BattleUnit).Status.Status.Pilot.Value.Hit.Value : 0;
@@ -116,8 +116,8 @@ namespace DRADELOR.SkillSystem.Action
                 #endregion
                 if(!hit) {
                     #region パッシブスキル(回避、被回避)イベント発動
-                    Battle.PassiveSkillManager.Instance.RaiseEvent(PassiveSkillEvent.OnDodged, attacker, targetUnit);
-                    Battle.PassiveSkillManager.Instance.RaiseEvent(PassiveSkillEvent.OnDodge, targetUnit, attacker);
+                    Battle.PassiveSkillManager.Instance.RaiseEvent(PassiveSkillEvent.OnDodged, attacker, new[] { targetUnit });
+                    Battle.PassiveSkillManager.Instance.RaiseEvent(PassiveSkillEvent.OnDodge, targetUnit, new[] { attacker });
                     #endregion
                     // 0ダメ表示要求
                     targetUnit.RequestApplyDamage(skill.User, 0, hit, false, weaponType);

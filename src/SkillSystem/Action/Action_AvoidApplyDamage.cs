@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization.Formatters.Binary;
 using DG.Tweening;
 using UniRx;
 using UnityEngine;

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using DRADELOR.FSM;
 using DRADELOR.Model;
+using DRADELOR.SkillSystem;
 using System.Linq;
 using UniRx;
 

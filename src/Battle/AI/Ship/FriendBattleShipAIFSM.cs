@@ -1,5 +1,4 @@
 using UnityEngine;
-using DRADELOR.Util;
 
 namespace DRADELOR.Battle.AI.Ship
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DRADELOR.Master;
-using DRADELOR.Utility;
 using UniRx;
 
 namespace DRADELOR.Battle.AI.Ship.Arena

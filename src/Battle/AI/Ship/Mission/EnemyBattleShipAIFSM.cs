@@ -82,7 +82,7 @@ namespace DRADELOR.Battle.AI.Ship.Mission
 						break;
 						
 						case EnemyActionConditionType.Time:
-							void onTimeReached(Unit a)
+							void onTimeReached(UniRx.Unit a)
 							{
 								SetAction(action);
 							}

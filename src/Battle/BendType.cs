@@ -1,0 +1,8 @@
+namespace DRADELOR.Battle
+{
+    public enum BendType
+    {
+        Small,
+        Large,
+    }
+}

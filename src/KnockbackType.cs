@@ -1,0 +1,7 @@
+namespace DRADELOR {
+    public enum KnockbackType {
+        Small,
+        Large,
+        Push,
+    }
+}

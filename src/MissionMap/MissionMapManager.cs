@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using System.Linq;
+using DRADELOR.Common;
+using DRADELOR.Master;
+using DRADELOR.MissionMap.UI;
+using DRADELOR.Model;
+using Quest = DRADELOR.Master.Quest;
+using UniRx;
+using UnityEngine;
+
+namespace DRADELOR.MissionMap
+{
+    /// <summary>
+    /// The mission map, on the object named MissionMapManager (the stage icons look it up by that
+    /// name): each area's stage slots over its parallax background, areas stacked upward; the arrow
+    /// to the latest stage; the daily missions. The latest stage, when it is a one-time stage the
+    /// player has not entered yet, plays its release effect. A pinch zooms the map; a reachable stage
+    /// starts its battle.
+    /// </summary>
+    public class MissionMapManager : SceneManager
+    {
+        const string Dir = "Prefabs/UI/MissionMap/";
+
+        public static int? ReleaseQuestId { get; private set; }
+
+        [SerializeField] Transform map;
+        [SerializeField] LatestQuestArrow latestQuestArrow;
+        [SerializeField] DailyObjects dailyObjects;
+        [SerializeField] UIButton backButton;
+
+        readonly List<WorldIndices> areas = new List<WorldIndices>();
+
+        /// <summary>The stage icon prefabs carry their icon classes in their first state (the editor's layout).</summary>
+        [RuntimeInitializeOnLoadMethod]
+        static void LayOutStageIcons()
+        {
+            Assets.Load<OneTimeStageIcon>(Dir + "StageIconMini").ResetInitialStatus();
+            Assets.Load<RoundStageIcon>(Dir + "StageIconBig").ResetInitialStatus();
+        }
+
+        void Awake()
+        {
+            gameObject.name = "MissionMapManager";
+            gameObject.AddComponent<MissionPopupLocator>();
+        }
+
+        public override void OnDataLoaded()
+        {
+            var latest = LatestQuest();
+            ReleaseQuestId = latest != null && latest.one_time_flag && !LocalUser.Instance.UserQuest.Any(q => q.QuestID == latest.quest_id)
+                ? latest.quest_id : (int?)null;
+            foreach (var areaNo in Quest.All.Where(q => q.quest_mode == QuestMissionMode.NORMAL_MISSION).Select(q => q.area_no).Distinct().OrderBy(a => a))
+                AddArea(areaNo);
+            RefreshNewStateArrow();
+
+            var touch = new EasyTouchRx().AddTo(this);
+            touch.OnPinchIn.Where(g => g != null).Subscribe(g => Zoom(-g.deltaPinch)).AddTo(this);
+            touch.OnPinchOut.Where(g => g != null).Subscribe(g => Zoom(g.deltaPinch)).AddTo(this);
+            backButton.OnClickAsObservable().Subscribe(_ => LevelManager.Instance.ChangeToMyPage()).AddTo(this);
+
+            API.Quest_DailyMissionTop().Subscribe(r => {
+                LocalUser.Instance.Update(r.Response.t_user_status);
+                dailyObjects.Initialize(new DailyMissionList(r.Response.t_user_daily_mission).AddTo(this));
+                dailyObjects.SetOpenCount(r.Response.t_user_status.daily_mission_openable_count);
+            }).AddTo(this);
+        }
+
+        void AddArea(int areaNo)
+        {
+            var symbols = QuestNormalMapObject.GetsByAreaNo(areaNo).ToList();
+            var background = Placeholders.NewObject("Background" + areaNo).AddComponent<ParallaxStageBackground>();
+            foreach (var symbol in symbols)
+                Placeholders.NewObject("Symbol" + symbol.positionNo, background.transform.Find("symbolObjectParent")).AddComponent<SymbolObjectPosition>().SymbolNo = symbol.positionNo;
+            var planets = Enumerable.Range(1, 2).Select(i => Placeholders.NewObject("Planet" + i).AddComponent<ParallaxObject>().transform).ToArray();
+            background.Init(areaNo, map, planets, symbols);
+
+            var indices = WorldQuestIndicesFactory.Instance.GenerateQuestIndicesByWorldNo();
+            indices.gameObject.name = "Area" + areaNo;
+            for (int i = 1; i <= Quest.GetNormalByAreaNo(areaNo).Count(q => q.order != 0); i++) AddSlot(indices.transform, i);
+            indices.Init(areaNo, map);
+            indices.transform.localPosition = new Vector3(0, ParallaxStageBackground.BackgroundHeight * (areaNo - 1), 0);
+            indices.SelectedIndex.Subscribe(w => LevelManager.Instance.ChangeToBattle(w.Quest.quest_id)).AddTo(this);
+            areas.Add(indices);
+        }
+
+        /// <summary>
+        /// One stage slot of the area prefab (the editor's layout): named by its index, with its
+        /// paths and scope positions, its references filled in by the editor's Reset.
+        /// </summary>
+        static void AddSlot(Transform indices, int index)
+        {
+            var slot = new GameObject(index.ToString());
+            slot.transform.SetParent(indices, false);
+            slot.transform.localPosition = new Vector3(index % 2 == 0 ? 300 : -300, 250 * index - 500, 0);
+            foreach (var part in new[] { "BlueLine", "GrayLine", "OneTimeStageScopePosition", "RoundStageScopePosition" })
+                Placeholders.NewObject(part, slot.transform);
+            EngineLoop.Call(slot.AddComponent<WorldIndex>(), "Reset");
+        }
+
+        /// <summary>The normal mission after the last one cleared (the first one before any clear).</summary>
+        static Quest LatestQuest()
+        {
+            var last = NormalQuestRepository.GetLastCleared();
+            var order = last == null ? 1 : last.order + 1;
+            return Quest.All.FirstOrDefault(q => q.quest_mode == QuestMissionMode.NORMAL_MISSION && q.order == order);
+        }
+
+        /// <summary>Points the arrow at the latest stage.</summary>
+        public void RefreshNewStateArrow()
+        {
+            var latest = LatestQuest();
+            var slot = latest == null ? null : areas.Select(a => a.getIndexByQuestId(latest.quest_id)).FirstOrDefault(g => g != null);
+            if (slot != null) latestQuestArrow.Init(slot.transform);
+        }
+
+        void Zoom(float delta)
+        {
+            var scale = Mathf.Clamp(map.localScale.x + delta / 100f, 0.5f, 2f);
+            map.localScale = new Vector3(scale, scale, 1f);
+            Debug.Log("MissionMap: zoom " + scale.ToString("0.00"));
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRADELOR.Mixin {
+    /// <summary>
+    /// Marks a part that is put under a parent with SetParentObject (InjectSetParentExtensions).
+    /// </summary>
+    public interface InjectSetParent {
+    }
+}

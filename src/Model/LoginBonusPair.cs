@@ -1,0 +1,7 @@
+namespace DRADELOR.Model
+{
+    /// <summary>A login bonus row of the MyPage reply.</summary>
+    public class LoginBonusPair : ResourcePair
+    {
+    }
+}

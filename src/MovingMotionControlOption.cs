@@ -1,0 +1,6 @@
+namespace DRADELOR {
+    public enum MovingMotionControlOption {
+        Auto,
+        VernierAlways,
+    }
+}

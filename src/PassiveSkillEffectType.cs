@@ -1,0 +1,30 @@
+namespace DRADELOR {
+    /// <summary>The Parameter* members keep the numbers of Battle.CharacterParam (0..9).</summary>
+    public enum PassiveSkillEffectType {
+        ParameterMaxHP = 0,
+        ParameterSpeed,
+        ParameterAttackBullet,
+        ParameterAttackBeam,
+        ParameterDefenseBullet,
+        ParameterDefenseBeam,
+        ParameterCritical,
+        ParameterCriticalDamage,
+        ParameterHit,
+        ParameterDodge,
+        Stun,
+        Sleep,
+        Confusion,
+        Charm,
+        NoMove,
+        NoCured,
+        NoIncreaseSP,
+        NoSkill,
+        HPSlip,
+        Bomb,
+        SPSlip,
+        SuperArmor,
+        AbnormalStateResistanceAll,
+        AbnormalStateResistance,
+        Heal,
+    }
+}

@@ -1,0 +1,8 @@
+namespace DRADELOR {
+    public enum PassiveSkillEvent {
+        OnAttack,
+        OnAttacked,
+        OnDodged,
+        OnDodge,
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRADELOR {
+    public enum PassiveSkillOperator {
+        Equals,
+        Larger,
+        Smaller,
+    }
+}

@@ -1,0 +1,6 @@
+namespace DRADELOR {
+    public enum ShadowVisibilityOption {
+        ShowAlways,
+        HideAlways,
+    }
+}

@@ -22,12 +22,20 @@ namespace DRADELOR {
                 var camera = new GameObject("Camera", typeof(Camera), typeof(UICamera));
                 camera.transform.SetParent(new GameObject("UI Root").transform, false);
             }
-            (IsUserLoaded || !NeedsUserData ? Observable.Return(UniRx.Unit.Default) : LoadUser())
+            (IsUserLoaded || !NeedsUserData ? Observable.Return(UniRx.Unit.Default) : LoadMasterData().SelectMany(_ => LoadUser()))
                 .Subscribe(_ => OnDataLoaded()).AddTo(this);
         }
 
         /// <summary>False for a scene that loads the player's data itself (the title).</summary>
         protected virtual bool NeedsUserData { get { return true; } }
+
+        /// <summary>A scene opened on its own first brings the downloaded files and the master data up to date.</summary>
+        static IObservable<UniRx.Unit> LoadMasterData() {
+            if (MasterData.Instance.Version > 0) return Observable.Return(UniRx.Unit.Default);
+            return AssetManager.Initialize()
+                .SelectMany(_ => AssetManager.CheckFiles() ? AssetManager.Download().Where(p => p >= 1f).Take(1).AsUnitObservable() : Observable.Return(UniRx.Unit.Default))
+                .Do(_ => MasterData.Instance.Load());
+        }
 
         /// <summary>API.Load fills LocalUser and the tutorial step.</summary>
         public static IObservable<UniRx.Unit> LoadUser() {

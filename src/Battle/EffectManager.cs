@@ -57,6 +57,7 @@ namespace DRADELOR.Battle
         public void PlayEffect(IBattleEffect effect, ITime time = null)
         {
             effect.OnFinished.Take(1).Subscribe(Release).AddTo(this);
+            effect.gameObject.SetActive(true);
             effect.Play(time ?? DefaultTime.Instance);
         }
 

@@ -30,12 +30,21 @@ namespace DRADELOR.MissionMap
 
         readonly List<WorldIndices> areas = new List<WorldIndices>();
 
-        /// <summary>The stage icon prefabs carry their icon classes in their first state (the editor's layout).</summary>
+        /// <summary>
+        /// The stage icon prefabs carry their icon classes, with the friend parts under their
+        /// parents, in their first state (the editor's layout).
+        /// </summary>
         [RuntimeInitializeOnLoadMethod]
         static void LayOutStageIcons()
         {
-            Assets.Load<OneTimeStageIcon>(Dir + "StageIconMini").ResetInitialStatus();
-            Assets.Load<RoundStageIcon>(Dir + "StageIconBig").ResetInitialStatus();
+            foreach (var icon in new IStageIcon[] { Assets.Load<OneTimeStageIcon>(Dir + "StageIconMini"), Assets.Load<RoundStageIcon>(Dir + "StageIconBig") })
+            {
+                var t = icon.transform;
+                foreach (var part in new[] { "friendIcon", "friendButton", "OverlapFriendIcons" }) t.Find(part).SetParent(t.Find("FriendParent"), false);
+                t.Find("playerIcon").SetParent(t.Find("PlayerParent"), false);
+                t.Find("FriendParent/OverlapFriendIcons").gameObject.SetActive(false);
+                icon.ResetInitialStatus();
+            }
         }
 
         void Awake()

@@ -111,7 +111,9 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f) => !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
             && (f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsArray
-                || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)));
+                || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) || IsGameSerializableClass(f.FieldType));
+
+        static bool IsGameSerializableClass(Type t) => IsSerializableClass(t) && t.Assembly != typeof(Object).Assembly;
 
         static void Remap(object comp, Dictionary<Object, Object> map)
         {
@@ -133,6 +135,11 @@ namespace UnityEngine
                         for (int i = 0; i < na.Length; i++)
                             if (na.GetValue(i) is object e) { var ec = memberwiseClone.Invoke(e, null); Remap(ec, map); na.SetValue(ec, i); }
                         f.SetValue(comp, na);
+                    }
+                    else if (v != null && IsGameSerializableClass(f.FieldType))
+                    {
+                        // A [Serializable] class of the game's is copied by value too, its references remapped.
+                        var vc = memberwiseClone.Invoke(v, null); Remap(vc, map); f.SetValue(comp, vc);
                     }
                     else if (v is System.Collections.IList list && f.FieldType.IsGenericType && typeof(Object).IsAssignableFrom(f.FieldType.GetGenericArguments()[0]))
                     {

@@ -11,9 +11,16 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class BattleTests
+    public class BattleTests : IDisposable
     {
         static bool masterLoaded;
+
+        /// <summary>Quest_Start and Quest_Clear change the player's data: it is loaded afresh for the next test.</summary>
+        public void Dispose()
+        {
+            DRADELOR.SceneManager.LoadUser().Subscribe(_ => { });
+            Play.Run("wait 0.2");
+        }
 
         /// <summary>The title's download once per run (the battle reads the master data), then the battle scene
         /// until its first wave is on (ships in, InBattle).</summary>
@@ -204,9 +211,10 @@ namespace Game.Tests
             Assert.Matches(@"label=""Lancer  SP \d+  Backward""", Play.Run("click icons10/down", "wait 0.1", "show"));
 
             Assert.Contains("Albatross: special skill not ready", Play.Run("click shipIcon/button", "wait 0.2"));
-            Assert.Contains("label=\"Charge 1  (0/30)\"", Play.Run("wait 30", "show"));
+            Assert.Contains("label=\"Charge 1  (0/30)\"", Play.Run("wait 36", "show"));
             Assert.Contains("Albatross uses ShipMissile01", Play.Run("click shipIcon/button", "wait 0.2"));
-            Assert.Contains("Albatross: special skill not ready", Play.Run("wait 40", "click shipIcon/button", "wait 0.2"));
+            Assert.Contains("Albatross: special skill not ready", Play.Run("wait 5", "click shipIcon/button", "wait 0.2"));
+            Assert.Contains("label=\"Charge 0  (0/30)\"", Play.Run("show"));
         }
 
         /// <summary>At most five units are on the field; a defeated one leaves (dead, then removed events), the next

@@ -8,8 +8,11 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ExtrasTests
+    public class ExtrasTests : IDisposable
     {
+        /// <summary>Each test changes the player (unit level, items, arena points): load it afresh for the next.</summary>
+        public void Dispose() => MyPage();
+
         /// <summary>From the title (which loads the player afresh) to MyPage, the server answering as given.</summary>
         static void MyPage(params (string, string)[] replies)
         {

@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Text.RegularExpressions;
 using DRADELOR.Friend;
 using Server;
 using Xunit;
@@ -16,19 +17,21 @@ namespace Game.Tests
             Assert.Contains("label=\"Kai  Lv 15\"", shown);
             Assert.DoesNotContain("friendBattlePresenter", shown);
 
-            shown = Play.Run("click battleButton", "wait 0.2", "show");
+            Play.Run("click battleButton", "wait 0.2");
+            shown = Play.Run("show");
             Assert.Contains("label=\"lbl_friend_battle_confirm Kai\"", shown);
             Assert.DoesNotContain("friendTopPresenter", shown);
 
-            shown = Play.Run("click friendBattlePresenter/backButton", "wait 0.2", "show");
+            Play.Run("click friendBattlePresenter/backButton", "wait 0.2");
+            shown = Play.Run("show");
             Assert.Contains("friendTopPresenter", shown);
             Assert.DoesNotContain("friendBattlePresenter", shown);
 
             shown = Play.Run("click inviteButton", "wait 0.5", "show");
             Assert.Contains("FriendInvitation(Clone)", shown);
 
-            shown = Play.Run("click header/backButton", "click friendTopPresenter/backButton", "wait 1", "show");
-            Assert.Contains("\nMyPage", "\n" + shown);
+            Play.Run("click header/backButton", "click friendTopPresenter/backButton", "wait 1");
+            Assert.Contains("\nMyPage\n", "\n" + Play.Run("show"));
         }
 
         [Fact]
@@ -51,13 +54,13 @@ namespace Game.Tests
             StandInSettings.Login = "LINE";
             try
             {
-                Play.Scene("Title");
-                var shown = Play.Run("wait 3", "show");
-                Assert.Contains("label=\"Presents 3\"", shown);
+                Play.Scene("Title", ("Friend_GetInviteeFriendList", InviteeList(5, 0)));
+                var presents = Presents(Play.Run("wait 3", "show"));
 
-                shown = Play.Run("click InviteButton", "wait 1", "show");
+                var shown = Play.Run("click InviteButton", "wait 1", "show");
                 Assert.Contains("label=\"Aoi\"", shown);
-                Assert.Contains("label=\"lbl_friend_pasnow\"", shown);
+                Assert.Matches("1: Coin x500\"\\s+reachedSprite  sprite=reward_reached", shown);
+                Assert.Matches("3: Diamond x20\"\\s+reachedSprite  sprite=reward_locked", shown);
                 // 33 friends are two pages of 30: the last page is loaded too.
                 var popup = UnityEngine.Object.FindObjectOfType<FriendInvitation>();
                 Assert.Equal(2, typeof(FriendInvitation).GetField("loadedPageNum", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup));
@@ -65,12 +68,60 @@ namespace Game.Tests
                 shown = Play.Run("click friendIconPrefab(Clone)#1/inviteButton", "show");
                 Assert.Contains("InviteConfirmPopup(Clone)", shown);
 
+                // The server now counts Aoi as invited.
+                GameServerStandIn.Override("Friend_GetInviteeFriendList", InviteeList(4, 1));
                 shown = Play.Run("click InviteConfirmPopup(Clone)/inviteButton", "wait 1", "show");
+                Assert.Matches("Aoi\"\\s+inviteButton  button=off", shown);
                 Assert.Contains("SEND_INVITE", shown);
                 Assert.Contains("InviteResultPopup(Clone)", shown);
-                Assert.Contains("label=\"Presents 4\"", shown);
+                Assert.Equal(presents + 1, Presents(shown));
             }
             finally { StandInSettings.Login = login; }
         }
+
+        [Fact]
+        public void J19_NoInvitationLeftShowsTheLimitInsteadOfTheConfirm()
+        {
+            var login = StandInSettings.Login;
+            StandInSettings.Login = "LINE";
+            try
+            {
+                Play.Scene("Title", ("Friend_GetInviteeFriendList", InviteeList(0, 0)));
+                Play.Run("wait 3", "click InviteButton", "wait 1", "click friendIconPrefab(Clone)#1/inviteButton");
+                var shown = Play.Run("show");
+                Assert.Contains("label=\"lbl_friend_invitation_limit_popup\"", shown);
+                Assert.DoesNotContain("InviteConfirmPopup", shown);
+            }
+            finally { StandInSettings.Login = login; }
+        }
+
+        [Fact]
+        public void J20_FriendsAtAStageAreListedWhileTheMapIgnoresPinches()
+        {
+            var login = StandInSettings.Login;
+            StandInSettings.Login = "LINE";
+            try
+            {
+                Play.Scene("MissionMap");
+                Play.Run("click Area1/1/OneTimeStageScopePosition/StageObjectIcon(Clone)/StageIconMini(Clone)/FriendParent/friendButton", "wait 1");
+                var shown = Play.Run("show");
+                Assert.Contains("Friend#1  label=\"Kai  Lv 15\"", shown);
+                Assert.Contains("Friend#2  label=\"Sora  Lv 21\"", shown);
+                Assert.Contains("nextButton  button=off", shown);
+                Assert.Contains("nothing listens", Play.Run("pinch in"));
+
+                Play.Run("click MissionFriendPopup(Clone)/closeButton");
+                Assert.DoesNotContain("MissionFriendPopup", Play.Run("show"));
+                Assert.DoesNotContain("nothing listens", Play.Run("pinch in"));
+            }
+            finally { StandInSettings.Login = login; }
+        }
+
+        static string InviteeList(int rest, int aoiInvited) =>
+            "{\"res_status\":0,\"sv\":1,\"friend_list\":[{\"friend_id\":\"U1001\",\"name\":\"Aoi\",\"is_invited\":" + aoiInvited +
+            "},{\"friend_id\":\"U1002\",\"name\":\"Ren\",\"is_invited\":1}],\"total_friend\":33,\"rest_invitation_count\":" + rest +
+            ",\"coin_amount\":500,\"total_invitation\":2,\"reward_id\":1}";
+
+        static int Presents(string shown) => int.Parse(Regex.Match(shown, "label=\"Presents (\\d+)\"").Groups[1].Value);
     }
 }

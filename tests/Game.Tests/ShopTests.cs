@@ -18,10 +18,11 @@ namespace Game.Tests
             return json;
         }
 
+        /// <summary>From the title to MyPage, then into a shop by its MyPage button; returns what that printed.</summary>
         static string Open(string button, params (string call, string json)[] replies)
         {
-            Play.Scene("MyPage", replies);
-            return Play.Run("wait 1", "click " + button, "wait 1", "show");
+            Play.Scene("Title", replies);
+            return Play.Run("wait 3", "click " + button, "wait 1", "show");
         }
 
         static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;

@@ -73,7 +73,7 @@ namespace DRADELOR.MyPage {
                 NowLoading.Instance.Progress = 1f;
                 NowLoading.Instance.Hide();
                 NotifyOnSceneInitialized();
-            }).AddTo(this);
+            }, NowLoading.Instance.Hide).AddTo(this); // a reply refused with a popup ends without a value: the loading view goes too
         }
 
         /// <summary>A menu button; a feature still locked shows why instead.</summary>
@@ -91,7 +91,7 @@ namespace DRADELOR.MyPage {
         void ShowLocked(UnlockType unlock) {
             if (lockedPopup == null) {
                 lockedPopup = AlertPopup.Create();
-                lockedPopup.OnYes.Subscribe(_ => UIPopup.Pop()).AddTo(this);
+                Observable.Merge(lockedPopup.OnYes, lockedPopup.OnClose).Subscribe(_ => UIPopup.Pop()).AddTo(this);
             }
             UIPopup.Push(lockedPopup.SetMessage(unlock.UnlockMessage()));
         }

@@ -33,7 +33,7 @@ namespace Server
             }
         }
 
-        /// <summary>Test hook: answers "Controller_Action" with this JSON instead of its file until ClearOverrides.</summary>
+        /// <summary>Test hook: answers "Controller_Action" (or a CDN path such as "meta/info.txt") with this text instead of its file until ClearOverrides.</summary>
         public static void Override(string call, string json) => overrides[call] = json;
         public static void ClearOverrides() => overrides.Clear();
 
@@ -61,7 +61,7 @@ namespace Server
                     else body = Read(DataFolder, call + ".json");
                     response.ContentType = "application/json; charset=utf-8";
                 }
-                else if (path.StartsWith("cdn/")) body = Read(CdnFolder, path.Substring(4));
+                else if (path.StartsWith("cdn/")) body = overrides.TryGetValue(path.Substring(4), out var text) ? Encoding.UTF8.GetBytes(text) : Read(CdnFolder, path.Substring(4));
                 if (body == null)
                 {
                     Console.Error.WriteLine($"server stand-in: nothing for /{path}");

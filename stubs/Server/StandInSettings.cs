@@ -1,5 +1,5 @@
-// Settings of the stand-ins, read from the environment: the port of the server stand-in on this machine
-// (STANDIN_PORT, default 18765) and the sign-in stand-in's login type (STANDIN_LOGIN=LINE, else GUEST).
+// Stand-in for the server and sign-in configuration: settings read from the environment, the port of the server
+// stand-in on this machine (STANDIN_PORT, default 18765) and the sign-in login type (STANDIN_LOGIN=LINE, else GUEST).
 using System;
 
 namespace Server

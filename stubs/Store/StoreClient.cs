@@ -9,17 +9,14 @@ namespace Store
 
     public static class StoreClient
     {
-        /// <summary>The store's answer to every purchase. Only a test's own code may change it.</summary>
-        public static PurchaseResult Answer = PurchaseResult.UNPAID;
-
-        /// <summary>The store's entry for a product id.</summary>
-        public static ProductInfo GetProduct(string productId) => new ProductInfo { productId = productId };
+        /// <summary>The store's entry for a product id (the game keeps it, reading none of it).</summary>
+        public static ProductInfo GetProduct(string productId) => new ProductInfo();
 
         /// <summary>Asks the store to buy a product for a reserved order; the answer comes at the next frame.</summary>
         public static IObservable<PurchaseResult> Purchase(string productId, string orderId)
         {
             var result = new System.Reactive.Subjects.AsyncSubject<PurchaseResult>();
-            var answer = Answer;
+            var answer = PurchaseResult.UNPAID;
             EngineLoop.BeginPending();
             EngineLoop.PostCompleted(() =>
             {

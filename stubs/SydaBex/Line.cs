@@ -48,8 +48,5 @@ namespace SydaBex.Line
 namespace SydaBex.Line.Response
 {
     /// <summary>A store product as the SDK reports it.</summary>
-    public class ProductInfo
-    {
-        public string productId;
-    }
+    public class ProductInfo { }
 }

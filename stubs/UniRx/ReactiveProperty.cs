@@ -50,9 +50,9 @@ namespace UniRx
 
     }
 
-    [Serializable] public class IntReactiveProperty : ReactiveProperty<int> { public IntReactiveProperty() { } public IntReactiveProperty(int initialValue) : base(initialValue) { } }
-    [Serializable] public class BoolReactiveProperty : ReactiveProperty<bool> { public BoolReactiveProperty() { } public BoolReactiveProperty(bool initialValue) : base(initialValue) { } }
-    [Serializable] public class StringReactiveProperty : ReactiveProperty<string> { public StringReactiveProperty() { } public StringReactiveProperty(string initialValue) : base(initialValue) { } }
+    [Serializable] public class IntReactiveProperty : ReactiveProperty<int> { public IntReactiveProperty(int initialValue) : base(initialValue) { } }
+    [Serializable] public class BoolReactiveProperty : ReactiveProperty<bool> { }
+    [Serializable] public class StringReactiveProperty : ReactiveProperty<string> { }
 
     /// <summary>Follows a source stream from the start: holds its latest value and passes on each different one.</summary>
     public class ReadOnlyReactiveProperty<T> : IReadOnlyReactiveProperty<T>, IDisposable

@@ -1,5 +1,4 @@
 // Stand-in for the game engine's Animator: parameters, triggers and states; clip rules from an optional data file.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;

@@ -4,37 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly System.Func<bool> predicate;
-        public WaitUntil(System.Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly System.Func<bool> predicate;
-        public WaitWhile(System.Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -52,7 +28,6 @@ namespace UnityEngine
                 case null: return false;
                 case float _: return Time.time < resumeAt;
                 case Coroutine c: return !c.done;
-                case CustomYieldInstruction cy: return cy.keepWaiting;
                 default: return false;
             }
         }
@@ -77,7 +52,6 @@ namespace UnityEngine
                     case null: return;
                     case WaitForSeconds w: resumeAt = Time.time + w.seconds; waitingOn = resumeAt; return;
                     case Coroutine c: waitingOn = c; return;
-                    case CustomYieldInstruction cy: if (cy.keepWaiting) { waitingOn = cy; return; } continue;
                     case IEnumerator e: stack.Push(e); continue;
                     default: return;
                 }

@@ -140,16 +140,5 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
-
-        internal static void Send(GameObject g, string method, object arg, bool children)
-        {
-            foreach (var b in children ? Behaviours(g, false) : g.components.OfType<MonoBehaviour>().ToList())
-            {
-                var m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m == null) continue;
-                try { m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-            }
-        }
     }
 }

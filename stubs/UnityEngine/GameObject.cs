@@ -12,11 +12,9 @@ namespace UnityEngine
         internal bool keepOnLoad;
         /// <summary>A blank placeholder (scene or prefab part): GetComponent adds what is asked for.</summary>
         internal bool placeholder;
-        public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
         public GameObject(string name, params Type[] components) : this(name, true) { foreach (var t in components) AddComponent(t); }
         internal GameObject(string name, bool root)
@@ -58,21 +56,14 @@ namespace UnityEngine
             if (c == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface) c = AddComponent(type);
             return c;
         }
-        public Component GetComponent(string type) => components.FirstOrDefault(x => x.GetType().Name == type);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.SelfAndDescendants(includeInactive).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            transform.SelfAndDescendants(includeInactive).SelectMany(t => t.gameObject.components.Where(type.IsInstanceOfType)).ToArray();
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.components.OfType<T>().FirstOrDefault(); if (c != null) return c; }
             return default;
         }
-
-        public void SendMessage(string method, object arg = null) => EngineLoop.Send(this, method, arg, false);
-        public void BroadcastMessage(string method, object arg = null) => EngineLoop.Send(this, method, arg, true);
 
         /// <summary>An active object by name, or by path from a root ("/Root/Child").</summary>
         public static GameObject Find(string name)
@@ -82,7 +73,5 @@ namespace UnityEngine
                 if (g.activeInHierarchy && (g.name == name || g.transform.Path == path)) return g;
             return null;
         }
-        public static GameObject FindWithTag(string tag) => EngineLoop.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 }

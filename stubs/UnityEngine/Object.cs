@@ -25,7 +25,6 @@ namespace UnityEngine
             if (t > 0f) { float at = Time.time + t; EngineLoop.Delayed(at, () => Destroy(obj)); return; }
             EngineLoop.QueueDestroy(obj);
         }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
         public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -43,16 +42,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var o = Instantiate(original);
-            var go = o as GameObject ?? (o as Component)?.gameObject;
-            if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
-            return o;
-        }
-        public static Object Instantiate(Object original) => Instantiate(original, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate<Object>(original, position, rotation);
 
         static Object Instantiate(Object original, Transform parent)
         {
@@ -79,7 +68,7 @@ namespace UnityEngine
 
         static GameObject CopyObjects(GameObject source, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name, false) { activeSelf_ = source.activeSelf, placeholder = source.placeholder, tag = source.tag, layer = source.layer };
+            var copy = new GameObject(source.name, false) { activeSelf_ = source.activeSelf, placeholder = source.placeholder, layer = source.layer };
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.CopyLocal(source.transform);

@@ -54,15 +54,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        /// <summary>The enabled camera tagged MainCamera, else (no scene file sets tags here) the first enabled camera.</summary>
-        public static Camera main
-        {
-            get
-            {
-                var all = FindObjectsOfType<Camera>().Where(c => c.enabled).ToList();
-                return all.FirstOrDefault(c => c.tag == "MainCamera") ?? all.FirstOrDefault();
-            }
-        }
+        /// <summary>The first enabled camera (no scene file tags one MainCamera here).</summary>
+        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled);
         public float orthographicSize { get; set; } = 5f;
         /// <summary>Where the camera draws: a render texture, or the screen when null.</summary>
         public RenderTexture targetTexture { get; set; }
@@ -90,8 +83,7 @@ namespace UnityEngine
         public void Stop() { }
     }
 
-    public class Collider : Component { }
-    public class BoxCollider : Collider { public Vector3 size { get; set; } = Vector3.one; }
+    public class BoxCollider : Component { public Vector3 size { get; set; } = Vector3.one; }
 
     public static class LayerMask
     {

@@ -1,21 +1,11 @@
-// Stand-in for the game engine's Resources and TextAsset: plain data files under <app folder>/Resources, else placeholders.
+// Stand-in for the game engine's Resources: prefabs from plain data files under <app folder>/Resources, else placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
-    public class TextAsset : Object
-    {
-        public byte[] bytes { get; }
-        public string text => Encoding.UTF8.GetString(bytes);
-        public TextAsset() : this(Array.Empty<byte>()) { }
-        internal TextAsset(byte[] bytes) { this.bytes = bytes; }
-        public override string ToString() => text;
-    }
-
     public static class Resources
     {
         static readonly string[] DataExtensions = { ".txt", ".json", ".csv", ".bytes", ".xml" };
@@ -34,18 +24,16 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(Object));
 
-        /// <summary>A data file gives a TextAsset, or a GameObject when asked for one and it is a prefab file (PrefabFile);
-        /// otherwise a prefab placeholder named after the path (kept out of the scene) or a blank asset of the asked type.</summary>
+        /// <summary>A GameObject (also when any object is asked for): built from a prefab file (PrefabFile) where there is one,
+        /// else a prefab placeholder named after the path (kept out of the scene); otherwise a blank asset of the asked type.</summary>
         public static Object Load(string path, Type type)
         {
-            var file = DataFile(path);
-            if (file == null && type == typeof(Object)) type = typeof(GameObject);
+            if (type == typeof(Object)) type = typeof(GameObject);
             if (loaded.TryGetValue((path, type), out var o) && o) return o;
-            if (file != null && type.IsAssignableFrom(typeof(TextAsset))) o = new TextAsset(File.ReadAllBytes(file)) { name = System.IO.Path.GetFileNameWithoutExtension(path) };
-            else if (type == typeof(GameObject))
+            if (type == typeof(GameObject))
             {
                 if (store == null) store = new GameObject("Prefabs", false) { activeSelf_ = false };
-                var text = file == null ? null : File.ReadAllText(file);
+                var text = ReadText(path);
                 o = text != null && PrefabFile.Is(text) ? PrefabFile.Build(text, System.IO.Path.GetFileName(path), store.transform)
                     : Placeholders.NewObject(System.IO.Path.GetFileName(path), store.transform);
             }

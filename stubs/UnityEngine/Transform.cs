@@ -37,17 +37,10 @@ namespace UnityEngine
         static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
         public Vector3 lossyScale => parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale);
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Transform root => parent_ == null ? this : parent_.root;
         public int childCount => Children.Count;
         public Transform GetChild(int index) => Children[index];
-        public int GetSiblingIndex() => parent_ == null ? 0 : parent_.Children.IndexOf(this);
-        public void SetAsLastSibling() { if (parent_ != null) { parent_.Children.Remove(this); parent_.Children.Add(this); } }
-        public void SetAsFirstSibling() { if (parent_ != null) { parent_.Children.Remove(this); parent_.Children.Insert(0, this); } }
-        public void DetachChildren() { foreach (var c in Children.ToList()) c.SetParent(null); }
-        public bool IsChildOf(Transform t) { for (var p = this; p != null; p = p.parent_) if (p == t) return true; return false; }
 
         /// <summary>A child by name or by a path of names separated by '/'. A placeholder stands for a scene or prefab
         /// part whose children are not written, so a name missing under it is made as a blank child.</summary>

@@ -1,14 +1,13 @@
 // Stand-in for the game engine's WWW and WWWForm over HttpClient: the reply lands on the main thread at a frame.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
@@ -19,7 +18,6 @@ namespace UnityEngine
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = Array.Empty<byte>();
         public string text => Encoding.UTF8.GetString(bytes);
-        public override bool keepWaiting => !isDone;
 
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }

@@ -33,6 +33,10 @@ namespace DRADELOR.Battle
 
         public static BattleManager Instance { get; private set; }
 
+        /// <summary>Parts the scene holds; they act when the scene is initialized.</summary>
+        [SerializeField] FriendIconPresenter friendIcons;
+        [SerializeField] LetterBox letterBox;
+
         readonly ReactiveProperty<BattleState> currentState = new ReactiveProperty<BattleState>(BattleState.Loading);
         readonly ReactiveProperty<int> currentWave = new ReactiveProperty<int>();
         readonly ReactiveProperty<BattleWave> currentBattleWave = new ReactiveProperty<BattleWave>();
@@ -81,8 +85,6 @@ namespace DRADELOR.Battle
             InBattleEnemyShip = new InBattleShip().AddTo(this);
             InBattleFriendUnits = Units(true, friends);
             InBattleEnemyUnits = Units(false, enemies);
-            Placeholders.NewObject("FriendIcons", transform).GetComponent<FriendIconPresenter>();
-            Placeholders.NewObject("LetterBox", transform).GetComponent<LetterBox>();
             NotifyOnSceneInitialized();
 
             if (deck.Ship.Value != null)

@@ -12,24 +12,13 @@ namespace DRADELOR.EventQuest {
     public class EventQuestManager : SceneManager {
         [SerializeField] UILabel eventNameLabel;
         [SerializeField] EventListContainer eventList;
-        [SerializeField] EventQuestListPopup questListPopup;
         [SerializeField] UIButton howToPlayButton;
         [SerializeField] UIButton backButton;
-
-        /// <summary>The event list popup's prefab holds the banner slots (the editor's layout).</summary>
-        [RuntimeInitializeOnLoadMethod]
-        static void LayOutEventListPopup() {
-            var slots = Assets.Load<EventListPopup>("Prefabs/UI/EventQuest/EventListPopup").transform.Find("eventListParent");
-            for (int i = 0; i < Placeholders.ArrayLength; i++) Placeholders.NewObject("EventListItem" + i, slots).AddComponent<EventListItem>();
-        }
 
         public override void OnDataLoaded() {
             var ev = Master.Event.Get(LevelManager.Instance.EventID) ?? Master.Event.All.First(e => e.IsAvailable(TimeEx.NowDateTime()));
             eventNameLabel.text = ev.event_name;
-            // Each quest set's lock and stars sit on its button (the popup's layout).
-            var parts = questListPopup.transform.Cast<Transform>().ToList();
-            for (int i = 0; i + 2 < parts.Count; i++)
-                if (parts[i].name == "btn") { parts[i + 1].SetParent(parts[i], false); parts[i + 2].SetParent(parts[i], false); }
+            var questListPopup = Instantiate(Assets.Load<EventQuestListPopup>("Prefabs/UI/EventQuest/EventQuestListPopup"), transform);
             eventList.Init(Master.EventQuest.GetsByEventID(ev.event_id));
             eventList.OnClickAsObservable.Subscribe(eventQuest => {
                 questListPopup.Init(ev.event_name, eventQuest, eventQuest.Quests);

@@ -30,23 +30,6 @@ namespace DRADELOR.MissionMap
 
         readonly List<WorldIndices> areas = new List<WorldIndices>();
 
-        /// <summary>
-        /// The stage icon prefabs carry their icon classes, with the friend parts under their
-        /// parents, in their first state (the editor's layout).
-        /// </summary>
-        [RuntimeInitializeOnLoadMethod]
-        static void LayOutStageIcons()
-        {
-            foreach (var icon in new IStageIcon[] { Assets.Load<OneTimeStageIcon>(Dir + "StageIconMini"), Assets.Load<RoundStageIcon>(Dir + "StageIconBig") })
-            {
-                var t = icon.transform;
-                foreach (var part in new[] { "friendIcon", "friendButton", "OverlapFriendIcons" }) t.Find(part).SetParent(t.Find("FriendParent"), false);
-                t.Find("playerIcon").SetParent(t.Find("PlayerParent"), false);
-                t.Find("FriendParent/OverlapFriendIcons").gameObject.SetActive(false);
-                icon.ResetInitialStatus();
-            }
-        }
-
         void Awake()
         {
             gameObject.name = "MissionMapManager";
@@ -76,34 +59,17 @@ namespace DRADELOR.MissionMap
 
         void AddArea(int areaNo)
         {
-            var symbols = QuestNormalMapObject.GetsByAreaNo(areaNo).ToList();
-            var background = Placeholders.NewObject("Background" + areaNo).AddComponent<ParallaxStageBackground>();
-            foreach (var symbol in symbols)
-                Placeholders.NewObject("Symbol" + symbol.positionNo, background.transform.Find("symbolObjectParent")).AddComponent<SymbolObjectPosition>().SymbolNo = symbol.positionNo;
-            var planets = Enumerable.Range(1, 2).Select(i => Placeholders.NewObject("Planet" + i).AddComponent<ParallaxObject>().transform).ToArray();
-            background.Init(areaNo, map, planets, symbols);
+            var background = Instantiate(Assets.Load<ParallaxStageBackground>(Dir + "StageBackground"));
+            background.gameObject.name = "Background" + areaNo;
+            var planets = Enumerable.Range(1, 2).Select(_ => Instantiate(Assets.Load<ParallaxObject>(Dir + "Planet")).transform).ToArray();
+            background.Init(areaNo, map, planets, QuestNormalMapObject.GetsByAreaNo(areaNo));
 
             var indices = WorldQuestIndicesFactory.Instance.GenerateQuestIndicesByWorldNo();
             indices.gameObject.name = "Area" + areaNo;
-            for (int i = 1; i <= Quest.GetNormalByAreaNo(areaNo).Count(q => q.order != 0); i++) AddSlot(indices.transform, i);
             indices.Init(areaNo, map);
             indices.transform.localPosition = new Vector3(0, ParallaxStageBackground.BackgroundHeight * (areaNo - 1), 0);
             indices.SelectedIndex.Subscribe(w => LevelManager.Instance.ChangeToBattle(w.Quest.quest_id)).AddTo(this);
             areas.Add(indices);
-        }
-
-        /// <summary>
-        /// One stage slot of the area prefab (the editor's layout): named by its index, with its
-        /// paths and scope positions, its references filled in by the editor's Reset.
-        /// </summary>
-        static void AddSlot(Transform indices, int index)
-        {
-            var slot = new GameObject(index.ToString());
-            slot.transform.SetParent(indices, false);
-            slot.transform.localPosition = new Vector3(index % 2 == 0 ? 300 : -300, 250 * index - 500, 0);
-            foreach (var part in new[] { "BlueLine", "GrayLine", "OneTimeStageScopePosition", "RoundStageScopePosition" })
-                Placeholders.NewObject(part, slot.transform);
-            EngineLoop.Call(slot.AddComponent<WorldIndex>(), "Reset");
         }
 
         /// <summary>The normal mission after the last one cleared (the first one before any clear).</summary>

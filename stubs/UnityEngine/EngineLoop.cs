@@ -129,7 +129,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method (Awake, Start, Update, ...) if the component has one; a returned IEnumerator runs as a coroutine.</summary>
-        public static void Call(MonoBehaviour b, string name)
+        internal static void Call(MonoBehaviour b, string name)
         {
             var m = Find(b.GetType(), name);
             if (m == null) return;

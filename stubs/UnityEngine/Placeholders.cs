@@ -7,14 +7,14 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public static class Placeholders
+    internal static class Placeholders
     {
         /// <summary>The one length of every placeholder array or list.</summary>
-        public const int ArrayLength = 11;
+        internal const int ArrayLength = 11;
         const int MaxDepth = 8;
 
         /// <summary>A blank object standing in for a prefab or scene part: GetComponent on it adds what is asked for.</summary>
-        public static GameObject NewObject(string name, Transform parent = null)
+        internal static GameObject NewObject(string name, Transform parent = null)
         {
             var go = new GameObject(name, parent == null) { placeholder = true };
             if (parent != null) go.transform.SetParent(parent, false);
@@ -82,7 +82,7 @@ namespace UnityEngine
         }
 
         /// <summary>A blank asset (texture, sprite, material, font, clip) of the given type.</summary>
-        public static Object Blank(Type type, string name)
+        internal static Object Blank(Type type, string name)
         {
             var o = (Object)Activator.CreateInstance(type, true);
             o.name = name;

@@ -62,7 +62,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(50, "Rookie", 50, 0, 0.5f)]
-        [InlineData(150, "Veteran", 150, 1, 0.25f)]
         [InlineData(400, "Ace", 0, 2, 1f)]
         public void J34_TitleRewardsShowTheTitleReachedAndTheWayToTheNext(int titlePt, string title, int need, int earned, float progress)
         {

@@ -97,10 +97,6 @@ namespace DRADELOR {
             return Call<Quest_DailyMissionTop>("Quest/DailyMissionTop", false);
         }
 
-        public static IObservable<RequestObject<Event_Top>> Event_Top() {
-            return Call<Event_Top>("Event/Top", false);
-        }
-
         public static IObservable<RequestObject<Billing_Top1st>> Billing_Top1st() {
             return Call<Billing_Top1st>("Billing/Top1st", false);
         }
@@ -128,7 +124,7 @@ namespace DRADELOR {
                 for (int i = 0; i + 1 < fields.Length; i += 2) form.AddField((string)fields[i], ToField(fields[i + 1]));
                 return HTTPRequestUtil.Post(Environment.URL_ROOT + path, form, Timeout)
                     .SelectMany(text => ResStatusHandler.CheckResStatus(JsonMapper.ToObject<T>(text), text, checkSV)
-                        .Select(response => new RequestObject<T>(response, text)))
+                        .Select(response => new RequestObject<T>(response)))
                     .Subscribe(observer);
             }).Catch((Exception e) => HTTPRequestUtil.ShowError(e, stream));
             return stream;

@@ -2,7 +2,5 @@ namespace DRADELOR {
     /// <summary>Deck slot number as the server sends it (t_user_deck_member.deck_no).</summary>
     public enum DeckNo {
         Deck1 = 1,
-        Deck2 = 2,
-        Deck3 = 3,
     }
 }

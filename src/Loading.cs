@@ -7,7 +7,6 @@ namespace DRADELOR {
     /// </summary>
     public class Loading : MonoBehaviour {
         static Loading instance;
-        GameObject background;
         int count;
 
         public static Loading Instance {
@@ -17,18 +16,15 @@ namespace DRADELOR {
                     DontDestroyOnLoad(go);
                     instance = go.AddComponent<Loading>();
                     go.AddComponent<UILabel>().text = "Loading...";
-                    instance.background = new GameObject("Background");
-                    instance.background.transform.SetParent(go.transform, false);
                     go.SetActive(false);
                 }
                 return instance;
             }
         }
 
-        /// <summary>withBackground also darkens the screen behind the mark.</summary>
+        /// <summary>Every caller shows the mark alone (withBackground false).</summary>
         public void Show(bool withBackground) {
             count++;
-            background.SetActive(withBackground);
             gameObject.SetActive(true);
         }
 

@@ -1,13 +1,10 @@
 using System;
 
 namespace DRADELOR {
-    /// <summary>Reply status 201: the server is under maintenance; Info is the maintenance notice.</summary>
+    /// <summary>Reply status 201: the server is under maintenance; the message is the maintenance notice.</summary>
     public class MaintenanceException : Exception {
-        public readonly DTO.Maintenance.MaintenanceInfo Info;
-
         public MaintenanceException(DTO.Maintenance.MaintenanceInfo info)
             : base(info == null ? "maintenance" : info.description + (string.IsNullOrEmpty(info.start_at) ? "" : "\n" + info.start_at + " - " + info.end_at)) {
-            Info = info;
         }
     }
 }

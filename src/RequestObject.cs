@@ -1,12 +1,10 @@
 namespace DRADELOR {
-    /// <summary>A server reply that passed ResStatusHandler: the mapped DTO and the raw JSON body.</summary>
+    /// <summary>A server reply that passed ResStatusHandler: the mapped DTO.</summary>
     public class RequestObject<T> {
         public readonly T Response;
-        public readonly string Text;
 
-        public RequestObject(T response, string text) {
+        public RequestObject(T response) {
             Response = response;
-            Text = text;
         }
     }
 }

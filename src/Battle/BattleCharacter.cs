@@ -71,8 +71,6 @@ namespace DRADELOR.Battle
         /// <summary>What the label shows after HP (SP, charge, line).</summary>
         protected abstract string ExtraText();
 
-        public abstract void RequestSpecialSkill();
-
         protected abstract string GetSkillPrefabName(int skillId);
 
         public void DoApplyBuff(BattleCharacter user, CharacterParam param, BuffOperation operation, int value, int duration)

@@ -31,7 +31,7 @@ namespace DRADELOR.Battle
             return pc != null ? string.Format("  Charge {0} ({1}/{2})", pc.ChargeCount.Value, pc.ChargeTimer.Value, pc.ChargeDuration) : "";
         }
 
-        public override void RequestSpecialSkill()
+        public void RequestSpecialSkill()
         {
             onRequestSpecialAttack.OnNext(UniRx.Unit.Default);
         }

@@ -47,7 +47,7 @@ namespace DRADELOR.Battle
             return string.Format("  SP {0}  {1}", Status.SP.Value, Status.Position.Value);
         }
 
-        public override void RequestSpecialSkill()
+        public void RequestSpecialSkill()
         {
             onRequestSpecialAttack.OnNext(UniRx.Unit.Default);
         }

@@ -2,7 +2,6 @@ namespace DRADELOR.Battle
 {
     public enum BendType
     {
-        Small,
         Large,
     }
 }

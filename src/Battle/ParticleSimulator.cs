@@ -2,14 +2,14 @@ using UnityEngine;
 
 namespace DRADELOR.Battle
 {
-    /// <summary>Runs a particle system on a battle clock, so pause and slow motion reach it.</summary>
+    /// <summary>
+    /// Runs a particle system on a battle clock, so pause and slow motion reach it. The particle
+    /// stand-in draws nothing and has no clock of its own, so the clock given is not kept.
+    /// </summary>
     public class ParticleSimulator : MonoBehaviour
     {
-        public ITime Time { get; private set; }
-
         public void SetTime(ITime time)
         {
-            Time = time;
         }
     }
 }

@@ -2,7 +2,5 @@ namespace DRADELOR.Battle
 {
     public enum PullType
     {
-        Small,
-        Large,
     }
 }

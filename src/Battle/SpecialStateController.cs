@@ -71,11 +71,6 @@ namespace DRADELOR.Battle
             return States.Any(s => s.Kind == state);
         }
 
-        public override string ToString()
-        {
-            return string.Join(", ", States.Select(s => s.ToString()));
-        }
-
         public void Dispose()
         {
             states.Clear();

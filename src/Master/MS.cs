@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -16,8 +15,6 @@ namespace DRADELOR.Master {
         public static MS Get(int ms_id) {
             return MasterData.Rows<MS>().FirstOrDefault(r => r.ms_id == ms_id);
         }
-
-        public static IEnumerable<MS> All { get { return MasterData.Rows<MS>(); } }
 
         /// <summary>Bullet plus beam attack at the top rarity, grade and level.</summary>
         public int GetAllMaxAttack() {

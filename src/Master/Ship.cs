@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 
 namespace DRADELOR.Master {
@@ -11,7 +10,5 @@ namespace DRADELOR.Master {
         public static Ship Get(int ship_id) {
             return MasterData.Rows<Ship>().FirstOrDefault(r => r.ship_id == ship_id);
         }
-
-        public static IEnumerable<Ship> All { get { return MasterData.Rows<Ship>(); } }
     }
 }

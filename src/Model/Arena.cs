@@ -1,10 +1,9 @@
-using System;
 using UniRx;
 
 namespace DRADELOR.Model
 {
     /// <summary>The user's arena standing: arena points (a shop currency) and title points.</summary>
-    public class Arena : IDisposable
+    public class Arena
     {
         readonly ReactiveProperty<int> arenaPoint = new ReactiveProperty<int>();
         readonly ReactiveProperty<int> titlePoint = new ReactiveProperty<int>();
@@ -23,14 +22,6 @@ namespace DRADELOR.Model
             if (t_user_arena == null) return;
             arenaPoint.Value = t_user_arena.arena_pt;
             titlePoint.Value = t_user_arena.title_pt;
-        }
-
-        public void Dispose()
-        {
-            ArenaPoint.Dispose();
-            TitlePoint.Dispose();
-            arenaPoint.Dispose();
-            titlePoint.Dispose();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace DRADELOR.Model
     /// A pilot the user owns. Its stats are the master's level-1 stats plus 5% of them a level.
     /// A unit without a pilot of ours gets a blank one (PilotID 0, stats 0).
     /// </summary>
-    public class Pilot : IDisposable
+    public class Pilot
     {
         readonly ReactiveProperty<int> lv = new ReactiveProperty<int>();
         readonly List<PilotSkill> skills = new List<PilotSkill>();
@@ -57,12 +57,6 @@ namespace DRADELOR.Model
                 if (skill == null) skills.Add(new PilotSkill(row));
                 else skill.Update(row);
             }
-        }
-
-        public void Dispose()
-        {
-            foreach (var p in new[] { Lv, Hit, Dodge, Fight, Fire, Special }) p.Dispose();
-            lv.Dispose();
         }
     }
 }

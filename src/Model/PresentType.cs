@@ -5,7 +5,6 @@ namespace DRADELOR.Model
     /// </summary>
     public enum PresentType
     {
-        Admin = 1,
         Friend = 2,
         Reward = 3,
         Early = 4,

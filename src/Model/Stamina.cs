@@ -1,10 +1,9 @@
-using System;
 using UniRx;
 
 namespace DRADELOR.Model
 {
     /// <summary>The user's stamina as the server last reported it.</summary>
-    public class Stamina : IDisposable
+    public class Stamina
     {
         readonly ReactiveProperty<int> presentPoint = new ReactiveProperty<int>();
 
@@ -14,19 +13,11 @@ namespace DRADELOR.Model
         }
 
         public ReadOnlyReactiveProperty<int> PresentPoint { get; private set; }
-        public int MaxPoint { get; private set; }
 
         public void Update(DTO.t_user_point point)
         {
             if (point == null) return;
             presentPoint.Value = point.point;
-            MaxPoint = point.max_point;
-        }
-
-        public void Dispose()
-        {
-            PresentPoint.Dispose();
-            presentPoint.Dispose();
         }
     }
 }

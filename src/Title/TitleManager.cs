@@ -1,5 +1,4 @@
 using System;
-using DRADELOR.UI;
 using SydaBex.Line;
 using UniRx;
 using UnityEngine;

@@ -38,7 +38,7 @@ namespace DRADELOR {
         string nextScene;
 
         /// <summary>The tab the gacha scene opens on, and whether it is the secondary event's.</summary>
-        public Gacha.UIGachaType GachaType { get; private set; }
+        public Gacha.UIGachaType GachaType { get; private set; } = Gacha.UIGachaType.NONE;
         public bool IsSecondaryEvent { get; private set; }
         /// <summary>The event the event quest scene opens.</summary>
         public int EventID { get; private set; }
@@ -46,6 +46,9 @@ namespace DRADELOR {
         public int QuestID { get; private set; }
         /// <summary>The unit (MS id) the unit training scene opens.</summary>
         public int MSID { get; private set; }
+
+        /// <summary>Whether a scene change waits for the next frame.</summary>
+        public bool IsChanging { get { return nextScene != null; } }
 
         public void ChangeScene(Scene scene) {
             Scene current;

@@ -67,7 +67,10 @@ namespace DRADELOR.Battle
 
         public override void OnDataLoaded()
         {
-            API.Quest_Start(LevelManager.Instance.QuestID, 0).Subscribe(r => Begin(r.Response)).AddTo(this);
+            // A refused start ends without a value after its popup: back to the quest's scene (unless going to the title).
+            API.Quest_Start(LevelManager.Instance.QuestID, 0).Subscribe(r => Begin(r.Response), () => {
+                if (InBattleFriendUnits == null && !LevelManager.Instance.IsChanging) LevelManager.Instance.BackToPreviousSceneOrDefault(Scene.MissionMap);
+            }).AddTo(this);
         }
 
         void Begin(DTO.Quest_Start.Quest_Start start)
@@ -149,10 +152,13 @@ namespace DRADELOR.Battle
         {
             currentState.Value = result == WaveResult.MissionClear ? BattleState.Win : BattleState.Lose;
             Debug.Log("Battle: " + currentState.Value + " (" + result + ")");
+            // The result panel comes once the call ends, with or without a reply (a refused one ends after its popup).
             API.Quest_Clear(questId, result, clearSec).Subscribe(r =>
             {
                 LocalUser.Instance.Update(r.Response.t_user_status);
                 if (r.Response.user_quest.quest_id != 0) LocalUser.Instance.UserQuest.Update(new[] { r.Response.user_quest });
+            }, () =>
+            {
                 var panel = Part("Result");
                 Label("ResultLabel", panel).text = string.Format("{0}  {1}s  drops {2}",
                     result == WaveResult.MissionClear ? "Mission clear" : "Mission failed: " + result, clearSec, drops);

@@ -41,8 +41,7 @@ namespace DRADELOR.MyPage {
         public override void OnDataLoaded() {
             var main = new DelegateState(fsm, (from, via) => {
                 Section.Value = MyPage.Section.Main;
-                var user = LocalUser.Instance;
-                userLabel.text = user.Name + "  Lv " + user.Lv.Value + "  Coin " + user.Coin.Total.Value + "  Diamond " + user.Diamond.Total.Value;
+                ShowUser();
                 menu.SetActive(true);
             }, null, (to, via) => menu.SetActive(false));
             var present = presentBoxPresenter.AsState(fsm);
@@ -69,11 +68,17 @@ namespace DRADELOR.MyPage {
             fsm.StartFSM(main);
             API.Mypage_Index().Subscribe(r => {
                 LocalUser.Instance.Update(r.Response.t_user_status);
+                ShowUser();
                 PresentBoxCount.Value = r.Response.present_cnt;
                 NowLoading.Instance.Progress = 1f;
                 NowLoading.Instance.Hide();
                 NotifyOnSceneInitialized();
             }, NowLoading.Instance.Hide).AddTo(this); // a reply refused with a popup ends without a value: the loading view goes too
+        }
+
+        void ShowUser() {
+            var user = LocalUser.Instance;
+            userLabel.text = user.Name + "  Lv " + user.Lv.Value + "  Coin " + user.Coin.Total.Value + "  Diamond " + user.Diamond.Total.Value;
         }
 
         /// <summary>A menu button; a feature still locked shows why instead.</summary>

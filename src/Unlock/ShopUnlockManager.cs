@@ -12,7 +12,7 @@ namespace DRADELOR.Unlock {
             var unlock = Shop.ShopPresenter.shopType == ShopType.ARENA ? UnlockType.ARENA_TOP : UnlockType.SHOP_TOP;
             if (!unlock.IsNeedToGuide()) return;
             var popup = AlertPopup.Create().SetMessage(unlock.UnlockMessage());
-            popup.OnYes.Subscribe(_ => UIPopup.Pop()).AddTo(this);
+            Observable.Merge(popup.OnYes, popup.OnClose).Subscribe(_ => UIPopup.Pop()).AddTo(this);
             UIPopup.Push(popup);
         }
     }

@@ -58,16 +58,25 @@ namespace Game.Tests
             Assert.Contains("label=\"Mission clear", log);
             Assert.Equal(52500, LocalUser.Instance.Coin.Total.Value);
             Assert.Contains("LevelManager: to MyPage", Play.Run("click BackButton", "wait 0.5"));
+
+            // A refused start leaves after its popup, back to the quest's scene.
+            Play.Scene("MyPage", ("Quest_Start", Refused));
+            LevelManager.Instance.ChangeToBattle(10003);
+            Assert.Contains("label=\"No stamina\"", Play.Run("wait 1", "show"));
+            Assert.Contains("LevelManager: to MyPage", Play.Run("click positiveButton", "wait 0.5"));
         }
 
+        const string Refused = "{\"res_status\":1,\"sv\":1,\"err_msg\":\"No stamina\"}";
+
         [Fact]
-        public void J26_TimeRunningOutInTheSecondWaveLosesTheBattle()
+        public void J26_TimeRunningOutInTheSecondWaveLosesTheBattleAndARefusedResultStillLeadsBack()
         {
-            Battle(Start(Wave(60, Enemy(1000001, 1)), Wave(2, Enemy(1000002, 40))));
-            var log = Play.Run("wait 60", "show");
+            Battle(Start(Wave(60, Enemy(1000001, 1)), Wave(2, Enemy(1000002, 40))), ("Quest_Clear", Refused));
+            var log = Play.Run("wait 60", "click positiveButton", "show");
             Assert.Contains("Battle: wave 2/2", log);
             Assert.Contains("Battle: Lose (FailureByTimeUp)", log);
             Assert.Contains("label=\"Mission failed: FailureByTimeUp", log);
+            Assert.Contains("BackButton  label=\"Back\"  button=on", log);
         }
 
         /// <summary>The mission ship attacks after each action interval with its rotation (First [1], then Loop

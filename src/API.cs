@@ -85,6 +85,18 @@ namespace DRADELOR {
             return Call<Gacha_Execute>("Gacha/Execute", false, "gacha_id", gachaId, "draw_num", drawNum);
         }
 
+        public static IObservable<RequestObject<Arena_Index>> Arena_Index() {
+            return Call<Arena_Index>("Arena/Index", false);
+        }
+
+        public static IObservable<RequestObject<Arena_BattleStart>> Arena_BattleStart(int enemyUserId) {
+            return Call<Arena_BattleStart>("Arena/BattleStart", false, "enemy_user_id", enemyUserId);
+        }
+
+        public static IObservable<RequestObject<Arena_BattleEnd>> Arena_BattleEnd(string token, WaveResult result) {
+            return Call<Arena_BattleEnd>("Arena/BattleEnd", false, "token", token, "result", result);
+        }
+
         public static IObservable<RequestObject<DTO.Quest_Start.Quest_Start>> Quest_Start(int questId, int helperUserId) {
             return Call<DTO.Quest_Start.Quest_Start>("Quest/Start", false, "quest_id", questId, "helper_user_id", helperUserId);
         }

@@ -122,6 +122,13 @@ namespace DRADELOR {
             ChangeScene(Scene.Battle);
         }
 
+        /// <summary>An arena battle against the rival, with the token of its Arena_BattleStart.</summary>
+        public void ChangeToArenaBattle(Model.IArenaRivalInfo rival, string token) {
+            Battle.BattleManager.ArenaRival = rival;
+            Battle.BattleManager.ArenaToken = token;
+            ChangeScene(Scene.Battle);
+        }
+
         public void ChangeToPilotTraining() {
             ChangeScene(Scene.PilotTraining);
         }

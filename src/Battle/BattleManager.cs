@@ -15,6 +15,8 @@ namespace DRADELOR.Battle
     /// falls or time runs out, ChangeToNextWave, and at the end Win or Lose. Passive skills work
     /// between BeginWave and EndWave of each wave. The result goes to Quest_Clear, then the result
     /// panel's Back button returns to the scene the quest was started from.
+    /// An arena battle (ArenaRival set) has one wave, the rival's deck with its ship under the arena
+    /// ship AI, stage type Arena; its result goes to Arena_BattleEnd and Back returns to the arena.
     /// </summary>
     public class BattleManager : SceneManager
     {
@@ -32,6 +34,9 @@ namespace DRADELOR.Battle
         const float ChangeSeconds = 1.5f;
 
         public static BattleManager Instance { get; private set; }
+        /// <summary>The arena scene's rival and Arena_BattleStart token for the next battle; the rival is cleared as it begins.</summary>
+        public static IArenaRivalInfo ArenaRival;
+        public static string ArenaToken;
 
         /// <summary>Parts the scene holds; they act when the scene is initialized.</summary>
         [SerializeField] FriendIconPresenter friendIcons;
@@ -67,6 +72,7 @@ namespace DRADELOR.Battle
 
         public override void OnDataLoaded()
         {
+            if (ArenaRival != null) { BeginArena(); return; }
             API.Quest_Start(LevelManager.Instance.QuestID, 0).Subscribe(r => Begin(r.Response)).AddTo(this);
         }
 
@@ -77,6 +83,19 @@ namespace DRADELOR.Battle
             var quest = Master.Quest.Get(questId);
             StageType = quest != null ? quest.stage_type : StageType.Ground;
             waves = start.wave_list.Select(wave => new BattleWave(wave)).ToArray();
+            Begin();
+        }
+
+        void BeginArena()
+        {
+            StageType = StageType.Arena;
+            waves = new[] { new BattleWave(ArenaRival.ReadOnlyDeck) };
+            ArenaRival = null;
+            Begin();
+        }
+
+        void Begin()
+        {
             var deck = DeckNo.Deck1.GetDeck();
 
             friends = Part("Friends");
@@ -104,7 +123,7 @@ namespace DRADELOR.Battle
                 currentBattleWave.Value = wave;
                 InBattleEnemyUnits.SetStatusList(wave.Members);
                 if (wave.Ship != null)
-                    Spawn(InBattleEnemyShip, wave.Ship, ship => new AI.Ship.Mission.EnemyBattleShipAIFSM(ship), enemies);
+                    Spawn(InBattleEnemyShip, wave.Ship, ship => StageType == StageType.Arena ? new AI.Ship.Arena.EnemyBattleShipAIFSM(ship) : new AI.Ship.Mission.EnemyBattleShipAIFSM(ship), enemies);
                 wave.OnUnitItemsDrops.Merge(wave.OnShipItemDrops).Subscribe(Drop).AddTo(this);
                 PassiveSkillManager.Instance.BeginWave(wave);
                 currentState.Value = BattleState.ReadyWave;
@@ -130,7 +149,7 @@ namespace DRADELOR.Battle
                     InBattleEnemyShip.Set(null);
                 }
             }
-            Finish(result);
+            if (StageType == StageType.Arena) FinishArena(result); else Finish(result);
         }
 
         /// <summary>WaveClear when the wave's enemies are all down, a failure, or null while it goes on.</summary>
@@ -159,6 +178,22 @@ namespace DRADELOR.Battle
                 var back = Label("BackButton", panel);
                 back.text = "Back";
                 EventDelegate.Add(back.gameObject.AddComponent<UIButton>().onClick, () => LevelManager.Instance.BackToPreviousSceneOrDefault(Scene.MissionMap));
+            }).AddTo(this);
+        }
+
+        void FinishArena(WaveResult result)
+        {
+            currentState.Value = result == WaveResult.MissionClear ? BattleState.Win : BattleState.Lose;
+            Debug.Log("Battle: " + currentState.Value + " (" + result + ")");
+            API.Arena_BattleEnd(ArenaToken, result).Subscribe(r =>
+            {
+                LocalUser.Instance.UserArena.Update(r.Response.t_user_arena);
+                var panel = Part("Result");
+                Label("ResultLabel", panel).text = string.Format("{0}  arena pt +{1}  title pt +{2}  rank {3} -> {4}",
+                    currentState.Value, r.Response.arena_pt_add, r.Response.title_pt_add, r.Response.rank_old, r.Response.rank_new);
+                var back = Label("BackButton", panel);
+                back.text = "Back";
+                EventDelegate.Add(back.gameObject.AddComponent<UIButton>().onClick, () => LevelManager.Instance.BackToPreviousSceneOrDefault(Scene.Arena));
             }).AddTo(this);
         }
 

@@ -78,6 +78,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J38_AnArenaBattleAgainstARivalSendsItsResultAndBackShowsTheNewTitle()
+        {
+            MyPage();
+            var arena = Play.Run("click ArenaButton", "wait 1", "click btnYes", "wait 0.2", "show");
+            Assert.Contains("Rival#1  label=\"Rhea  Rank 95  Power 1318\"", arena);
+            Assert.Contains("Rival#2  label=\"Orin  Rank 140  Power 777\"", arena);
+            Play.Run("click Rival#1", "wait 3");
+            var battle = DRADELOR.Battle.BattleManager.Instance;
+            Assert.Equal(DRADELOR.StageType.Arena, battle.StageType);
+            Assert.IsType<DRADELOR.Battle.PCBattleShipStatus>(battle.InBattleEnemyShip.BattleShip.Value.Status);
+            Assert.Contains("ResultLabel  label=\"Win  arena pt +30  title pt +200  rank 120 -> 95\"", Play.Run("wait 90", "show"));
+            Assert.Contains("lblTitleName  label=\"Ace\"", Play.Run("click BackButton", "wait 1", "show"));
+            Assert.Contains("LevelManager: to MyPage", Play.Run("click btnYes", "click backButton", "wait 1"));
+        }
+
+        [Fact]
         public void J35_AShopBuyRecordsTheCoinsSpentTheNewBalanceAndTheItemsGot()
         {
             MyPage();

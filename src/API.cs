@@ -60,6 +60,10 @@ namespace DRADELOR {
             return Call<Item_Use>("Item/Use", false, "item_ids", itemIds, "amounts", amounts, "ms_id", msId);
         }
 
+        public static IObservable<RequestObject<MS_Unlock>> MS_Unlock(int msId) {
+            return Call<MS_Unlock>("MS/Unlock", false, "ms_id", msId);
+        }
+
         public static IObservable<RequestObject<Shop_Top>> Shop_Top(ShopType shopType) {
             return Call<Shop_Top>("Shop/Top", false, "shop_type", shopType);
         }

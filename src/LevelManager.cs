@@ -112,6 +112,13 @@ namespace DRADELOR {
             ChangeScene(Scene.UnitTraining);
         }
 
+        /// <summary>The unit effect in unlock mode for that unit; it ends in unit training on it.</summary>
+        public void ChangeToUnitUnlockEffect(int msId) {
+            GachaEffects.Unit.UnitGachaEffectSceneManager.UnlockUnit = true;
+            GachaEffects.Unit.UnitGachaEffectSceneManager.MsId = msId;
+            ChangeScene(Scene.UnitGachaEffect);
+        }
+
         public void ChangeToEventQuest(int eventId) {
             EventID = eventId;
             ChangeScene(Scene.EventQuest);

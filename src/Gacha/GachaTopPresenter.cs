@@ -47,8 +47,8 @@ namespace DRADELOR.Gacha {
             InitTab(unitTab, UIGachaType.UNIT_GACHA);
             InitTab(normalTab, UIGachaType.NORMAL_GACHA);
             InitTab(eventTab, UIGachaType.EVENT_GACHA);
-            sliderFootIndices.Init();
-            sliderFootIndices.SelectedSliderIndex.Subscribe(Select).AddTo(this);
+            // Each dot's own click: SelectedSliderIndex ignores a repeated index, which a tab change leaves behind.
+            sliderFootIndices.GetComponentsInChildren<SliderItem>(true).Select(i => i.OnClieked).Merge().Subscribe(i => Select(i.index)).AddTo(this);
             ShowTab(type == UIGachaType.NONE ? UIGachaType.UNIT_GACHA : type);
         }
 

@@ -8,18 +8,22 @@ namespace DRADELOR.UnitTraining {
     /// <summary>
     /// Unit training: the unit the scene was opened with (LevelManager.MSID, else the first owned)
     /// and the owned items. An item's button uses one of it on the unit; UseSetButton uses one of
-    /// each usable item in one request. Level and amounts shown are the ones the reply gives.
+    /// each usable item in one request. Level and amounts shown are the ones the reply gives. An owned
+    /// unit with enough blueprints (CanUnlock) gets an unlock button: MS/Unlock, then the unit effect
+    /// in unlock mode, which comes back here on that unit. The back button leads to MyPage.
     /// </summary>
     public class UnitTrainingManager : SceneManager {
         [SerializeField] UISprite unitIcon;
         [SerializeField] UILabel unitLabel;
         [SerializeField] UILabel messageLabel;
         [SerializeField] GameObject itemList;
+        [SerializeField] UIButton backButton;
 
         Model.Unit unit;
         Action refresh = () => { };
 
         public override void OnDataLoaded() {
+            backButton.OnClickAsObservable().Subscribe(_ => LevelManager.Instance.ChangeToMyPage()).AddTo(this);
             var user = LocalUser.Instance;
             unit = user.UserMSList.FirstOrDefault(u => u.ID == LevelManager.Instance.MSID) ?? user.UserMSList.FirstOrDefault();
             if (unit == null) {
@@ -35,6 +39,8 @@ namespace DRADELOR.UnitTraining {
                 refresh += () => row.text = item.Name + " x" + item.Amount + "  (use one)";
             }
             AddButton(transform, "UseSetButton", UseSet).text = "Use one of each item";
+            foreach (var locked in user.UserMSList.Where(u => u.CanUnlock()))
+                AddButton(transform, "Unlock" + locked.ID, () => Unlock(locked)).text = "Unlock " + locked.Name;
             refresh();
         }
 
@@ -50,6 +56,15 @@ namespace DRADELOR.UnitTraining {
             }
             LocalUser.Instance.UserItems.UseAsync(unit, items.Select(i => new ItemSet(i.ItemID, 1)).ToArray())
                 .Subscribe(_ => Done("Used " + string.Join(", ", items.Select(i => i.Name)))).AddTo(this);
+        }
+
+        void Unlock(Model.Unit locked) {
+            API.MS_Unlock(locked.ID).Subscribe(r => {
+                locked.Update(r.Response.t_user_ms);
+                locked.Update(r.Response.t_user_ms_skill);
+                LocalUser.Instance.UserUnlockList.Update(r.Response.t_user_unlock);
+                LevelManager.Instance.ChangeToUnitUnlockEffect(locked.ID);
+            }).AddTo(this);
         }
 
         string Refusal(Item item) {

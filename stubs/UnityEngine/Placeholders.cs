@@ -21,9 +21,10 @@ namespace UnityEngine
             return go;
         }
 
-        internal static void Fill(Component c) => FillFields(c, c.gameObject, Depth(c.transform));
+        /// <summary>How many placeholder parts are being made one inside another: the depth counts from the object being made.</summary>
+        static int making;
 
-        static int Depth(Transform t) { int d = 0; for (; t != null; t = t.parent) d++; return d; }
+        internal static void Fill(Component c) { making++; FillFields(c, c.gameObject, making); making--; }
 
         static void FillFields(object target, GameObject owner, int depth)
         {

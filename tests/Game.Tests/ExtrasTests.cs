@@ -60,6 +60,18 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void J33_AUnitWithEnoughBlueprintsIsUnlockedShownByTheUnitEffectThenTrained()
+        {
+            MyPage();
+            var shown = Play.Run("click UnitTrainingButton", "wait 1", "click Unlock1000005", "wait 8", "show");
+            Assert.Contains("unitName  label=\"Leviathan\"", shown);
+            shown = Play.Run("click nextBtn", "wait 2", "show");
+            Assert.Contains("unitLabel  label=\"Leviathan  Lv 1/70\"", shown);
+            Assert.DoesNotContain("Unlock1000005", shown);
+            Assert.Contains("LevelManager: to MyPage", Play.Run("click backButton", "wait 1"));
+        }
+
         [Theory]
         [InlineData(50, "Rookie", 50, 0, 0.5f)]
         [InlineData(400, "Ace", 0, 2, 1f)]

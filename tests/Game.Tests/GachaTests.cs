@@ -48,6 +48,8 @@ namespace Game.Tests
             Assert.Contains("priceLabel  label=\"0\"", shown);
             Assert.Contains("gachaRules  label=\"lbl_gacha_free\\nlbl_gacha_rest 7\\nlbl_gacha_freetime 12:00 〜 13:00\"", shown);
             Assert.Contains("Dot2", shown);
+            // The same dot as on the unit tab picks this tab's second gacha.
+            Assert.Contains("gachaName  label=\"Normal Gacha x11\"", Play.Run("click Dot1", "show"));
 
             shown = Play.Run("click eventTab", "show");
             Assert.Contains("gachaRules  label=\"lbl_gacha_rest 3\\nlbl_gacha_until 2020/02/01 00:00 lbl_gacha_closed\"", shown);
@@ -145,6 +147,9 @@ namespace Game.Tests
         {
             Top(Results(7));
             var shown = Play.Run("click drawButton", "wait 1", "click skipButton", "wait 2", "show");
+            Assert.DoesNotContain("Exception", shown);
+            // A star per rarity: 6 + 6 + 5 + 4 + 4 + 3 + 3.
+            Assert.Equal(31, Regex.Matches(shown, "\n +Star\\d").Count);
             var top = shown.Substring(shown.IndexOf("TopResultContainer"));
             Assert.StartsWith("TopResultContainer\n      4_line(Clone)", top);
             Assert.Contains("BottomResultContainer\n      3_line(Clone)", shown);

@@ -63,13 +63,15 @@ namespace DRADELOR {
                 LocalUser.Instance.Update(r.Response.t_user_status);
                 GuidePush.ShowGuidePush(r.Response.cleared_guidepost);
                 UIPopup.Pop();
-                ShowResult(Localization.Get("lbl_billing_purchased") + " " + coin.Title);
+                ShowResult(string.Format(Localization.Get("lbl_billing_purchased"), coin.Title));
             });
         }
 
+        /// <summary>Only enabled products within their limit (a default limit is none) are offered.</summary>
         public void OpenDiamondShop() {
             Request(API.Billing_Top1st(), r => {
-                diamonds = r.Response.item_list.Select(d => new BillingDiamond(d, StoreClient.GetProduct(d.product_id))).ToArray();
+                diamonds = r.Response.item_list.Select(d => new BillingDiamond(d, StoreClient.GetProduct(d.product_id)))
+                    .Where(d => d.Enable != 0 && (d.Limit == default(DateTime) || d.Limit > TimeEx.NowDateTime())).ToArray();
                 if (diamondShop == null) {
                     diamondShop = BillingShopPopup.Create();
                     diamondShop.OnSelected.Subscribe(i => PurchaseDiamond(diamonds[i])).AddTo(this);
@@ -89,7 +91,7 @@ namespace DRADELOR {
                 }
                 SceneManager.LoadUser().Subscribe(_ => {
                     UIPopup.Pop();
-                    ShowResult(Localization.Get("lbl_billing_purchased") + " " + diamond.Title);
+                    ShowResult(string.Format(Localization.Get("lbl_billing_purchased"), diamond.Title));
                 }).AddTo(this);
             });
         }

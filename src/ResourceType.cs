@@ -22,7 +22,7 @@ namespace DRADELOR {
             switch (type) {
                 case ResourceType.Parts:      return Master.Item.Get(id)?.name ?? "";
                 case ResourceType.Unit:       return Master.MS.Get(id)?.name ?? "";
-                case ResourceType.Blueprint:  return (Master.MS.Get(id)?.name ?? "") + Localization.Get("lbl_common_blueprint");
+                case ResourceType.Blueprint:  return string.Format(Localization.Get("lbl_common_blueprint"), Master.MS.Get(id)?.name ?? "");
                 case ResourceType.Pilot:      return Master.Pilot.Get(id)?.name ?? "";
                 case ResourceType.Coin:       return Localization.Get("lbl_common_coin");
                 case ResourceType.Diamond:    return Localization.Get("lbl_common_diamond");

@@ -17,7 +17,7 @@ namespace DRADELOR.Friend {
         protected override void OnBehaviourStateEnter(State from, ITransition via) {
             base.OnBehaviourStateEnter(from, via);
             var friend = FriendTopManager.SelectedFriend;
-            if (friend != null) messageLabel.text = Localization.Get("lbl_friend_battle_confirm") + " " + friend.Name;
+            if (friend != null) messageLabel.text = string.Format(Localization.Get("lbl_friend_battle_confirm"), friend.Name);
             if (!isFirstActivation) return;
             backButton.OnClickAsObservable().Subscribe(_ => FriendTopManager.Instance.CurrentSection.Value = Section.FriendTop).AddTo(this);
         }

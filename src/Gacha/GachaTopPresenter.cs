@@ -91,10 +91,10 @@ namespace DRADELOR.Gacha {
             priceArea.Active(current.ResourceType, current.Price);
             var rules = new[] {
                 current.IsFreePrice ? Localization.Get("lbl_gacha_free") : null,
-                current.IsRestGacha ? Localization.Get("lbl_gacha_rest") + " " + current.RestExecutionCount : null,
-                current.ToDate.HasValue ? Localization.Get("lbl_gacha_until") + " " + current.ToDate.Value.ToString("yyyy/MM/dd HH:mm")
+                current.IsRestGacha ? string.Format(Localization.Get("lbl_gacha_rest"), current.RestExecutionCount) : null,
+                current.ToDate.HasValue ? string.Format(Localization.Get("lbl_gacha_until"), current.ToDate.Value.ToString("yyyy/MM/dd HH:mm"))
                     + (current.CheckExpiration ? "" : " " + Localization.Get("lbl_gacha_closed")) : null,
-                feature != null && feature.FreeTimes.Any() ? Localization.Get("lbl_gacha_freetime") + " " + string.Join(", ", feature.FreeTimes.Select(f => f.ToFormatString())) : null,
+                feature != null && feature.FreeTimes.Any() ? string.Format(Localization.Get("lbl_gacha_freetime"), string.Join(", ", feature.FreeTimes.Select(f => f.ToFormatString()))) : null,
             };
             gachaRules.text = string.Join("\n", rules.Where(r => r != null));
         }

@@ -76,7 +76,7 @@ namespace DRADELOR.Growthy
             Send("MONEY", MoneyLog.Create(tag, reason, amount, balance));
         }
 
-        /// <summary>The units, ships and items a reply added or changed, as one user-info record (none when empty).</summary>
+        /// <summary>The units, ships, pilots, items and parts a reply added or changed, as one user-info record (none when empty).</summary>
         static void UpdatedAssets(ILoggableUpdateInfo info)
         {
             var user = LocalUser.Instance;
@@ -84,8 +84,11 @@ namespace DRADELOR.Growthy
                 .Select(ms => user.UserMSList.FirstOrDefault(u => u.ID == ms.ms_id)).Where(u => u != null).Select(u => CharInfo.Create(u))
                 .Concat((info.t_user_ship_list ?? new DTO.t_user_ship[0])
                     .Select(s => user.UserShipList.FirstOrDefault(ship => ship.ID == s.ship_id)).Where(s => s != null).Select(s => CharInfo.Create(s)))
+                .Concat((info.t_user_pilot_list ?? new DTO.t_user_pilot[0])
+                    .Select(p => user.UserPilotList.FirstOrDefault(pilot => pilot.UserPilotID == p.user_pilot_id)).Where(p => p != null).Select(p => CharInfo.Create(p, CharInfo.L_STAT.OWN)))
                 .ToArray();
-            var items = (info.t_user_item_list ?? new DTO.t_user_item[0]).Select(i => Item(i.item_id, i.amount)).ToArray();
+            var items = (info.t_user_item_list ?? new DTO.t_user_item[0]).Select(i => Item(i.item_id, i.amount))
+                .Concat((info.t_user_parts_list ?? new DTO.t_user_parts[0]).Select(p => Item(p.parts_id, p.amount))).ToArray();
             if (chars.Length > 0 || items.Length > 0) Send("USERINFO", UserInfo.Create(chars, items));
         }
 

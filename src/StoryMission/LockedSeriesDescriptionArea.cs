@@ -10,7 +10,7 @@ namespace DRADELOR.StoryMission {
         public void Show(Series series) {
             seriesNameLabel.text = series.name;
             var quest = Quest.Get(series.open_quest_id);
-            conditionLabel.text = Localization.Get("lbl_storymission_unlock_condition") + " " + (quest != null ? quest.name : "");
+            conditionLabel.text = string.Format(Localization.Get("lbl_storymission_unlock_condition"), quest != null ? quest.name : "");
         }
     }
 }

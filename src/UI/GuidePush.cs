@@ -12,7 +12,7 @@ namespace DRADELOR.UI {
             var banner = new GameObject("GuidePush");
             var camera = GameObject.Find("UI Root/Camera");
             if (camera != null) banner.transform.SetParent(camera.transform, false);
-            banner.AddComponent<UILabel>().text = Localization.Get("lbl_guidepost_clear") + " " + guidepostId;
+            banner.AddComponent<UILabel>().text = string.Format(Localization.Get("lbl_guidepost_clear"), guidepostId);
             Object.Destroy(banner, 3f);
         }
     }

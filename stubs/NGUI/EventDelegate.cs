@@ -35,10 +35,14 @@ public class EventDelegate
     }
 }
 
-/// <summary>No text table is loaded in the stand-in, so every key reads as itself, as NGUI does without one.</summary>
+/// <summary>The text table from the game's Resources (Localization: a KEY,English header, then one KEY,text row each); a key
+/// without a row reads as itself, as in NGUI.</summary>
 public static class Localization
 {
-    public static string Get(string key) => key;
+    static readonly Dictionary<string, string> table = (Resources.ReadText("Localization") ?? "").Split('\n').Skip(1)
+        .Select(row => row.TrimEnd('\r').Split(',', 2)).Where(row => row.Length == 2).ToDictionary(row => row[0], row => row[1]);
+
+    public static string Get(string key) => table.TryGetValue(key, out var text) ? text : key;
 }
 
 public static class NGUITools

@@ -107,7 +107,7 @@ namespace Game.Tests
                 Assert.True(UnlockType.BATTLE_LEADER_RENTAL.IsNeedToGuide());
                 Assert.False(UnlockType.BATTLE_LEADER_RENTAL.IsUnlocked().Value);
                 Play.Run("click MissionMapButton", "wait 1");
-                Assert.Equal("lbl_unlock2", Icon(2, 3));
+                Assert.Equal("lbl_unlock_leader_rental unlocks with a stage clear", Icon(2, 3));
             }
             finally { StandInSettings.Login = login; }
 
@@ -124,21 +124,21 @@ namespace Game.Tests
             Assert.True(UnlockType.SHOP_TOP.IsNeedToSave());
             Assert.True(UnlockType.GUIDE.IsNeedToSave());
             Assert.False(UnlockType.STORY_QUEST.IsNeedToSave());
-            Assert.Equal("lbl_unlock2", UnlockType.STORY_QUEST.UnlockMessage());
+            Assert.Equal("lbl_dailymission_storymission unlocks with a stage clear", UnlockType.STORY_QUEST.UnlockMessage());
             Assert.Equal("文言が設定されていません。", UnlockType.MS_UNLOCK.UnlockMessage());
 
             // MyPage: a locked feature tells why and stays; an open one with its guide due greets with it.
             var shown = Play.Run("click StoryButton", "wait 0.5", "show");
             Assert.DoesNotContain("to StoryMission", shown);
-            Assert.Contains("messageLabel  label=\"lbl_unlock2\"", shown);
+            Assert.Contains("messageLabel  label=\"lbl_dailymission_storymission unlocks with a stage clear\"", shown);
             Assert.DoesNotContain("AlertPopup", Play.Run("click closeButton", "show"));
             shown = Play.Run("click ShopButton", "wait 2", "show");
             Assert.Contains("LevelManager: to Shop", shown);
-            Assert.Contains("AlertPopup(Clone)\n      messageLabel  label=\"lbl_unlock2\"", shown);
+            Assert.Contains("AlertPopup(Clone)\n      messageLabel  label=\"lbl_common_shop unlocks with a stage clear\"", shown);
 
             // Stage icons: an uncleared stage that opens a feature says so; leader rental's hint is not for guests.
             Play.Scene("MissionMap");
-            Assert.Equal("lbl_unlock2", Icon(2, 2));
+            Assert.Equal("lbl_unit_kaizo unlocks with a stage clear", Icon(2, 2));
             Assert.Equal("", Icon(2, 3));
             Assert.Equal("", Icon(2, 1));
         }

@@ -93,6 +93,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J35_APilotReceivedFromThePresentBoxIsRecorded()
+        {
+            MyPage();
+            var log = Play.Run("click PresentBoxButton", "wait 1", "click PresentBoxCell(Clone)#6/btn", "wait 1");
+            var pilot = Records(log, "USERINFO").Single()["L_CHAR"].AsArray().Single(c => c["L_CAT"].GetValue<string>() == "PILOT");
+            Assert.Equal(("3", "2000003", "OWN"), (pilot["L_CUID"].GetValue<string>(), pilot["L_CID"].GetValue<string>(), pilot["L_STAT"].GetValue<string>()));
+        }
+
+        [Fact]
         public void J36_TestObjectLogsItsSpritesAtlasAndNameEachFrame()
         {
             MyPage();

@@ -19,7 +19,7 @@ namespace Game.Tests
 
             Play.Run("click battleButton", "wait 0.2");
             shown = Play.Run("show");
-            Assert.Contains("label=\"lbl_friend_battle_confirm Kai\"", shown);
+            Assert.Contains("label=\"Battle with Kai?\"", shown);
             Assert.DoesNotContain("friendTopPresenter", shown);
 
             Play.Run("click friendBattlePresenter/backButton", "wait 0.2");

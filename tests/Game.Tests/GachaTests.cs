@@ -46,11 +46,11 @@ namespace Game.Tests
             shown = Play.Run("click normalTab", "show");
             Assert.Contains("gachaName  label=\"Normal Gacha x1\"", shown);
             Assert.Contains("priceLabel  label=\"0\"", shown);
-            Assert.Contains("gachaRules  label=\"lbl_gacha_free\\nlbl_gacha_rest 7\\nlbl_gacha_freetime 12:00 〜 13:00\"", shown);
+            Assert.Contains("gachaRules  label=\"lbl_gacha_free\\n7 draws left\\nFree draws 12:00 〜 13:00\"", shown);
             Assert.Contains("Dot2", shown);
 
             shown = Play.Run("click eventTab", "show");
-            Assert.Contains("gachaRules  label=\"lbl_gacha_rest 3\\nlbl_gacha_until 2020/02/01 00:00 lbl_gacha_closed\"", shown);
+            Assert.Contains("gachaRules  label=\"3 draws left\\nUntil 2020/02/01 00:00 lbl_gacha_closed\"", shown);
             Assert.Contains("UnitName  label=\"Leviathan\"", shown);
         }
 
@@ -65,7 +65,7 @@ namespace Game.Tests
 
             shown = Play.Run("click normalTab", "click Dot2", "click drawButton", "show");
             Assert.Contains("lblTitle  label=\"Deluxe Gacha x11\"", shown);
-            Assert.Contains("lblMessage  label=\"lbl_common_insufficient\"", shown);
+            Assert.Contains("lblMessage  label=\"Not enough lbl_common_coin\"", shown);
             Assert.DoesNotContain("NotEnoughCurrencyPopup(Clone)", Play.Run("click btnNo", "show"));
 
             var load = JsonNode.Parse(File.ReadAllText(Path.Combine(GameServerStandIn.DataFolder, "User_Load.json")));
@@ -126,7 +126,7 @@ namespace Game.Tests
             Assert.Contains("unitDescription  label=\"" + descriptions[first] + "\"", shown);
 
             shown = Play.Run("click nextBtn", "wait 4", "show");
-            Assert.Matches(new Regex("nameLabel  label=\"\\w+lbl_common_blueprint\"|amountLabel  label=\"x-1\""), shown);
+            Assert.Matches(new Regex("nameLabel  label=\"\\w+ Blueprint\"|amountLabel  label=\"x-1\""), shown);
             shown = Play.Run("click skipButton", "wait 2", "show");
             Assert.Contains("LevelManager: to GachaResult", shown);
 
@@ -149,7 +149,7 @@ namespace Game.Tests
             Assert.StartsWith("TopResultContainer\n      4_line(Clone)", top);
             Assert.Contains("BottomResultContainer\n      3_line(Clone)", shown);
             // By rarity, highest first: Valkyrie and Leviathan (6), Medic (5), Bastion (4), then Lancer (3).
-            var names = Regex.Matches(shown, "itemName  label=\"(\\w+?)(lbl_common_blueprint)?\"").Select(m => m.Groups[1].Value).ToArray();
+            var names = Regex.Matches(shown, "itemName  label=\"(\\w+)( Blueprint)?\"").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "Valkyrie", "Leviathan", "Medic", "Bastion", "Bastion", "Lancer", "Lancer" }, names);
             Assert.Contains("LevelManager: to Gacha\n", Play.Run("click NextButton", "wait 2"));
 

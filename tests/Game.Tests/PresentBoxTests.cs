@@ -37,18 +37,19 @@ namespace Game.Tests
             Assert.Contains("PresentTypeLabel  label=\"lbl_friend_friendpresent\"", shown);
             Assert.Contains("PresentTypeLabel  label=\"lbl_presentbox_early\"", shown);
             Assert.Single(shown.Split('\n'), l => l.Contains("label=\"lbl_presentbox_kigenout\""));
-            Assert.Equal(7, shown.Split('\n').Count(l => l.Contains("WarningLabel  label=\"lbl_presentbox_zan\"")));
+            Assert.Equal(7, shown.Split('\n').Count(l => l.Contains("WarningLabel  label=\"") && l.EndsWith(" days left\"")));
             Assert.Contains("PageNextBtn", shown);
             Assert.DoesNotContain("PagePrevBtn", shown);
             Assert.Contains("label=\"Presents 10\"", shown);
 
             // Page 2 holds the last two; under a day left shows hours and minutes.
-            GameServerStandIn.Override("Presentbox_Index", Index(10, (109, 1, 7, 30, DateTime.Now.AddHours(5)), (110, 3, 4, 10, DateTime.Now.AddDays(3))));
+            GameServerStandIn.Override("Presentbox_Index", Index(10, (109, 1, 7, 30, DateTime.Now.AddHours(5.5)), (110, 3, 4, 10, DateTime.Now.AddDays(3.5))));
             shown = Show("click PageNextBtn", "wait 1");
             Assert.Contains("PresentBoxPageLabel  label=\"2\"", shown);
             Assert.Contains("PresentBoxCell(Clone)#2", shown);
             Assert.DoesNotContain("PresentBoxCell(Clone)#3", shown);
-            Assert.Contains("WarningLabel  label=\"lbl_mission_zan2\"", shown);
+            Assert.Contains("WarningLabel  label=\"5 h 29 min left\"", shown);
+            Assert.Contains("WarningLabel  label=\"3 days left\"", shown);
             Assert.Contains("PagePrevBtn", shown);
             Assert.DoesNotContain("PageNextBtn", shown);
 

@@ -61,7 +61,7 @@ namespace Game.Tests
             // 2 pilots owned: 199 more would pass the limit of 200.
             Open("ShopButton", ("Shop_Top", ShopTop(("\"resource_type\": 8, \"resource_id\": 2000003, \"amount\": 1,", "\"resource_type\": 8, \"resource_id\": 2000003, \"amount\": 199,"))));
             var pilots = Play.Run("click ShopItemPage(Clone)#1/ShopItem(Clone)#4/btn", "wait 0.2", "show");
-            Assert.Contains("messageLabel  label=\"lbl_junk_maxpilot\"", pilots);
+            Assert.Contains("messageLabel  label=\"You can have at most 200 pilots\"", pilots);
         }
 
         [Fact]
@@ -121,6 +121,9 @@ namespace Game.Tests
 
             var unpaid = Play.Run("click ShortDiamondPopup(Clone)/purchaseButton", "wait 0.5", "click BillingShopPopup(Clone)#2/grid/Product#2", "wait 0.5", "show");
             Assert.Contains("Store: purchase com.dradelor.pack.starter (order ORDER-0001) -> UNPAID", unpaid);
+            // The disabled product and the one past its limit are not offered.
+            Assert.DoesNotContain("600 Diamonds", unpaid);
+            Assert.DoesNotContain("New Year Pack", unpaid);
             Assert.Contains("messageLabel  label=\"lbl_billing_cancel\"", unpaid);
             Assert.Contains("diamondLabel  label=\"290\"", unpaid);
         }

@@ -89,14 +89,14 @@ namespace DRADELOR.Battle
             return !Status.IsDead.Value && Status.AbnormalState.CanCured() && Status.ApplyHeal(user, value);
         }
 
-        /// <summary>Takes a hit (a miss changes nothing); true when the hit defeated this character.</summary>
+        /// <summary>Takes a hit (a miss changes nothing); true when a shield took it, which none does: the guard
+        /// (AvoidApplyDamage) keeps a hit off before it comes here, as a miss.</summary>
         public bool RequestApplyDamage(BattleCharacter user, int damage, bool hit, bool critical, WeaponType weaponType)
         {
             if (!hit || Status.IsDead.Value) return false;
             Status.AbnormalState.OnDamaged();
-            var defeated = Status.ApplyDamage(user, damage);
-            if (defeated) Debug.Log(LogName + " was defeated by " + (user != null ? user.LogName : "?"));
-            return defeated;
+            if (Status.ApplyDamage(user, damage)) Debug.Log(LogName + " was defeated by " + (user != null ? user.LogName : "?"));
+            return false;
         }
 
         /// <summary>The special skill, or null when it cannot be used now (SP or charge, states).</summary>

@@ -54,6 +54,24 @@ namespace DRADELOR.Model
         public override EnvironmentalSuitability SuitableWater { get { return master.suitable_water; } }
         public override IEnumerable<CharacterSkill> CharacterSkillList { get { return skills; } }
 
+        /// <summary>The stats on a stage: times the suitability rate of its environment (no series bonus).</summary>
+        public override int GetEffectedMaxHp(StageEnvironmentType environment, int[] series_id) { return Effected(this, MaxHp, environment); }
+        public override int GetEffectedSpeed(StageEnvironmentType environment, int[] series_id) { return Effected(this, Speed, environment); }
+        public override int GetEffectedAttackBullet(StageEnvironmentType environment, int[] series_id) { return Effected(this, AttackBullet, environment); }
+        public override int GetEffectedAttackBeam(StageEnvironmentType environment, int[] series_id) { return Effected(this, AttackBeam, environment); }
+        public override int GetEffectedDefenseBullet(StageEnvironmentType environment, int[] series_id) { return Effected(this, DefenseBullet, environment); }
+        public override int GetEffectedDefenseBeam(StageEnvironmentType environment, int[] series_id) { return Effected(this, DefenseBeam, environment); }
+        public override int GetEffectedCritical(StageEnvironmentType environment, int[] series_id) { return Effected(this, Critical, environment); }
+        public override int GetEffectedCriticalDamage(StageEnvironmentType environment, int[] series_id) { return Effected(this, CriticalDamage, environment); }
+        public override int GetEffectedHit(StageEnvironmentType environment, int[] series_id) { return Effected(this, Hit, environment); }
+        public override int GetEffectedDodge(StageEnvironmentType environment, int[] series_id) { return Effected(this, Dodge, environment); }
+
+        /// <summary>A stat of a unit or ship times its suitability rate for the environment, rounded.</summary>
+        internal static int Effected(Character character, ReadOnlyReactiveProperty<ObscuredInt> stat, StageEnvironmentType environment)
+        {
+            return Mathf.RoundToInt((int)stat.Value * character.GetSuitableRate(environment));
+        }
+
         /// <summary>A locked unit (level 0) whose blueprints are enough to unlock it.</summary>
         public override bool CanUnlock()
         {

@@ -194,7 +194,8 @@ namespace Player
         }
 
         /// <summary>The editor's part: checks the parts of every shipped skill prefab (CheckSkillComponent) and prints
-        /// its CSV row (ExportCSV): what each of the skill's seven values does, its hit timings, knockback and effects.</summary>
+        /// its CSV row (ExportCSV) from the parts that pass: what each of the skill's seven values does, its hit timings,
+        /// knockback and effects.</summary>
         void SkillsCsv()
         {
             var dir = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "PrefabSkill");
@@ -209,7 +210,10 @@ namespace Player
                 foreach (var part in ((GameObject)Resources.Load("PrefabSkill/" + name, typeof(GameObject))).GetComponentsInChildren<Component>(true))
                 {
                     if (part.GetType().GetMethod("CheckSkillComponent", Type.EmptyTypes)?.Invoke(part, null) is string problem && problem != "")
+                    {
                         Print($"skills-csv: {name}: {problem.TrimEnd()}");
+                        continue;
+                    }
                     var export = part.GetType().GetMethod("ExportCSV", new[] { typeof(string[]).MakeByRefType() });
                     if (export == null) continue;
                     var args = new object[] { rows };

@@ -106,6 +106,7 @@ namespace Game.Tests
             var lancer = Friend("Lancer");
             var status = lancer.Status;
             var defense = (int)status.DefenseBullet.Value;
+            Assert.Equal(Mathf.RoundToInt((int)status.Status.DefenseBullet.Value * 1.1f), defense);
             lancer.DoApplyBuff(null, CharacterParam.DefenseBullet, BuffOperation.Add, 20, 0);
             lancer.DoApplyBuff(null, CharacterParam.DefenseBullet, BuffOperation.Multiply, 1500, 0);
             Assert.Equal(Mathf.RoundToInt((defense + 20) * 1.5f), (int)status.DefenseBullet.Value);
@@ -143,7 +144,7 @@ namespace Game.Tests
         }
 
         /// <summary>Damage through a skill's Action_ApplyDamage: a sure critical hit within the formula's 5%, the SP
-        /// it gives, a sure miss, and a hit kept off by AvoidApplyDamage.</summary>
+        /// it gives, a sure miss, a hit kept off by AvoidApplyDamage, and a killing blow's SP (as any hit's).</summary>
         [Fact]
         public void J30_SkillDamageHitsCriticalsMissesAndIsAvoided()
         {
@@ -172,27 +173,44 @@ namespace Game.Tests
             target.RequestAbnormalState(new AvoidApplyDamage(null, target, 1));
             Assert.Equal(0, Attack());
             Assert.True(Attack() > 0);
+
+            var sp = lancer.Status.SP.Value;
+            lancer.DoApplyBuff(null, CharacterParam.AttackBeam, BuffOperation.Multiply, 3000, 0);
+            target.Status.ApplyDamage(null, (int)target.Status.HP.Value - 1);
+            Attack();
+            Assert.True(target.Status.IsDead.Value);
+            Assert.Equal(sp + Mathf.CeilToInt(10 + damage * 3 * 1.05f / 1000f), lancer.Status.SP.Value);
         }
 
+        /// <summary>A faulty prefab (no effect) put beside the shipped ones: its fault is printed, its other parts
+        /// exported, and the export goes on.</summary>
         [Fact]
         public void J30_SkillsCsvChecksAndExportsEveryShippedSkill()
         {
             Play.Scene("Title");
-            var csv = Play.Run("skills-csv");
+            var folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "PrefabSkill");
+            var broken = System.IO.Path.Combine(folder, "Broken01.json");
+            System.IO.File.WriteAllText(broken, System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "Rush01.json")).Replace(",\"effectPrefab\":\"@PrefabBattleEffect/Hit01\"", ""));
+            string csv;
+            try { csv = Play.Run("skills-csv"); }
+            finally { System.IO.File.Delete(broken); }
             Assert.Contains("prefab,value_1,value_2,value_3,value_4,value_5,value_6,value_7,timing,knockback,effects", csv);
             Assert.Contains("Rush01,Attack (Beam/1/) ,AvoidApplyDamage (Permillage(*0.001)),AvoidApplyDamage (Times(count)),,,,,0.4s 0s ,KnockBack,Hit01/ ", csv);
             Assert.Contains("Repair01,Resistance for Stun (Permillage(*0.001)),Resistance for Stun (Time(sec)),", csv);
             Assert.Equal(14, csv.Split('\n').Count(l => l.Contains("Hit01/")));
-            Assert.DoesNotContain("skills-csv:", csv);
+            Assert.Equal(new[] { "skills-csv: Broken01: Hit, Action_PlayEffect に エフェクトプレハブ が設定されてない" },
+                csv.Split('\n').Where(l => l.StartsWith("skills-csv:")));
+            Assert.Contains("Broken01,Attack (Beam/1/) ,", csv);
         }
 
-        /// <summary>Icon taps ask for special skills unless their order is locked; swipes change the line unless
+        /// <summary>Icon taps ask for special skills unless the SP is short or their order is locked; swipes change the line unless
         /// locked; the ship's tap works once its charge (31 timer ticks) is in, once a battle.</summary>
         [Fact]
         public void J31_IconTapsAndSwipesFollowTheLocksAndTheShipCharge()
         {
             Battle();
             var lancer = Friend("Lancer");
+            Assert.DoesNotContain("Lancer: special skill not ready", Play.Run("click icons10/button", "wait 0.2"));
             lancer.Status.AddSp(100);
             BattleFunction.UseSpecialSkillOrder1.Lock();
             BattleFunction.ChangePosition.Lock();
@@ -207,7 +225,7 @@ namespace Game.Tests
                 BattleFunction.UseSpecialSkillOrder1.Unlock();
                 BattleFunction.ChangePosition.Unlock();
             }
-            Assert.Contains("Lancer uses Rush01", Play.Run("click icons10/button", "wait 0.2"));
+            Assert.Contains("Lancer uses Rush01", Play.Run("click icons10/button", "wait 1.2"));
             Assert.Matches(@"label=""Lancer  SP \d+  Backward""", Play.Run("click icons10/down", "wait 0.1", "show"));
 
             Assert.Contains("Albatross: special skill not ready", Play.Run("click shipIcon/button", "wait 0.2"));
@@ -243,7 +261,7 @@ namespace Game.Tests
             enemies[0].Status.ApplyDamage(null, 100000);
             Assert.Contains(first, enemies);
             Assert.True(first.gameObject.activeSelf);
-            Assert.Equal(1200, (int)first.Status.HP.Value);
+            Assert.Equal(1320, (int)first.Status.HP.Value);
         }
     }
 }

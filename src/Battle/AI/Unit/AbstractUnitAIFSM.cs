@@ -6,8 +6,9 @@ namespace DRADELOR.Battle.AI.Unit
 {
     /// <summary>
     /// AI of a unit. In battle it waits its action interval, then attacks with its next skill; a
-    /// requested special skill (a tap), or for enemies allowed to, a full SP bar, comes first. A
-    /// unit that cannot act waits; a defeated unit dies and stays dead.
+    /// requested special skill (a tap, taken only while the skill can be used), or for enemies
+    /// allowed to, a full SP bar, comes first. A unit that cannot act waits; a defeated unit dies
+    /// and stays dead.
     /// </summary>
     public abstract class AbstractUnitAIFSM : AIFSM
     {
@@ -19,7 +20,7 @@ namespace DRADELOR.Battle.AI.Unit
 
         protected AbstractUnitAIFSM(BattleUnit unit) : base(unit)
         {
-            unit.OnRequestSpecialAttack.Subscribe(_ => specialSkillRequested = true).AddTo(disposables);
+            unit.OnRequestSpecialAttack.Where(_ => unit.Status.CanUseSpecialSkill(false)).Subscribe(_ => specialSkillRequested = true).AddTo(disposables);
 
             idle = new DelegateState(this, (from, via) => waiting = Unit.Status.ActionInterval, () => {
                 if (BattleManager.Instance.CurrentState.Value == BattleManager.BattleState.InBattle) waiting -= Unit.Time.deltaTime;

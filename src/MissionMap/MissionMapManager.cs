@@ -14,8 +14,8 @@ namespace DRADELOR.MissionMap
     /// The mission map, on the object named MissionMapManager (the stage icons look it up by that
     /// name): each area's stage slots over its parallax background, areas stacked upward; the arrow
     /// to the latest stage; the daily missions. The latest stage, when it is a one-time stage the
-    /// player has not entered yet, plays its release effect. A pinch zooms the map; a reachable stage
-    /// starts its battle.
+    /// player has not entered yet, plays its release effect. A drag scrolls the map and a pinch zooms
+    /// it; either moves the background objects by parallax. A reachable stage starts its battle.
     /// </summary>
     public class MissionMapManager : SceneManager
     {
@@ -23,12 +23,14 @@ namespace DRADELOR.MissionMap
 
         public static int? ReleaseQuestId { get; private set; }
 
-        [SerializeField] Transform map;
+        [SerializeField] UIScrollView map;
         [SerializeField] LatestQuestArrow latestQuestArrow;
         [SerializeField] DailyObjects dailyObjects;
         [SerializeField] UIButton backButton;
 
         readonly List<WorldIndices> areas = new List<WorldIndices>();
+        /// <summary>Each area's background and where it last was in the world.</summary>
+        readonly Dictionary<ParallaxStageBackground, Vector3> backgrounds = new Dictionary<ParallaxStageBackground, Vector3>();
 
         void Awake()
         {
@@ -62,11 +64,12 @@ namespace DRADELOR.MissionMap
             var background = Instantiate(Assets.Load<ParallaxStageBackground>(Dir + "StageBackground"));
             background.gameObject.name = "Background" + areaNo;
             var planets = Enumerable.Range(1, 2).Select(_ => Instantiate(Assets.Load<ParallaxObject>(Dir + "Planet")).transform).ToArray();
-            background.Init(areaNo, map, planets, QuestNormalMapObject.GetsByAreaNo(areaNo));
+            background.Init(areaNo, map.transform, planets, QuestNormalMapObject.GetsByAreaNo(areaNo));
+            backgrounds[background] = background.transform.position;
 
             var indices = WorldQuestIndicesFactory.Instance.GenerateQuestIndicesByWorldNo();
             indices.gameObject.name = "Area" + areaNo;
-            indices.Init(areaNo, map);
+            indices.Init(areaNo, map.transform);
             indices.transform.localPosition = new Vector3(0, ParallaxStageBackground.BackgroundHeight * (areaNo - 1), 0);
             indices.SelectedIndex.Subscribe(w => LevelManager.Instance.ChangeToBattle(w.Quest.quest_id)).AddTo(this);
             areas.Add(indices);
@@ -90,9 +93,23 @@ namespace DRADELOR.MissionMap
 
         void Zoom(float delta)
         {
-            var scale = Mathf.Clamp(map.localScale.x + delta / 100f, 0.5f, 2f);
-            map.localScale = new Vector3(scale, scale, 1f);
+            var scale = Mathf.Clamp(map.transform.localScale.x + delta / 100f, 0.5f, 2f);
+            map.transform.localScale = new Vector3(scale, scale, 1f);
             Debug.Log("MissionMap: zoom " + scale.ToString("0.00"));
+        }
+
+        /// <summary>Where the map's movement (a drag, a zoom) has moved an area's background, its objects move back by a
+        /// share of it (ParallaxObject's rate), so they seem far away.</summary>
+        void LateUpdate()
+        {
+            foreach (var background in backgrounds.Keys.ToList())
+            {
+                var moved = background.transform.position - backgrounds[background];
+                if (moved == Vector3.zero) continue;
+                backgrounds[background] = background.transform.position;
+                background.animateChildrenObject(moved * -1f);
+                Debug.Log($"MissionMap: {background.gameObject.name} moved ({moved.x:0.#}, {moved.y:0.#}), its objects by parallax");
+            }
         }
     }
 }

@@ -42,7 +42,7 @@ namespace DRADELOR.MissionMap
 				worldIndex = gameObject.GetComponentsInChildren<WorldIndex>();
 			}
 
-			var tmp = worldIndex.FirstOrDefault(a => a.Quest.quest_id == _questId);
+			var tmp = worldIndex.FirstOrDefault(a => a.Quest != null && a.Quest.quest_id == _questId);
 			if (tmp != null)
 			{
 				return tmp.gameObject;

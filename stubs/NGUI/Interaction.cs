@@ -68,17 +68,33 @@ public class UIGrid : MonoBehaviour
 public class UIScrollView : MonoBehaviour
 {
     public delegate void OnDragNotification();
-    /// <summary>Raised when a drag starts (no one drags headless).</summary>
+    /// <summary>Raised when a drag starts (the Player's "drag").</summary>
     public OnDragNotification onDragStarted;
     /// <summary>Raised when the view comes to rest after being moved to a child (UICenterOnChild).</summary>
     public OnDragNotification onStoppedMoving;
 
     /// <summary>Scrolls back to the start.</summary>
     public void ResetPosition() => MoveTo(Vector2.zero);
-    internal void MoveTo(Vector2 offset) { var panel = GetComponent<UIPanel>(); if (panel != null) panel.clipOffset = offset; }
+    /// <summary>Scrolls to offset as NGUI does: the view's object moves the other way, so its content moves under the clip.</summary>
+    internal void MoveTo(Vector2 offset)
+    {
+        var panel = GetComponent<UIPanel>();
+        if (panel == null) return;
+        transform.localPosition += (Vector3)(panel.clipOffset - offset);
+        panel.clipOffset = offset;
+    }
+
+    /// <summary>The Player's "drag": a finger drags the content by delta pixels. Drag start, the movement, then drag end,
+    /// where a UICenterOnChild on the view centres the child nearest to the view's centre.</summary>
+    public void Drag(Vector2 delta)
+    {
+        onDragStarted?.Invoke();
+        MoveTo(GetComponent<UIPanel>().clipOffset - delta);
+        foreach (var center in GetComponentsInChildren<UICenterOnChild>()) center.Recenter();
+    }
 }
 
-/// <summary>Keeps one of its children in the middle of the view: the one CenterOn names, or the nearest after a reposition.</summary>
+/// <summary>Keeps one of its children in the middle of the view: the one CenterOn names, or the nearest after a reposition or a drag.</summary>
 public class UICenterOnChild : MonoBehaviour
 {
     public delegate void OnCenterCallback(GameObject centeredObject);
@@ -99,6 +115,8 @@ public class UICenterOnChild : MonoBehaviour
     /// <summary>Centres on the active child nearest to the view's centre.</summary>
     internal void Recenter()
     {
+        var view = GetComponentInParent<UIScrollView>();
+        if (view != null) point = view.GetComponent<UIPanel>().clipOffset;
         var nearest = UIGrid.Items(transform).Where(t => t.gameObject.activeSelf)
             .OrderBy(t => ((Vector2)t.localPosition - point).magnitude).FirstOrDefault();
         if (nearest != null) CenterOn(nearest);

@@ -14,7 +14,7 @@ namespace Player
 {
     public class Host
     {
-        const string Commands = "show, click <path>, wait <s>, scene <Name>, pinch in|out, add <path> <Component>, skills-csv, quit";
+        const string Commands = "show, click <path>, wait <s>, scene <Name>, pinch in|out, drag <path> <dx> <dy>, add <path> <Component>, skills-csv, quit";
         static Assembly game;
         readonly Action<string> echo;
         readonly StringBuilder output = new StringBuilder();
@@ -53,6 +53,7 @@ namespace Player
                     if (arg == "in" || arg == "out") Print(EasyTouch.Pinch(arg == "out") ? "pinch " + arg : "pinch: nothing listens to it (or EasyTouch is off)");
                     else Print("pinch: say in or out");
                     break;
+                case "drag": Drag(arg); break;
                 case "add": Add(arg); break;
                 case "skills-csv": SkillsCsv(); break;
                 case "quit": Quit = true; break;
@@ -174,6 +175,22 @@ namespace Player
             Print("click " + path);
             foreach (var b in buttons.Where(b => b.isEnabled)) EventDelegate.Execute(b.onClick);
             if (listener?.GetType().GetField("onClick")?.GetValue(listener) is Delegate d) d.DynamicInvoke(go);
+        }
+
+        /// <summary>Drags the UIScrollView at or above the path by dx, dy pixels, as a finger does.</summary>
+        void Drag(string arg)
+        {
+            var words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length < 3 || !float.TryParse(words[^2], NumberStyles.Float, CultureInfo.InvariantCulture, out var dx)
+                || !float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out var dy))
+            { Print("drag: say drag <path> <dx> <dy>, e.g. drag scrollView -600 0"); return; }
+            var path = string.Join(" ", words[..^2]);
+            var go = Find(path, "drag");
+            if (go == null) return;
+            var view = go.GetComponentInParent<UIScrollView>();
+            if (view == null) { Print($"drag: no UIScrollView at or above '{path}'"); return; }
+            Print($"drag {path} {dx} {dy}");
+            view.Drag(new Vector2(dx, dy));
         }
 
         void Add(string arg)

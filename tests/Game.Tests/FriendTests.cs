@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using DRADELOR.Friend;
@@ -61,9 +62,14 @@ namespace Game.Tests
                 Assert.Contains("label=\"Aoi\"", shown);
                 Assert.Matches("1: Coin x500\"\\s+reachedSprite  sprite=reward_reached", shown);
                 Assert.Matches("3: Diamond x20\"\\s+reachedSprite  sprite=reward_locked", shown);
-                // 33 friends are two pages of 30: the last page is loaded too.
+                // 33 friends are two pages of 30: the second page is asked for when the list is dragged to its end.
                 var popup = UnityEngine.Object.FindObjectOfType<FriendInvitation>();
-                Assert.Equal(2, typeof(FriendInvitation).GetField("loadedPageNum", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup));
+                var loadedPageNum = typeof(FriendInvitation).GetField("loadedPageNum", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.Equal(1, loadedPageNum.GetValue(popup));
+                GameServerStandIn.Override("Friend_GetInviteeFriendList", InviteeList(5, 0, 31, 3));
+                shown = Play.Run("drag FriendInvitation(Clone)/scrollView -6000 0", "wait 1", "show");
+                Assert.Equal(2, loadedPageNum.GetValue(popup));
+                Assert.Contains("label=\"Friend 33\"", shown);
 
                 shown = Play.Run("click friendIconPrefab(Clone)#1/inviteButton", "show");
                 Assert.Contains("InviteConfirmPopup(Clone)", shown);
@@ -117,9 +123,11 @@ namespace Game.Tests
             finally { StandInSettings.Login = login; }
         }
 
-        static string InviteeList(int rest, int aoiInvited) =>
+        /// <summary>A page of Aoi, Ren and Friend first .. first + count - 1 (a full page of 30 by default) of 33 friends.</summary>
+        static string InviteeList(int rest, int aoiInvited, int first = 3, int count = 28) =>
             "{\"res_status\":0,\"sv\":1,\"friend_list\":[{\"friend_id\":\"U1001\",\"name\":\"Aoi\",\"is_invited\":" + aoiInvited +
-            "},{\"friend_id\":\"U1002\",\"name\":\"Ren\",\"is_invited\":1}],\"total_friend\":33,\"rest_invitation_count\":" + rest +
+            "},{\"friend_id\":\"U1002\",\"name\":\"Ren\",\"is_invited\":1}" +
+            string.Concat(Enumerable.Range(first, count).Select(i => $",{{\"friend_id\":\"U{1000 + i}\",\"name\":\"Friend {i}\"}}")) + "],\"total_friend\":33,\"rest_invitation_count\":" + rest +
             ",\"coin_amount\":500,\"total_invitation\":2,\"reward_id\":1}";
 
         static int Presents(string shown) => int.Parse(Regex.Match(shown, "label=\"Presents (\\d+)\"").Groups[1].Value);

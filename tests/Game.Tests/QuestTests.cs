@@ -1,5 +1,10 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using DRADELOR;
 using DRADELOR.MissionMap;
+using Server;
 using UnityEngine;
 using Xunit;
 
@@ -32,9 +37,30 @@ namespace Game.Tests
 
             shown = Play.Run("wait 4", "show");
             Assert.DoesNotContain("\nTouchGuard", shown);
-            Assert.Contains("zoom 1.20", Play.Run("pinch out"));
+            // The zoom and a drag of the map move the background objects by parallax.
+            shown = Play.Run("pinch out", "wait 0.1", "drag map 0 -300", "wait 0.1");
+            Assert.Contains("zoom 1.20", shown);
+            Assert.Contains("Background2 moved (0, 204.8), its objects by parallax", shown);
+            Assert.Contains("Background1 moved (0, -300), its objects by parallax", shown);
             Assert.Contains("LevelManager: to Battle", Play.Run("click Area1/3", "wait 0.2"));
             Assert.Equal(10003, LevelManager.Instance.QuestID);
+        }
+
+        [Fact]
+        public void J21_AnAreaWithFewerStagesThanSlotsBeforeTheLatestStageLeavesTheMapWhole()
+        {
+            // Fortress moved to area 2: area 1 has two stages for its three slots, and the latest stage is in area 2.
+            var file = System.IO.Path.Combine(GameServerStandIn.CdnFolder, "Assets", "master.json");
+            static string Md5(byte[] bytes) => Convert.ToHexStringLower(MD5.HashData(bytes));
+            var master = File.ReadAllText(file).Replace("\"Fortress\",\"quest_mode\":0,\"area_no\":1", "\"Fortress\",\"quest_mode\":0,\"area_no\":2");
+            var index = File.ReadAllText(System.IO.Path.Combine(GameServerStandIn.CdnFolder, "meta", "info.txt")).Replace(Md5(File.ReadAllBytes(file)), Md5(Encoding.UTF8.GetBytes(master)));
+            Play.Scene("Title", ("Assets/master.json", master), ("meta/info.txt", index));
+            var shown = Play.Run("wait 3", "click MissionMapButton", "wait 5", "show");
+            Assert.False(Shown("Area1/3/OneTimeStageScopePosition/StageObjectIcon(Clone)"));
+            Assert.True(Shown("Area2/1/OneTimeStageScopePosition/StageObjectIcon(Clone)/StageIconMini(Clone)/NewIcon"));
+            Assert.Contains("lblOpenCount  label=\"1/2\"", shown);
+            Assert.Contains("zoom 1.20", Play.Run("pinch out"));
+            Assert.Contains("LevelManager: to MyPage", Play.Run("click backButton", "wait 0.5"));
         }
 
         [Fact]
@@ -58,6 +84,20 @@ namespace Game.Tests
 
             Assert.Contains("LevelManager: to Battle", Play.Run("click positiveButton", "click StageScene(Clone)#2", "wait 0.2"));
             Assert.Equal(20102, LevelManager.Instance.QuestID);
+        }
+
+        [Fact]
+        public void J23_ADragAndTheArrowsCentreEachWorldWhoseCardsThenOpen()
+        {
+            // Fortress cleared opens the second world.
+            var load = File.ReadAllText(System.IO.Path.Combine(GameServerStandIn.DataFolder, "User_Load.json"))
+                .Replace("\"t_user_quest\": [", "\"t_user_quest\": [{\"quest_id\": 10003, \"quest_mode\": 0, \"clear_flag\": 1, \"score\": 1},");
+            Play.Scene("Title", ("User_Load", load));
+            var shown = Play.Run("wait 3", "click StoryButton", "wait 0.5", "drag worlds -250 0", "wait 0.2", "click worlds/BaseWorldBtn(Clone)#2/btn", "wait 0.2", "show");
+            Assert.Contains("scene  texture=2_1\n", shown);
+
+            shown = Play.Run("click leftArrow", "wait 0.2", "click worlds/BaseWorldBtn(Clone)#1/btn", "wait 0.2", "show");
+            Assert.Contains("scene  texture=1_2\n", shown);
         }
 
         [Fact]

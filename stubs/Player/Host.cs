@@ -84,7 +84,7 @@ namespace Player
         }
 
         /// <summary>Runs s seconds of game time, then frames until no server reply is pending. While a reply is
-        /// out, each frame also waits a few real milliseconds, so replies land within the game time asked for.</summary>
+        /// out, each frame first waits (up to a real second) for it, so replies land at the next frame whatever the machine's speed.</summary>
         void Wait(float seconds)
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
@@ -98,7 +98,7 @@ namespace Player
 
         static void Frame()
         {
-            if (EngineLoop.Pending > 0) Thread.Sleep(5);
+            if (EngineLoop.Pending > 0) SpinWait.SpinUntil(() => EngineLoop.Posted, 1000);
             EngineLoop.RunFrame();
         }
 

@@ -22,6 +22,8 @@ namespace UnityEngine
         /// <summary>Runs the action on the main thread at the next frame, and ends one pending piece of work.</summary>
         public static void PostCompleted(Action action) { mainThread.Enqueue(() => { System.Threading.Interlocked.Decrement(ref pending); action(); }); }
         public static void Post(Action action) => mainThread.Enqueue(action);
+        /// <summary>Whether work waits for the next frame on the main-thread queue.</summary>
+        public static bool Posted => !mainThread.IsEmpty;
         public static event Action BeforeUpdate;
 
         public static IReadOnlyList<GameObject> Roots => roots;

@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>How many placeholder parts are being made one inside another: the depth counts from the object being made.</summary>
         static int making;
 
-        internal static void Fill(Component c) { making++; FillFields(c, c.gameObject, making); making--; }
+        internal static void Fill(Component c) { making++; try { FillFields(c, c.gameObject, making); } finally { making--; } }
 
         static void FillFields(object target, GameObject owner, int depth)
         {

@@ -152,6 +152,8 @@ namespace DRADELOR.Battle
                     InBattleEnemyShip.Set(null);
                 }
             }
+            currentState.Value = result == WaveResult.MissionClear ? BattleState.Win : BattleState.Lose;
+            Debug.Log("Battle: " + currentState.Value + " (" + result + ")");
             if (StageType == StageType.Arena) FinishArena(result); else Finish(result);
         }
 
@@ -169,8 +171,6 @@ namespace DRADELOR.Battle
 
         void Finish(WaveResult result)
         {
-            currentState.Value = result == WaveResult.MissionClear ? BattleState.Win : BattleState.Lose;
-            Debug.Log("Battle: " + currentState.Value + " (" + result + ")");
             // The result panel comes once the call ends, with or without a reply (a refused one ends after its popup).
             API.Quest_Clear(questId, result, clearSec).Subscribe(r =>
             {
@@ -181,16 +181,12 @@ namespace DRADELOR.Battle
                 var panel = Part("Result");
                 Label("ResultLabel", panel).text = string.Format("{0}  {1}s  drops {2}",
                     result == WaveResult.MissionClear ? "Mission clear" : "Mission failed: " + result, clearSec, drops);
-                var back = Label("BackButton", panel);
-                back.text = "Back";
-                EventDelegate.Add(back.gameObject.AddComponent<UIButton>().onClick, () => LevelManager.Instance.BackToPreviousSceneOrDefault(Scene.MissionMap));
+                Back(panel, Scene.MissionMap);
             }).AddTo(this);
         }
 
         void FinishArena(WaveResult result)
         {
-            currentState.Value = result == WaveResult.MissionClear ? BattleState.Win : BattleState.Lose;
-            Debug.Log("Battle: " + currentState.Value + " (" + result + ")");
             var panel = Part("Result");
             // Back comes once the call ends, with or without a reply (a refused one ends after its popup).
             API.Arena_BattleEnd(ArenaToken, result).Subscribe(r =>
@@ -200,10 +196,16 @@ namespace DRADELOR.Battle
                     currentState.Value, r.Response.arena_pt_add, r.Response.title_pt_add, r.Response.rank_old, r.Response.rank_new);
             }, () =>
             {
-                var back = Label("BackButton", panel);
-                back.text = "Back";
-                EventDelegate.Add(back.gameObject.AddComponent<UIButton>().onClick, () => LevelManager.Instance.BackToPreviousSceneOrDefault(Scene.Arena));
+                Back(panel, Scene.Arena);
             }).AddTo(this);
+        }
+
+        /// <summary>The result panel's Back, to the scene the battle came from (else the given one).</summary>
+        void Back(Transform panel, Scene scene)
+        {
+            var back = Label("BackButton", panel);
+            back.text = "Back";
+            EventDelegate.Add(back.gameObject.AddComponent<UIButton>().onClick, () => LevelManager.Instance.BackToPreviousSceneOrDefault(scene));
         }
 
         void LateUpdate()

@@ -99,7 +99,7 @@ namespace DRADELOR.MissionMap
         }
 
         /// <summary>Where the map's movement (a drag, a zoom) has moved an area's background, its objects move back by a
-        /// share of it (ParallaxObject's rate), so they seem far away.</summary>
+        /// share of it (ParallaxObject's rate, handed over in the background's own units, so at any zoom), so they seem far away.</summary>
         void LateUpdate()
         {
             foreach (var background in backgrounds.Keys.ToList())
@@ -107,7 +107,8 @@ namespace DRADELOR.MissionMap
                 var moved = background.transform.position - backgrounds[background];
                 if (moved == Vector3.zero) continue;
                 backgrounds[background] = background.transform.position;
-                background.animateChildrenObject(moved * -1f);
+                var scale = background.transform.lossyScale;
+                background.animateChildrenObject(new Vector2(-moved.x / scale.x, -moved.y / scale.y));
                 Debug.Log($"MissionMap: {background.gameObject.name} moved ({moved.x:0.#}, {moved.y:0.#}), its objects by parallax");
             }
         }

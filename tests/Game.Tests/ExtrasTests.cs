@@ -94,12 +94,15 @@ namespace Game.Tests
         {
             MyPage();
             var arena = Play.Run("click ArenaButton", "wait 1", "click btnYes", "wait 0.2", "show");
-            Assert.Contains("Rival#1  label=\"Rhea  Rank 95  Power 1318\"", arena);
+            Assert.Contains("Rival#1  label=\"Rhea  Rank 95  Power 1478\"", arena);
             Assert.Contains("Rival#2  label=\"Orin  Rank 140  Power 777\"", arena);
             Play.Run("click Rival#1", "wait 3");
             var battle = DRADELOR.Battle.BattleManager.Instance;
             Assert.Equal(DRADELOR.StageType.Arena, battle.StageType);
             Assert.IsType<DRADELOR.Battle.PCBattleShipStatus>(battle.InBattleEnemyShip.BattleShip.Value.Status);
+            // Her Lancer is flown by her pilot, with its skill.
+            var pilot = battle.InBattleEnemyUnits.Select(u => u.Status.Status.Pilot.Value).Single(p => p.PilotID != 0);
+            Assert.Equal((2000002, 6, 2), (pilot.PilotID, pilot.Lv.Value, pilot.SkillList.Single().SkillRank.Value));
             Assert.Contains("ResultLabel  label=\"Win  arena pt +30  title pt +200  rank 120 -> 95\"", Play.Run("wait 90", "show"));
             Assert.Contains("lblTitleName  label=\"Ace\"", Play.Run("click BackButton", "wait 1", "show"));
             Assert.Contains("LevelManager: to MyPage", Play.Run("click btnYes", "click backButton", "wait 1"));

@@ -37,10 +37,15 @@ namespace Game.Tests
 
             shown = Play.Run("wait 4", "show");
             Assert.DoesNotContain("\nTouchGuard", shown);
-            // The zoom and a drag of the map move the background objects by parallax.
-            shown = Play.Run("pinch out", "wait 0.1", "drag map 0 -300", "wait 0.1");
+            // The zoom and a drag of the map move the background objects by parallax: after the zoom, back by half the drag.
+            shown = Play.Run("pinch out", "wait 0.1");
             Assert.Contains("zoom 1.20", shown);
             Assert.Contains("Background2 moved (0, 204.8), its objects by parallax", shown);
+            var planets = UnityEngine.Object.FindObjectsOfType<ParallaxObject>();
+            var before = Array.ConvertAll(planets, p => p.transform.position.y);
+            shown = Play.Run("drag map 0 -300", "wait 0.1");
+            Assert.NotEmpty(planets);
+            Assert.All(planets, p => Assert.Equal(-150f, p.transform.position.y - before[Array.IndexOf(planets, p)], 2));
             Assert.Contains("Background1 moved (0, -300), its objects by parallax", shown);
             Assert.Contains("LevelManager: to Battle", Play.Run("click Area1/3", "wait 0.2"));
             Assert.Equal(10003, LevelManager.Instance.QuestID);

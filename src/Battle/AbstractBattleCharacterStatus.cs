@@ -241,11 +241,16 @@ namespace DRADELOR.Battle
 				hp.Value = MaxHp.Value;
 			}
 
-			// The buff removes itself from its list when its Begin stream emits. The subscription
-			// lives in disposables, so it ends on Dispose.
+			// The buff removes itself from its list when its Begin stream emits; a MaxHP buff's end
+			// keeps current HP within the new maximum. The subscription lives in disposables, so it
+			// ends on Dispose.
 			buff.Begin().Subscribe(_ =>
 			{
 				buffs[buff.param].Remove(buff);
+				if (buff.param == CharacterParam.MaxHP)
+				{
+					hp.Value = Mathf.Min((int)HP.Value, (int)MaxHp.Value);
+				}
 			}).AddTo(disposables);
 		}
 

@@ -111,12 +111,15 @@ public class BattleEffect : MonoBehaviour, IBattleEffect {
       yield return null;
       elapsed += time.deltaTime;
       if (token.IsCancellationRequested) {
-        // The GameObject may already be gone when cancellation comes from OnDestroy, so SetActive
-        // is skipped then.
-        if (!destroyed) {
-          gameObject.SetActive(false);
+        // Only Stop leaves playDisposable null: a run cancelled by a new Play leaves the new run
+        // shown and playing. The GameObject may already be gone when OnDestroy follows a Stop, so
+        // SetActive is skipped then.
+        if (playDisposable == null) {
+          if (!destroyed) {
+            gameObject.SetActive(false);
+          }
+          playing = false;
         }
-        playing = false;
         yield break;
       }
     }

@@ -84,9 +84,8 @@ namespace DRADELOR.Battle
             })
             .AddTo(this);
 
-            // Null ships are filtered out. Each non-null ship adds a new click subscription
-            // without disposing the previous one, so earlier ships stay wired to the click until
-            // this component is destroyed.
+            // Null ships are filtered out. Each non-null ship adds a click subscription that ends
+            // when the ship changes, so only the current ship is wired to the click.
             BattleManager.Instance.InBattleFriendShip.BattleShip
                 .Where(ship => ship != null)
                 .Subscribe(ship =>
@@ -97,6 +96,7 @@ namespace DRADELOR.Battle
                         .Where(_ => BattleManager.Instance.CurrentState.Value == BattleManager.BattleState.InBattle)
                         .Where(_ => !BattleFunction.UseShipSpecialSkill.IsLocked().Value)
                         .Where(_ => !TimeManager.Instance.Paused.Value)
+                        .TakeUntil(BattleManager.Instance.InBattleFriendShip.BattleShip.Where(other => other != ship))
                         .Subscribe(_ => ship.RequestSpecialSkill())
                         .AddTo(this);
                 })

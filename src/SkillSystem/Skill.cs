@@ -87,7 +87,7 @@ namespace DRADELOR.SkillSystem {
         return;
       }
       // Only the first group's first AND condition is checked. Other groups may still be empty or
-      // hold null entries.
+      // hold null entries; the end stream leaves those out.
       if (ORConditions.Length == 0 || ORConditions [0].ANDConditions == null || ORConditions [0].ANDConditions.Length == 0 || ORConditions [0].ANDConditions [0] == null) {
         throw new Exception (gameObject.name + " Endが設定されていません");
       }
@@ -133,9 +133,8 @@ namespace DRADELOR.SkillSystem {
         particleSimulator.SetTime (Time);
       }
       var sortingOrderControllers = GetComponentsInChildren<SortingOrderController>(true);
-      // This subscription has no TakeUntil, so it lives until the object is destroyed and piles up
-      // across replays.
-      Time.sortingLayer.Subscribe (layer => {
+      // Like the speed updates, this subscription ends with the run, so replays do not pile it up.
+      Time.sortingLayer.TakeUntil(onSkillEnd).Subscribe (layer => {
         for (int i = 0; i < sortingOrderControllers.Length; i++) {
           sortingOrderControllers[i].SortingLayerName = layer;
         }
@@ -158,10 +157,11 @@ namespace DRADELOR.SkillSystem {
       }).AddTo (this);
 
       // The skill ends when any OR group has every one of its AND conditions fire (Zip waits for
-      // all), or when ForceStop is called. Take(1) makes the end sequence run once per Play.
+      // all), or when ForceStop is called. Groups without an array and unset entries are left out.
+      // Take(1) makes the end sequence run once per Play.
       Observable.Merge (
         Observable.Merge (
-          ORConditions.Select (ends => Observable.Zip (ends.ANDConditions.Select (end => end.OnEnd)).AsUnitObservable ())
+          ORConditions.Where (ends => ends.ANDConditions != null).Select (ends => Observable.Zip (ends.ANDConditions.Where (end => end != null).Select (end => end.OnEnd)).AsUnitObservable ())
         ),
         forceStop.Where(a => a).AsUnitObservable()
       ).Take (1).Subscribe (_ => {
@@ -178,10 +178,10 @@ namespace DRADELOR.SkillSystem {
           components [i].OnSkillEnd ();
         }
         isPlaying = false;
-        // isPlaying is cleared before subscribers are notified, so they can call Play again from
-        // the handler.
-        onSkillEnd.OnNext (UniRx.Unit.Default);
         isControllingUnit.Value = false;
+        // isPlaying and isControllingUnit are cleared before subscribers are notified, so they can
+        // call Play again from the handler.
+        onSkillEnd.OnNext (UniRx.Unit.Default);
       }).AddTo (this);
     }
 

@@ -98,6 +98,7 @@ namespace UniRx
 
         // Time operators, on the game clock
         public static IObservable<T> Delay<T>(this IObservable<T> source, TimeSpan dueTime) => Rx.Delay(source, dueTime, Clock);
+        public static IObservable<T> Delay<T>(this IObservable<T> source, TimeSpan dueTime, IScheduler scheduler) => Rx.Delay(source, dueTime, (System.Reactive.Concurrency.IScheduler)scheduler);
 
         /// <summary>Passes a value on, then ignores values until dueTime of game time has gone by.</summary>
         public static IObservable<T> ThrottleFirst<T>(this IObservable<T> source, TimeSpan dueTime) => Rx.Create<T>(observer =>

@@ -138,6 +138,7 @@ namespace Game.Tests
             Assert.Matches(@"label=""Lancer  HP \d+/\d+  SP \d+  Forward  \[MaxHP up, DefenseBullet up, AbnormalStateResistanceForStun \ds, NoSkill \ds\]""", shown);
             status.ResetBuff();
             Assert.Equal(defense, (int)status.DefenseBullet.Value);
+            Assert.Equal((int)status.MaxHp.Value, (int)status.HP.Value);
         }
 
         [Fact]
@@ -242,6 +243,23 @@ namespace Game.Tests
             Assert.Contains("Albatross uses ShipMissile01", Play.Run("click shipIcon/button", "wait 0.2"));
             Assert.Contains("Albatross: special skill not ready", Play.Run("wait 5", "click shipIcon/button", "wait 0.2"));
             Assert.Contains("label=\"Charge 0  (0/30)\"", Play.Run("show"));
+        }
+
+        /// <summary>An effect played again while it plays stays on for the new run, and Stop ends it.</summary>
+        [Fact]
+        public void J31_AnEffectPlayedAgainWhileItPlaysStaysOnUntilStopped()
+        {
+            Battle();
+            var effect = (BattleEffect)EffectManager.Instance.GetEffectInstance("PrefabBattleEffect/Hit01", true);
+            EffectManager.Instance.PlayEffect(effect);
+            Play.Run("wait 0.05");
+            effect.Play(DefaultTime.Instance);
+            Play.Run("wait 0.05");
+            Assert.True(effect.gameObject.activeSelf);
+            var finished = false;
+            effect.OnFinished.Subscribe(_ => finished = true);
+            effect.Stop();
+            Assert.True(finished);
         }
 
         /// <summary>At most five units are on the field; a defeated one leaves (dead, then removed events), the next

@@ -397,7 +397,7 @@ namespace DRADELOR {
             { "zh_TW", new LocalNotificationMessage() {
                 message = Localization.Get("lbl_log coll_arp") ,title = "LSDG" ,badge = "0", soundFileName = null
             } },
-            { "zh_TH", new LocalNotificationMessage() {
+            { "th_TH", new LocalNotificationMessage() {
                 message = Localization.Get("lbl_log coll_arp") ,title = "LSDG" ,badge = "0", soundFileName = null
             } }
         };
@@ -415,7 +415,7 @@ namespace DRADELOR {
             { "zh_TW", new LocalNotificationMessage() {
                 message = Localization.Get("lbl_log coll_shr") ,title = "LSDG" ,badge = "0", soundFileName = null
             } },
-            { "zh_TH", new LocalNotificationMessage() {
+            { "th_TH", new LocalNotificationMessage() {
                 message = Localization.Get("lbl_log coll_shr") ,title = "LSDG" ,badge = "0", soundFileName = null
             } }
         };

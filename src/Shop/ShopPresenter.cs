@@ -181,9 +181,10 @@ namespace DRADELOR.Shop {
 						// 選択決定ポップアップ確定ボタンを押したときの処理
 						exPointChangeConfirmPopup.OnActiveClicked.Do(_ =>
 						{
-							// The loading indicator is shown before the exchange request starts.
+							// The loading indicator is shown before the exchange request starts; Finally
+							// hides it whether the request succeeds or fails.
 							Loading.Instance.Show(false);
-						}).SelectMany(_ => API.Shop_Exchange(exPointChangeConfirmPopup.GetSelectedMsList(), exPointChangeConfirmPopup.GetSelectedShipList()))
+						}).SelectMany(_ => API.Shop_Exchange(exPointChangeConfirmPopup.GetSelectedMsList(), exPointChangeConfirmPopup.GetSelectedShipList()).Finally(() => Loading.Instance.Hide()))
 						.Subscribe(r =>
 						{
 							// 交換終了
@@ -199,8 +200,6 @@ namespace DRADELOR.Shop {
 
 							// グロースイベント
 							DRADELOR.Growthy.Event.MS_PointExchange(exPointChangeConfirmPopup.SelectMSList, exPointChangeConfirmPopup.SelectShipList);
-
-							Loading.Instance.Hide();
 
 							// Closes both exchange popups at once.
 							DRADELOR.UI.UIPopup.PopAll();

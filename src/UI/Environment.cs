@@ -378,11 +378,12 @@ namespace DRADELOR.UI
             if (this.texture != null)
             {
                 this.IconId
-                .SelectMany(id =>
+                .Select(id =>
                      id == 0
                         ? Observable.Empty<Texture>()
                         : Assets.LoadFromAssetBundleAsync<Texture>(Path.ToSkillIconTexture(id), this)
                 )
+                .Switch()
                 .Subscribe(itemTexture => this.texture.mainTexture = itemTexture)
                 .AddTo(this.compositDisposable);
 

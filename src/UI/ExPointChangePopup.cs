@@ -46,12 +46,11 @@ namespace DRADELOR.UI{
          this.ObserveEveryValueChanged(p => p.icons.Sum(i => i.TotalPrice.Value))
             .Subscribe(_ => {
                var total = icons.Sum(i => i.TotalPrice.Value);
-               // The status objects are swapped here relative to their names: when total > 0,
-               // selectPlanStatus is hidden and notSelectPlanStatus is shown, the same pattern
-               // UpdateIcons uses.
+               // When total > 0, selectPlanStatus is shown and notSelectPlanStatus is hidden,
+               // the same pattern UpdateIcons uses.
                var isSelected = total > 0;
-               this.selectPlanStatus.SetActive(!isSelected);
-               this.notSelectPlanStatus.SetActive(isSelected);
+               this.selectPlanStatus.SetActive(isSelected);
+               this.notSelectPlanStatus.SetActive(!isSelected);
                this.active.isEnabled = isSelected;
                this.active.enabled = isSelected;
                this.totalPoint.text = total.ToString();
@@ -104,6 +103,7 @@ namespace DRADELOR.UI{
                partsPlanIconSellPrefab.Render(localCharacter as DRADELOR.Model.Unit);
             }
          }
+         this.cantChange.gameObject.SetActive((icons.Count <= 0));
       }
 
       public static ExPointChangePopup Create() {
@@ -168,8 +168,8 @@ namespace DRADELOR.UI{
          {
             // IconListのポイントが０以上ならば
             var AbleTo = TotalPointNum > 0 && PlanHaveNum != 0;
-            this.selectPlanStatus.SetActive(!AbleTo);
-            this.notSelectPlanStatus.SetActive(AbleTo);
+            this.selectPlanStatus.SetActive(AbleTo);
+            this.notSelectPlanStatus.SetActive(!AbleTo);
             this.confirmCantChangePlans.SetActive(PlanHaveNum == 0);
             this.active.isEnabled = AbleTo;
             this.active.enabled = AbleTo;

@@ -89,8 +89,15 @@ namespace Game.Tests
         {
             var shown = Open("ExShopButton");
             Assert.Contains("Price  label=\"120\"", shown);
-            var chosen = Play.Run("click PointExchangeBtn", "wait 0.2", "click grid/unitPrefab(Clone)#1/plusButton", "click grid/unitPrefab(Clone)#3/plusButton",
-                "wait 0.2", "click ExPointChangePopup(Clone)/active", "wait 0.2", "show");
+            // None chosen yet: the not-selected status, and no "cannot change" label over the icons.
+            var opened = Play.Run("click PointExchangeBtn", "wait 0.2", "show");
+            Assert.Contains("notSelectPlanStatus", opened);
+            Assert.DoesNotContain("selectPlanStatus", opened.Replace("notSelectPlanStatus", ""));
+            Assert.DoesNotContain("cantChange", opened);
+            var chosen = Play.Run("click grid/unitPrefab(Clone)#1/plusButton", "click grid/unitPrefab(Clone)#3/plusButton", "wait 0.2", "show");
+            Assert.Contains("selectPlanStatus", chosen.Replace("notSelectPlanStatus", ""));
+            Assert.DoesNotContain("notSelectPlanStatus", chosen);
+            chosen = Play.Run("click ExPointChangePopup(Clone)/active", "wait 0.2", "show");
             Assert.Contains("totalPoint  label=\"12\"", chosen);
             Assert.Contains("ExPointChangeConfirmPopup(Clone)", chosen);
             var exchanged = Play.Run("click ExPointChangeConfirmPopup(Clone)/active", "wait 1", "show");
@@ -98,6 +105,16 @@ namespace Game.Tests
             Assert.Contains("\"L_CID\":\"3000002\",\"L_CNT\":1", exchanged);
             Assert.Contains("Price  label=\"174\"", exchanged);
             Assert.DoesNotContain("ExPointChange", exchanged.Substring(exchanged.IndexOf("UI Root")));
+        }
+
+        [Fact]
+        public void J08_ARefusedExchangeTakesTheLoadingMarkAway()
+        {
+            Open("ExShopButton", ("Shop_Exchange", "{\"res_status\":1,\"sv\":1,\"err_msg\":\"Exchange closed\"}"));
+            var refused = Play.Run("click PointExchangeBtn", "wait 0.2", "click grid/unitPrefab(Clone)#1/plusButton", "wait 0.2", "click ExPointChangePopup(Clone)/active",
+                "wait 0.2", "click ExPointChangeConfirmPopup(Clone)/active", "wait 1", "show");
+            Assert.Contains("messageLabel  label=\"Exchange closed\"", refused);
+            Assert.DoesNotContain("Loading...", Play.Run("click positiveButton", "wait 0.2", "show"));
         }
 
         [Fact]

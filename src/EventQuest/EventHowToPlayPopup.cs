@@ -140,13 +140,13 @@ namespace DRADELOR.EventQuest {
 		
 		void SetFirstPosition()
 		{
+			// Set before centring so the centre callback then reports page 1; with no pages it stays 0.
+			reactiveCurrentPage.Value = 0;
 			var firstItem = itemCache.FirstOrDefault(i => i.index == 1);
 			if (firstItem != null){
 				centerOnChild.CenterOn(firstItem.transform);
 			}
 			grid.repositionNow = true;			
-			// Set after centring so the counter reads 0 until the centre callback reports a page.
-			reactiveCurrentPage.Value = 0;
 		}
 	}
 }

@@ -32,6 +32,10 @@ namespace DRADELOR.EventQuest
 				cells [i].Init (orderedList.ElementAt (i));
 				cells[i].gameObject.SetActive(true);
 			}
+			// Cells left over from an earlier, longer Init are hidden.
+			for (var i = descriptionCount; i < cells.Length; i++) {
+				cells[i].gameObject.SetActive(false);
+			}
 			// Click stream is rebuilt on every Init and covers every cell, including ones that
 			// stay inactive.
 			OnClickAsObservable = Observable.Merge (cells.Select (cell => cell.OnClickAsObservable));

@@ -73,11 +73,12 @@ namespace DRADELOR.Friend
 
         public override void OnDataLoaded()
         {
-            // Without a selected friend, control goes to MyPage, yet the state machine below is
-            // still set up.
+            // Without a selected friend, control goes to MyPage and the state machine below is
+            // not set up.
             if (SelectedFriend == null)
             {
                 LevelManager.Instance.ChangeToMyPage();
+                return;
             }
 
             friendTopPresenter.AsState(fsm)

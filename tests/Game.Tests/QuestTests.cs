@@ -126,13 +126,16 @@ namespace Game.Tests
             Assert.Contains("btn#3  button=on\n      lockImage", shown);
             Assert.DoesNotContain("LevelManager", Play.Run("click btn#3"));
 
-            shown = Play.Run("click closeButton", "click howToPlayButton", "click nextButon", "show");
+            // The guide opens on page 1, and so does it again after a close; one next press reaches page 2, the last.
+            shown = Play.Run("click closeButton", "click howToPlayButton", "show");
             Assert.Contains("description  label=\"Clear raid stages to earn rewards.\"\n      pageLabel  label=\"1/2\"", shown);
+            Assert.Contains("nextButtonLabel  label=\"lbl_event_how_to_next\"", shown);
             shown = Play.Run("click nextButon", "show");
             Assert.Contains("pageLabel  label=\"2/2\"", shown);
             Assert.Contains("nextButtonLabel  label=\"lbl_common_close\"", shown);
+            Assert.Contains("pageLabel  label=\"1/2\"", Play.Run("click nextButon", "click howToPlayButton", "show"));
 
-            Assert.Contains("LevelManager: to Battle", Play.Run("click nextButon", "click cells0/button", "click btn#2", "wait 0.2"));
+            Assert.Contains("LevelManager: to Battle", Play.Run("click closeButton", "click cells0/button", "click btn#2", "wait 0.2"));
             Assert.Equal(30002, LevelManager.Instance.QuestID);
         }
     }

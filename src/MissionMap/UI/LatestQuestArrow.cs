@@ -27,20 +27,20 @@ namespace DRADELOR.MissionMap.UI
                 }
                 else
                 {
-                    var rotation = ArrowPosition.rotation;
-                    // These values are written straight into quaternion fields, not Euler angles.
+                    var rotation = Vector3.zero;
+                    // Euler angles about z: 180 turns the up axis straight down, as LookAt2D does.
                     rotation.x = rotation.y = 0;
 
                     if (LatestQuestPosition.y < ArrowPosition.position.y)
                     {
-                        rotation.z = -90;
+                        rotation.z = 180;
                     }
                     else
                     {
                         rotation.z = 0;
                     }
 
-                    ArrowPosition.rotation = rotation;
+                    ArrowPosition.rotation = Quaternion.Euler(rotation);
                 }
 
                 transform.rotation = ArrowPosition.rotation;

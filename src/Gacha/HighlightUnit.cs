@@ -95,9 +95,16 @@ namespace DRADELOR.Gacha
                 prevEffectAnimator.SetTrigger("DisAppear");
                 prevEffectAnimator = null;
             }
+
+            if (disposable != null)
+            {
+                disposable.Dispose();
+                disposable = null;
+            }
         }
 
         UIRawUnit prevRawUnit;
+        IEnumerator currentAnimation;
         public void Set(FeaturedResource feature)
         {
             var unit = feature.GetFeatureUnit.Unit;
@@ -182,12 +189,16 @@ namespace DRADELOR.Gacha
 
             var maxLv = maxRarityRow.max_lv;
             var maxHp = Math.Floor((double)DRADELOR.Model.Unit.CalcMaxHPBase(unit, 6, maxLv, 9));
-            // HP above 50000 gets the highlight colour; the colour is never reset here, so it
-            // persists onto later units.
+            // HP above 50000 gets the highlight colour; any other HP gets the plain colour back.
             if (maxHp > 50000d)
             {
                 HpLabel.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
                 HpLabel.transform.parent.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
+            }
+            else
+            {
+                HpLabel.GetComponent<UIAnimatableColor>().color = Color.white;
+                HpLabel.transform.parent.GetComponent<UIAnimatableColor>().color = Color.white;
             }
 
             LvLabel.text = maxLv.ToString();
@@ -201,16 +212,23 @@ namespace DRADELOR.Gacha
             Deffence.text = maxDefence.ToString();
             ChangeHighStatusColor(Deffence, maxDefence);
             
+            // A previous unit's preview may still wait for its animator; it is stopped so it
+            // never starts repeating.
+            if (currentAnimation != null)
+            {
+                StopCoroutine(currentAnimation);
+            }
+
             if (feature.GetFeatureUnit.UseSkillEffect)
             {
                 // Safe to index directly because the UseSkillEffect branch above always fills this
                 // cache entry.
                 var skill = skillCache[unit.ms_id][feature.GetFeatureUnit.skill.skill_id];
-                StartCoroutine(StartAnimation(feature, rawUnit, skill));
+                StartCoroutine(currentAnimation = StartAnimation(feature, rawUnit, skill));
             }
             else
             {
-                StartCoroutine(StartAnimation(feature, rawUnit, null));
+                StartCoroutine(currentAnimation = StartAnimation(feature, rawUnit, null));
             }
         }
 
@@ -292,9 +310,12 @@ namespace DRADELOR.Gacha
 
             foreach(var r in skill.gameObject.GetComponentsInChildren<Renderer>(true))
             {
-                // Runs on every replay and includes inactive children, so the render queue grows
-                // by 3000 each time.
-                r.material.renderQueue += 3000;
+                // Runs on every replay and includes inactive children; only a renderer still
+                // below the UI's render queue is lifted, so each is lifted once.
+                if (r.material.renderQueue < 3000)
+                {
+                    r.material.renderQueue += 3000;
+                }
             }
 
             // Uses prevRawUnit, which Set assigns to the unit being shown, and waits until its

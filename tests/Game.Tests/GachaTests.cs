@@ -57,6 +57,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J13_TheFeaturedUnitsHpColourAndPreviewFollowTheUnitShown()
+        {
+            // Leviathan with 6000 base HP tops 50000: its HP is shown high, Valkyrie's after it plain again.
+            var file = Path.Combine(GameServerStandIn.CdnFolder, "Assets", "master.json");
+            static string Md5(byte[] bytes) => System.Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(bytes));
+            var master = File.ReadAllText(file).Replace("\"hp\":5000,\"speed\":60", "\"hp\":6000,\"speed\":60");
+            var index = File.ReadAllText(Path.Combine(GameServerStandIn.CdnFolder, "meta", "info.txt")).Replace(Md5(File.ReadAllBytes(file)), Md5(System.Text.Encoding.UTF8.GetBytes(master)));
+            Top(("Assets/master.json", master), ("meta/info.txt", index));
+            var hp = UnityEngine.GameObject.Find("HpLabel").GetComponent<DRADELOR.UIAnimatableColor>();
+            Play.Run("click eventTab");
+            Assert.Equal(DRADELOR.Constants.GachaHighStatusColor, hp.color);
+            Play.Run("click unitTab");
+            Assert.Equal(UnityEngine.Color.white, hp.color);
+
+            // Bastion shown and left before its model is in: its preview does not go on under Valkyrie's.
+            Top();
+            Play.Run("click normalTab", "click unitTab", "wait 1");
+            var bastion = UnityEngine.GameObject.Find("1000002(Clone)").GetComponentsInChildren<UnityEngine.Animator>()[0];
+            bastion.ResetTrigger("Win");
+            Play.Run("wait 6.5");
+            Assert.False(bastion.GetBool("Win"));
+
+            // A skill effect replayed every 6 s: a renderer of it is lifted over the UI once, not on each replay.
+            var features = new Regex("\"skill_effect_flag\": 0").Replace(File.ReadAllText(Path.Combine(GameServerStandIn.DataFolder, "Gacha_Top.json")), "\"skill_effect_flag\": 1", 1);
+            Top(("Gacha_Top", features));
+            var renderer = UnityEngine.GameObject.Find("FullBurst01(Clone)/Hit").AddComponent<UnityEngine.Renderer>();
+            Play.Run("wait 12.5");
+            Assert.Equal(5000, renderer.material.renderQueue);
+        }
+
+        [Fact]
         public void J14_DrawsAreRefusedForAClosedGachaShortCoinsAndFullPilots()
         {
             Top();

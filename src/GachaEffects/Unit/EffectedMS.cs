@@ -89,6 +89,7 @@ namespace DRADELOR.GachaEffects.Unit
                 cache.Add(unit.ms_id, effected);
             }
             var blackComp = effected.Black.GetComponent<ChangeColor>();
+            blackComp.color = color;
             blackComp.rt = effected.Black.rt;
 
             var bloomComp = effected.Bloom.GetComponent<ChangeColor>();

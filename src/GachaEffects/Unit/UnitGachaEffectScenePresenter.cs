@@ -236,10 +236,11 @@ namespace DRADELOR.GachaEffects.Unit
 			Observable
 				.EveryUpdate()
 				.Select(_ => this.animator.GetBool("SilhouetteAnimFinished"))
+				.DistinctUntilChanged()
 				.Where(flag => flag == true)
 				.Subscribe(_ => {
-				           	// This fires on every frame while the flag stays true, so IsFinished
-				           	// is set and DestroyUnits is started repeatedly.
+				           	// This fires once each time the flag turns true, so IsFinished is
+				           	// set and DestroyUnits is started once.
 				           	this.IsFinished.Value = true;
 				           	StartCoroutine(this.DestroyUnits());
 				           }).AddTo(this);

@@ -60,11 +60,7 @@ namespace Game.Tests
         public void J13_TheFeaturedUnitsHpColourAndPreviewFollowTheUnitShown()
         {
             // Leviathan with 6000 base HP tops 50000: its HP is shown high, Valkyrie's after it plain again.
-            var file = Path.Combine(GameServerStandIn.CdnFolder, "Assets", "master.json");
-            static string Md5(byte[] bytes) => System.Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(bytes));
-            var master = File.ReadAllText(file).Replace("\"hp\":5000,\"speed\":60", "\"hp\":6000,\"speed\":60");
-            var index = File.ReadAllText(Path.Combine(GameServerStandIn.CdnFolder, "meta", "info.txt")).Replace(Md5(File.ReadAllBytes(file)), Md5(System.Text.Encoding.UTF8.GetBytes(master)));
-            Top(("Assets/master.json", master), ("meta/info.txt", index));
+            Top(Play.Master("\"hp\":5000,\"speed\":60", "\"hp\":6000,\"speed\":60"));
             var hp = UnityEngine.GameObject.Find("HpLabel").GetComponent<DRADELOR.UIAnimatableColor>();
             Play.Run("click eventTab");
             Assert.Equal(DRADELOR.Constants.GachaHighStatusColor, hp.color);

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using DRADELOR;
 using DRADELOR.MissionMap;
 using Server;
@@ -55,11 +53,7 @@ namespace Game.Tests
         public void J21_AnAreaWithFewerStagesThanSlotsBeforeTheLatestStageLeavesTheMapWhole()
         {
             // Fortress moved to area 2: area 1 has two stages for its three slots, and the latest stage is in area 2.
-            var file = System.IO.Path.Combine(GameServerStandIn.CdnFolder, "Assets", "master.json");
-            static string Md5(byte[] bytes) => Convert.ToHexStringLower(MD5.HashData(bytes));
-            var master = File.ReadAllText(file).Replace("\"Fortress\",\"quest_mode\":0,\"area_no\":1", "\"Fortress\",\"quest_mode\":0,\"area_no\":2");
-            var index = File.ReadAllText(System.IO.Path.Combine(GameServerStandIn.CdnFolder, "meta", "info.txt")).Replace(Md5(File.ReadAllBytes(file)), Md5(Encoding.UTF8.GetBytes(master)));
-            Play.Scene("Title", ("Assets/master.json", master), ("meta/info.txt", index));
+            Play.Scene("Title", Play.Master("\"Fortress\",\"quest_mode\":0,\"area_no\":1", "\"Fortress\",\"quest_mode\":0,\"area_no\":2"));
             var shown = Play.Run("wait 3", "click MissionMapButton", "wait 5", "show");
             Assert.False(Shown("Area1/3/OneTimeStageScopePosition/StageObjectIcon(Clone)"));
             Assert.True(Shown("Area2/1/OneTimeStageScopePosition/StageObjectIcon(Clone)/StageIconMini(Clone)/NewIcon"));

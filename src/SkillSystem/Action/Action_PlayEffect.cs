@@ -70,9 +70,9 @@ namespace DRADELOR.SkillSystem.Action
       }
       // Passing true also recolours inactive children, so parts enabled later still carry the
       // skill colour.
-      foreach (SetupSkillColor sceolor in effect.gameObject.GetComponentsInChildren<SetupSkillColor>(true))
+      foreach (SetupSkillColor skillColor in effect.gameObject.GetComponentsInChildren<SetupSkillColor>(true))
       {
-        sceolor.ChangeColor(skill);
+        skillColor.ChangeColor(skill);
       }
 
       //エフェクトを描画する

@@ -221,7 +221,7 @@ namespace DRADELOR.SkillSystem {
 
     public IEnumerable<GameObject> GetTargets () {
       // Targets picked by several selectors are returned once.
-      return targets.SelectMany (target => (IEnumerable<GameObject>)target).Distinct();
+      return targets.SelectMany (target => target).Distinct();
     }
 
     public int GetEnergyInflation () {

@@ -49,11 +49,11 @@ namespace DRADELOR.Arena.UI
 			// Titles with a zero point requirement or no reward rows are left out, and the rest
 			// are listed in ascending order of points needed.
 			var reward =                          
-				from look in DRADELOR.Master.ArenaTitle.GetAll().ToDictionary(title => title, title => DRADELOR.Master.ArenaTitleReward.GetsByTitleID(title.title_id) ?? new ResourcePair[0])
-				where look.Key.title_pt_need != 0
-				where look.Value.Any()
-				orderby look.Key.title_pt_need
-				select look;
+				from entry in DRADELOR.Master.ArenaTitle.GetAll().ToDictionary(title => title, title => DRADELOR.Master.ArenaTitleReward.GetsByTitleID(title.title_id) ?? new ResourcePair[0])
+				where entry.Key.title_pt_need != 0
+				where entry.Value.Any()
+				orderby entry.Key.title_pt_need
+				select entry;
 
 			// The query is materialized once so the loop below doesn't enumerate it again.
 			var rewards = reward.ToArray();

@@ -94,7 +94,7 @@ namespace DRADELOR.Arena.UI
 						var now = DRADELOR.Master.ArenaTitle.GetByPt(pt);
 						var need = next.title_pt_need - now.title_pt_need;
 						var have = pt - now.title_pt_need;
-						return (float) have / (float) need;
+						return (float) have / need;
 					}
 
 				})

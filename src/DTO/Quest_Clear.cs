@@ -1,4 +1,3 @@
-using System;
 using DRADELOR.Model;
 using DRADELOR.Growthy;
 
@@ -64,44 +63,6 @@ namespace DRADELOR.DTO
         public t_user_ms[] t_user_ms_list { get; set; }
         public t_user_ship[] t_user_ship_list { get; set; }
         public t_user_pilot[] t_user_pilot_list { get; set; }
-
-        #endregion
-    }
-
-    /// <summary>
-    /// Daily mission top, with status and missions.
-    /// </summary>
-    [Serializable]
-    public class Quest_DailyMissionTop : IResponse 
-    {
-        public t_user_status t_user_status;
-        public t_user_daily_mission[] t_user_daily_mission;
-
-        #region IResponse Members
-
-        public int res_status
-        {
-            get;
-            set;
-        }
-
-        public int sv
-        {
-            get;
-            set;
-        }
-
-        public int now
-        {
-            get;
-            set;
-        }
-
-        public string err_msg
-        {
-            get;
-            set;
-        }
 
         #endregion
     }

@@ -1,3 +1,5 @@
+using DRADELOR.Model;
+
 namespace DRADELOR.DTO
 {
 	public struct leader_ms
@@ -12,12 +14,12 @@ namespace DRADELOR.DTO
 
 		public t_user_ms_skill t_user_ms_skill;
 
-		public global::DRADELOR.Model.OtherPlayerUnit GetModel()
+		public OtherPlayerUnit GetModel()
 		{
 			// The unit carries exactly one skill, wrapped in a one-element array because the model
 			// takes a skill list; a default struct is passed as is.
 			t_user_ms_skill[] skills = new t_user_ms_skill[] { t_user_ms_skill };
-			return new global::DRADELOR.Model.OtherPlayerUnit(new t_user_ms
+			return new OtherPlayerUnit(new t_user_ms
 			{
 				ms_id = ms_id,
 				lv = lv,

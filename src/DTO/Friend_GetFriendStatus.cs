@@ -45,14 +45,14 @@ namespace DRADELOR.DTO
         /// </summary>
         public friend ToTUserFriend()
         {
-            friend t = new friend();
-            t.friend_id = this.friend_id;
-            t.name = this.name;
-            t.user_id = this.user_id;
-            t.lv = this.lv;
-            t.image_url = this.image_url;
-            t.present_cool_time = this.present_cool_time;            
-            return t;
+            friend result = new friend();
+            result.friend_id = this.friend_id;
+            result.name = this.name;
+            result.user_id = this.user_id;
+            result.lv = this.lv;
+            result.image_url = this.image_url;
+            result.present_cool_time = this.present_cool_time;            
+            return result;
         }
 
         public string friend_id

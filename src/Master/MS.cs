@@ -18,14 +18,14 @@ namespace DRADELOR.Master {
 
         /// <summary>Bullet plus beam attack at the top rarity, grade and level.</summary>
         public int GetAllMaxAttack() {
-            var lv = MSRarity.Get(6).max_lv;
-            return Mathf.FloorToInt(Model.Unit.CalcAttackBulletBase(this, 6, 9, lv) + Model.Unit.CalcAttackBeamBase(this, 6, 9, lv));
+            var lv = MSRarity.Get(Constants.MSMaxRarity).max_lv;
+            return Mathf.FloorToInt(Model.Unit.CalcAttackBulletBase(this, Constants.MSMaxRarity, Constants.MSMaxGrade, lv) + Model.Unit.CalcAttackBeamBase(this, Constants.MSMaxRarity, Constants.MSMaxGrade, lv));
         }
 
         /// <summary>Bullet plus beam defense at the top rarity, grade and level.</summary>
         public int GetAllMaxDefense() {
-            var lv = MSRarity.Get(6).max_lv;
-            return Mathf.FloorToInt(Model.Unit.CalcDefenseBulletBase(this, 6, 9, lv) + Model.Unit.CalcDefenseBeamBase(this, 6, 9, lv));
+            var lv = MSRarity.Get(Constants.MSMaxRarity).max_lv;
+            return Mathf.FloorToInt(Model.Unit.CalcDefenseBulletBase(this, Constants.MSMaxRarity, Constants.MSMaxGrade, lv) + Model.Unit.CalcDefenseBeamBase(this, Constants.MSMaxRarity, Constants.MSMaxGrade, lv));
         }
     }
 }

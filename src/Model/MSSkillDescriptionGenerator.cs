@@ -27,11 +27,11 @@ namespace DRADELOR.Model
 
                         var skillLv = (int)args.Parameters[0].Evaluate();
 
-                        // Power is computed from a fixed reference build (the arguments 6, 9, 1)
+                        // Power is computed from a fixed reference build (top rarity and grade, level 1)
                         // rather than the player's actual unit, using the stronger of bullet and
                         // beam attack.
-                        var attackBullet = Unit.CalcAttackBulletBase(ms, 6, 9, 1);
-                        var attackBeam = Unit.CalcAttackBeamBase(ms, 6, 9, 1);
+                        var attackBullet = Unit.CalcAttackBulletBase(ms, Constants.MSMaxRarity, Constants.MSMaxGrade, 1);
+                        var attackBeam = Unit.CalcAttackBeamBase(ms, Constants.MSMaxRarity, Constants.MSMaxGrade, 1);
                         var attack = Math.Max(attackBullet, attackBeam);
 
                         args.Result = (int)BattleUtil.CalcDamage(attack, 0, skillLv, 0, 1); 

@@ -12,12 +12,12 @@ namespace DRADELOR.Model
 			if (name == "power")
 			{
 				DRADELOR.Master.Ship ship = DRADELOR.Master.Ship.Get(ShipSkillDescriptionGenerator.ship_id);
-				int num = (int)args.Parameters[0].Evaluate();
-				float num2 = Ship.CalcAttackBulletBase(ship, Constants.ShipMaxRarity, 1);
-				float num3 = Ship.CalcAttackBeamBase(ship, Constants.ShipMaxRarity, 1);
+				int skillLv = (int)args.Parameters[0].Evaluate();
+				float attackBullet = Ship.CalcAttackBulletBase(ship, Constants.ShipMaxRarity, 1);
+				float attackBeam = Ship.CalcAttackBeamBase(ship, Constants.ShipMaxRarity, 1);
 				// Damage uses whichever of bullet or beam attack is higher.
-				float attack = Math.Max(num2, num3);
-				args.Result = (int)DRADELOR.Battle.BattleUtil.CalcDamage(attack, 0f, num, 0f, 1f);
+				float attack = Math.Max(attackBullet, attackBeam);
+				args.Result = (int)DRADELOR.Battle.BattleUtil.CalcDamage(attack, 0f, skillLv, 0f, 1f);
 			}
 			else if (name == "p")
 			{

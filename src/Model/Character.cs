@@ -153,52 +153,52 @@ namespace DRADELOR.Model
 
         public virtual int GetEffectedMaxHp(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)MaxHp.Value;
+            return MaxHp.Value;
         }
 
         public virtual int GetEffectedSpeed(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)Speed.Value;
+            return Speed.Value;
         }
 
         public virtual int GetEffectedAttackBullet(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)AttackBullet.Value;
+            return AttackBullet.Value;
         }
 
         public virtual int GetEffectedAttackBeam(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)AttackBeam.Value;
+            return AttackBeam.Value;
         }
 
         public virtual int GetEffectedDefenseBullet(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)DefenseBullet.Value;
+            return DefenseBullet.Value;
         }
 
         public virtual int GetEffectedDefenseBeam(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)DefenseBeam.Value;
+            return DefenseBeam.Value;
         }
 
         public virtual int GetEffectedCritical(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)Critical.Value;
+            return Critical.Value;
         }
 
         public virtual int GetEffectedCriticalDamage(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)CriticalDamage.Value;
+            return CriticalDamage.Value;
         }
 
         public virtual int GetEffectedHit(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)Hit.Value;
+            return Hit.Value;
         }
 
         public virtual int GetEffectedDodge(StageEnvironmentType environment, int[] series_id)
         {
-            return (int)Dodge.Value;
+            return Dodge.Value;
         }
 
         protected static float CalcMaxHPBase(Master.Character character, Master.CharacterStatusIncrement statusIncrement,

@@ -82,7 +82,7 @@ namespace DRADELOR.Model
         {
             Update<t_user_ms>(t_user_ms);
             grade.Value = t_user_ms.grade;
-            exp.Value = (int)t_user_ms.exp;
+            exp.Value = t_user_ms.exp;
             pilot.Value = FindPilot(t_user_ms.user_pilot_id);
             Recalc();
         }

@@ -18,9 +18,8 @@ namespace DRADELOR.Model
         public ResourcePair ResourcePair {
             get
             {
-                var data = originalData;
                 // Built from the result's top-level resource fields, not from the item list.
-                return new ResourcePair((ResourceType)data.resource_type,originalData.resource_id,originalData.amount);
+                return new ResourcePair((ResourceType)originalData.resource_type,originalData.resource_id,originalData.amount);
             }
         }
 

@@ -50,8 +50,7 @@ namespace DRADELOR.Model
                 return API.Item_Use(ItemID, 1, target_ms.ID)
                 .Subscribe(r =>
                 {
-                    var response = r.Response;
-                    UI.GuidePush.ShowGuidePush(response.cleared_guidepost);
+                    UI.GuidePush.ShowGuidePush(r.Response.cleared_guidepost);
                     // The local amount is refreshed from the server's item list, then the unit,
                     // then the event is logged. True is emitted only after all local state has
                     // been updated.

@@ -26,9 +26,7 @@ namespace DRADELOR.Model
             // request.
             return Observable.Create<UniRx.Unit>(observer => API.Item_Use(item_ids, amounts, target_ms.ID).Subscribe(r =>
             {
-                Item_Use response = r.Response;
-
-                GuidePush.ShowGuidePush(response.cleared_guidepost);
+                GuidePush.ShowGuidePush(r.Response.cleared_guidepost);
 
                 // Stock and the target are refreshed from the server response, not computed
                 // locally.

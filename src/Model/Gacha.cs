@@ -155,9 +155,9 @@ namespace DRADELOR.Model
         }
 
         /// <summary>
-        /// Any gacha allowing more than one draw maps to execution type 1, otherwise 0.
+        /// Any gacha allowing more than one draw maps to SEQUENTIAL, otherwise SINGLE.
         /// </summary>
-        public GachaExecutionType GachaExecutionType { get { return (GachaExecutionType)(MaxDrawNum > 1 ? 1 : 0); } }
+        public GachaExecutionType GachaExecutionType { get { return MaxDrawNum > 1 ? GachaExecutionType.SEQUENTIAL : GachaExecutionType.SINGLE; } }
     }
     /// <summary>
     /// Display data for a featured unit. A skill_id of 0 means no skill, so the win animation is

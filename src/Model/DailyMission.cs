@@ -14,7 +14,7 @@ namespace DRADELOR.Model
             // minutes, or the campaign limit. Switch drops the previous countdown when a new close
             // time arrives.
             RemainingTime = Observable
-                .Merge(unlockedAt.Select(t => t != null? DateTime.Parse(t).AddSeconds(1800): (DateTime?)null), campaignLimitDate)
+                .Merge(unlockedAt.Select(t => t != null? DateTime.Parse(t).AddSeconds(Constants.DailyMissionOpenSeconds): (DateTime?)null), campaignLimitDate)
                 .Select( closeAtNullable =>
                 {
                     if(closeAtNullable == null)

@@ -9,11 +9,11 @@ namespace DRADELOR.Model
 {
     public class LineFriend : IDisposable
     {
-        public LineFriend(line_friend t_user_friend)
+        public LineFriend(line_friend line_friend)
         {
             // The read-only view is created before Update so it reflects the first invited state.
             IsInvited = isInvited.ToReadOnlyReactiveProperty();
-            Update(t_user_friend);
+            Update(line_friend);
         }
 
         public string FriendID { get; private set; }
@@ -22,12 +22,12 @@ namespace DRADELOR.Model
         public ReadOnlyReactiveProperty<bool> IsInvited { get; private set; }
         ReactiveProperty<bool> isInvited = new ReactiveProperty<bool>();
 
-        public void Update(line_friend t_user_friend)
+        public void Update(line_friend line_friend)
         {
-            Name = t_user_friend.name;
-            FriendID = t_user_friend.friend_id;
-            ImageUrl = t_user_friend.image_url;
-            isInvited.Value = t_user_friend.is_invited == 1;
+            Name = line_friend.name;
+            FriendID = line_friend.friend_id;
+            ImageUrl = line_friend.image_url;
+            isInvited.Value = line_friend.is_invited == 1;
         }
 
         public IObservable<ResourcePair[]> InviteAsync()

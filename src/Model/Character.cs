@@ -305,9 +305,9 @@ namespace DRADELOR.Model
             return ID >= 3000000;
         }
 
-        public static bool IsShip(int _id)
+        public static bool IsShip(int id)
         {
-            return _id >= 3000000;
+            return id >= 3000000;
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace DRADELOR.Battle
 
             foreach (IPassiveSkill skill in skills)
             {
-                bool black = false;
+                bool fire = false;
 
                 // A skill is marked used as soon as its trigger condition passes, before any
                 // chance roll. A non-repeating skill whose every effect misses its roll is still
@@ -115,17 +115,17 @@ namespace DRADELOR.Battle
                 if (!used[publisher].Contains(skill))
                 {
                     used[publisher].Add(skill);
-                    black = true;
+                    fire = true;
                 }
 
                 // Repeating skills fire every time their condition passes, whether or not they are
                 // in the used list.
                 if (skill.Repeat)
                 {
-                    black = true;
+                    fire = true;
                 }
 
-                if (black == false)
+                if (fire == false)
                     continue;
                 
                 Func<int, bool> comparator = GetComparator(skill.TargetValueOperator, skill.TargetValue);

@@ -487,7 +487,7 @@ namespace DRADELOR.Battle
                     break;
 
                 case PassiveSkillKey.Grade:
-                    keySelector = character => character is BattleUnit ? (int)(character as BattleUnit).Status.Status.Grade.Value : 0;
+                    keySelector = character => character is BattleUnit ? (character as BattleUnit).Status.Status.Grade.Value : 0;
                     break;
 
                 case PassiveSkillKey.Rarity:
@@ -515,7 +515,7 @@ namespace DRADELOR.Battle
                     break;
 
                 case PassiveSkillKey.Energy:
-                    keySelector = character => character is BattleUnit ? (int)(character as BattleUnit).Status.SP.Value : 0;
+                    keySelector = character => character is BattleUnit ? (character as BattleUnit).Status.SP.Value : 0;
                     break;
 
                 case PassiveSkillKey.HP:

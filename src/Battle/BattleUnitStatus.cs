@@ -36,12 +36,12 @@ namespace DRADELOR.Battle
 
         public void AddSp(int value)
         {
-            sp.Value = Mathf.Clamp(sp.Value + value, 0, 100);
+            sp.Value = Mathf.Clamp(sp.Value + value, 0, Constants.MaxSP);
         }
 
         public override bool CanUseSpecialSkill(bool ignoreCharge)
         {
-            return (ignoreCharge || sp.Value == 100) && base.CanUseSpecialSkill(ignoreCharge);
+            return (ignoreCharge || sp.Value == Constants.MaxSP) && base.CanUseSpecialSkill(ignoreCharge);
         }
 
         public override bool UseSpecialSkill(bool ignoreCharge)

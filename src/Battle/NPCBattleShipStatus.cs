@@ -35,13 +35,13 @@ namespace DRADELOR.Battle
         {
             // SP stays within 0 to 100; adding 30 at 90 gives 100, and a negative value below 0
             // gives 0.
-            sp.Value = UnityEngine.Mathf.Clamp(sp.Value + value, 0, 100);
+            sp.Value = UnityEngine.Mathf.Clamp(sp.Value + value, 0, Constants.MaxSP);
         }
 
         public override bool CanUseSpecialSkill(bool ignoreCharge)
         {
             // With ignoreCharge the full-energy rule is skipped, but the base checks still apply.
-            return (ignoreCharge || sp.Value == 100)
+            return (ignoreCharge || sp.Value == Constants.MaxSP)
                    && base.CanUseSpecialSkill(ignoreCharge);
         }
 

@@ -72,7 +72,7 @@ namespace DRADELOR.Battle.AI.Ship.Mission
 								return (int)hp <= Mathf.RoundToInt((int)this.Unit.Status.MaxHp.Value * (action.value / 1000f));
 							}
 
-							void onHpReached(ObscuredInt a)
+							void onHpReached(ObscuredInt hp)
 							{
 								SetAction(action);
 							}
@@ -82,7 +82,7 @@ namespace DRADELOR.Battle.AI.Ship.Mission
 						break;
 						
 						case EnemyActionConditionType.Time:
-							void onTimeReached(UniRx.Unit a)
+							void onTimeReached(UniRx.Unit _)
 							{
 								SetAction(action);
 							}
@@ -96,7 +96,7 @@ namespace DRADELOR.Battle.AI.Ship.Mission
 								return unit.Status.ID == action.value;
 							}
 
-							void onTargetDestructed(bool a)
+							void onTargetDestructed(bool isDead)
 							{
 								SetAction(action);
 							}

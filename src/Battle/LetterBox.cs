@@ -33,11 +33,9 @@ namespace DRADELOR.Battle
 		        // Visible width in world units of the bar camera, so each bar sprite is scaled to
 		        // span the full screen width.
 		        var scaleRatio = beltCamera.orthographicSize*2*screenRatio;
-		        var scale = scaleRatio/(upper.sprite.texture.width/(float) upper.sprite.pixelsPerUnit);
+		        var scale = scaleRatio/(upper.sprite.texture.width/upper.sprite.pixelsPerUnit);
 
-		        var lowerTransoform = lower.transform;
-
-		        lowerTransoform.localScale = upper.transform.localScale = new Vector3(scale, scale, 1);
+		        lower.transform.localScale = upper.transform.localScale = new Vector3(scale, scale, 1);
 
 		        // Half the view height in world units; the bars are pushed out by half their own
 		        // scaled height so their inner edges meet the view.

@@ -23,10 +23,9 @@ public class UIBattleEffect : BattleEffect {
   /// camera so it overlaps on screen.
   /// </summary>
   public void SetWorldPosition(Vector3 position) {
-    var s = Camera.main.WorldToScreenPoint(position);
-    s.z = 0;
-    var w = UICamera.mainCamera.ScreenToWorldPoint(s);
-    myTransform.position = w;
+    var screenPoint = Camera.main.WorldToScreenPoint(position);
+    screenPoint.z = 0;
+    myTransform.position = UICamera.mainCamera.ScreenToWorldPoint(screenPoint);
   }
 }
 }

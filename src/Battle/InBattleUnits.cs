@@ -127,9 +127,9 @@ namespace DRADELOR.Battle
         void Clear()
         {
             // Copied first so handlers of OnRemove can touch the list without breaking the loop.
-            var temp = inBattleUnits.ToArray();
+            var removed = inBattleUnits.ToArray();
             inBattleUnits.Clear();
-            foreach (var item in temp)
+            foreach (var item in removed)
             {
                 onRemove.OnNext(item);
             }

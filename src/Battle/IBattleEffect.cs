@@ -9,7 +9,7 @@ namespace DRADELOR.Battle {
     /// reports the same instance back.
     /// </summary>
     public interface IBattleEffect {
-        void Play(ITime tm);
+        void Play(ITime time);
         void Stop();
         IObservable<IBattleEffect> OnFinished { get; }
         GameObject gameObject { get; }

@@ -46,11 +46,11 @@ public class ItemDrop : MonoBehaviour, IBattleEffect {
     myTransform.transform.position = from;
     container.gameObject.SetActive(true);
 
-    var angle = UnityEngine.Random.Range(-4f, 4f);
-    var v = new Vector3(from.x + angle, from.y, from.z);
+    var offsetX = UnityEngine.Random.Range(-4f, 4f);
+    var destination = new Vector3(from.x + offsetX, from.y, from.z);
     // Hop sideways by up to 4 units in 0.8 seconds, wait one second, then fly to the screen point,
     // all on the given clock.
-    disposable = myTransform.ParabolicMove2D(v, Vector2.zero, 0.8f, time)
+    disposable = myTransform.ParabolicMove2D(destination, Vector2.zero, 0.8f, time)
       .Delay(TimeSpan.FromSeconds(1), time.scheduler)
       .SelectMany(_ => Observable.FromCoroutine<Unit>((observer, token) => MoveTo(observer, token, screenDestination, time)))
       .Finally(() => {

@@ -70,14 +70,14 @@ namespace DRADELOR.MissionMap
 		{
 			//index = 固有番号
 			_index = int.Parse(gameObject.name);
-			UnityEngine.Transform tmp = gameObject.transform.parent.FindChild((_index - 1).ToString());
-			if (tmp != null)
+			UnityEngine.Transform previousStage = gameObject.transform.parent.FindChild((_index - 1).ToString());
+			if (previousStage != null)
 			{
-				previousStageArrowAnimator = tmp.transform.FindChild("BlueLine").gameObject.GetComponent<Animator>();
+				previousStageArrowAnimator = previousStage.transform.FindChild("BlueLine").gameObject.GetComponent<Animator>();
 			}
 			// A BlueLinePrevious child takes priority over the previous sibling's BlueLine.
-			UnityEngine.Transform tmpp = gameObject.transform.Find("BlueLinePrevious");
-			if (tmpp != null)
+			UnityEngine.Transform blueLinePrevious = gameObject.transform.Find("BlueLinePrevious");
+			if (blueLinePrevious != null)
 			{
 				previousStageArrowAnimator = gameObject.transform.Find("BlueLinePrevious").gameObject.GetComponent<Animator>();
 			}
@@ -85,10 +85,10 @@ namespace DRADELOR.MissionMap
 			normalArrow = gameObject.transform.FindChild("BlueLine").gameObject;
 			oneTimeStageScopePos = gameObject.transform.FindChild("OneTimeStageScopePosition");
 			roundStageScopePos = gameObject.transform.FindChild("RoundStageScopePosition");
-			var tmp2 = gameObject.transform.FindChild("lineGray");
-			if (tmp2 != null)
+			var lineGray = gameObject.transform.FindChild("lineGray");
+			if (lineGray != null)
 			{
-				grayArrow = tmp2.gameObject;
+				grayArrow = lineGray.gameObject;
 			}
 			if (grayArrow == null)
 			{
@@ -145,20 +145,20 @@ namespace DRADELOR.MissionMap
 
 		public void AddLineFriendIcon(DTO.line_friend_progress_list friend)
 		{
-			StartCoroutine(AddLineFriendCoroutin(friend));
+			StartCoroutine(AddLineFriendCoroutine(friend));
 		}
 
 		/// <summary>
 		/// Waits until the stage icon property is set, so friends can be added before the icon
 		/// exists.
 		/// </summary>
-		private IEnumerator AddLineFriendCoroutin(DTO.line_friend_progress_list friend)
+		private IEnumerator AddLineFriendCoroutine(DTO.line_friend_progress_list friend)
 		{
-			StageObjectIcon _icon = null;
+			StageObjectIcon stageIcon = null;
 			yield return icon.Where(a => a != null)
 				.Take(1)
-				.StartAsCoroutine(_ => _icon = _,Debug.LogError);
-			_icon.AddLineFriend(friend);
+				.StartAsCoroutine(x => stageIcon = x,Debug.LogError);
+			stageIcon.AddLineFriend(friend);
 		}
 
 		/// <summary>

@@ -35,26 +35,26 @@ namespace DRADELOR.MissionMap
 		/// <summary>
 		/// Looks up the child index whose quest matches; the child list is cached on first use.
 		/// </summary>
-		public GameObject getIndexByQuestId(int _questId) 
+		public GameObject getIndexByQuestId(int questId) 
 		{
 			if (worldIndex == null || worldIndex.Length == 0)
 			{
 				worldIndex = gameObject.GetComponentsInChildren<WorldIndex>();
 			}
 
-			var tmp = worldIndex.FirstOrDefault(a => a.Quest != null && a.Quest.quest_id == _questId);
-			if (tmp != null)
+			var index = worldIndex.FirstOrDefault(a => a.Quest != null && a.Quest.quest_id == questId);
+			if (index != null)
 			{
-				return tmp.gameObject;
+				return index.gameObject;
 			}
 			return null;
 		}
 
 
-		public void Init(int AreaNo, UnityEngine.Transform parent)
+		public void Init(int areaNo, UnityEngine.Transform parent)
 		{
 			this.SetParentObject(parent, transform);
-			this._areaNo = AreaNo;
+			this._areaNo = areaNo;
 			GenerateIndices();
 		}
 

@@ -43,18 +43,18 @@ namespace DRADELOR.MissionMap
             foreach(var v in symbolPositions) v.Clear();
         }
 
-        public void Init(int AreaNo, Transform parent, Transform[] randomPlanets, IEnumerable<QuestNormalMapObject> symbolObjects)
+        public void Init(int areaNo, Transform parent, Transform[] randomPlanets, IEnumerable<QuestNormalMapObject> symbolObjects)
         {
             this.SetParentObject(parent, transform); 
             // The lower edge piece is shown only for the first area.
-            underOffset.SetActive(AreaNo == 1);
+            underOffset.SetActive(areaNo == 1);
             // Area 1 sits at y 0, and area 3 at y 2048.
-            var offset = BackgroundHeight * (AreaNo - 1);
+            var offset = BackgroundHeight * (areaNo - 1);
 
             transform.localPosition = new Vector3(transform.localPosition.x, offset, transform.localPosition.z);
 
             // Alternates between two background types: odd areas use type 2, even areas type 1.
-            var AreaType = AreaNo % 2 + 1;
+            var areaType = areaNo % 2 + 1;
 
             // Random planets are placed even when the area has no symbol objects. The early return
             // after it skips the background texture, animations and symbols.
@@ -63,10 +63,10 @@ namespace DRADELOR.MissionMap
             if (!symbolObjects.Any()) return;
 
             //　エリアの背景をセット
-            Assets.LoadFromAssetBundleAsync<Texture>(Path.ToMissionMapBackground(AreaType), this, useAssetBundleCache: true)
+            Assets.LoadFromAssetBundleAsync<Texture>(Path.ToMissionMapBackground(areaType), this, useAssetBundleCache: true)
                 .Subscribe(tex => backgroundParent.GetComponent<UITexture>().mainTexture = tex)
                 .AddTo(this);
-            PlaceRegularAnimation(AreaType);
+            PlaceRegularAnimation(areaType);
             PlaceSymbolObject(symbolObjectParent, symbolObjects);
         }
 
@@ -85,13 +85,13 @@ namespace DRADELOR.MissionMap
 
 
         /// <summary>
-        /// This parameter receives AreaType (1 or 2), not the area number, so
+        /// This parameter receives the area type (1 or 2), not the area number, so
         /// RegularAnimationObject sees even for odd areas.
         /// </summary>
-        void PlaceRegularAnimation(int AreaNo)
+        void PlaceRegularAnimation(int areaType)
         {
             var objects = regularAnimationParent.GetComponentsInChildren<RegularAnimationObject>();
-            foreach (RegularAnimationObject obj in objects) obj.Init(AreaNo);
+            foreach (RegularAnimationObject obj in objects) obj.Init(areaType);
         }
 
         void Place(Transform parent, Transform[] objects)
@@ -101,9 +101,9 @@ namespace DRADELOR.MissionMap
                 // Reparenting the planets moves them under this background, so Clear destroys
                 // them.
                 obj.parent = parent;
-                var X = UnityEngine.Random.Range(-900f, 900f);
-                var Y = UnityEngine.Random.Range(-500f, 500f);
-                obj.transform.localPosition = new Vector2(X,Y);
+                var x = UnityEngine.Random.Range(-900f, 900f);
+                var y = UnityEngine.Random.Range(-500f, 500f);
+                obj.transform.localPosition = new Vector2(x,y);
                 obj.transform.localScale = Vector3.one;
             }
         }

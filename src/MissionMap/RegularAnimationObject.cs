@@ -16,11 +16,11 @@ namespace DRADELOR.MissionMap
         readonly Vector3 OddAreaNoScale = new Vector3(3,2,0);
         readonly Vector3 EvenAreaNoScale = new Vector3(2,2,0);
 
-        public void Init (int AreaNo)
+        public void Init (int areaType)
         {
-            // Gets AreaType (1 or 2) from ParallaxStageBackground, so even means type 2, which is
+            // Gets the area type (1 or 2) from ParallaxStageBackground, so even means type 2, which is
             // an odd area number.
-            var isEven = (AreaNo % 2 == 0);
+            var isEven = (areaType % 2 == 0);
             if(isEven && spawnType == SpawnType.EvenAreaNo)
             {
                 var animation =  buildAnimationObject();

@@ -78,7 +78,7 @@ namespace DRADELOR.MissionMap
                     prefab = Assets.Load<GameObject>("Prefabs/UI/MissionMap/StageIconBig");
 
             }
-			var go = GameObject.Instantiate(prefab) as GameObject;
+			var go = GameObject.Instantiate(prefab);
 			stageIcon = go.GetComponent<IStageIcon>();
 			// worldPositionStays false keeps the prefab's local layout under this object.
 			stageIcon.transform.SetParent(transform, false);

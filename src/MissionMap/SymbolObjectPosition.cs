@@ -29,11 +29,11 @@ namespace DRADELOR.MissionMap
             Assets.LoadFromAssetBundleAsync<GameObject>(Path.ToMissionMapSymbolObject(obj.symbolId), this)
                   .Subscribe(
                       prefab => {
-                                var go = GameObject.Instantiate(prefab) as GameObject;
+                                var go = GameObject.Instantiate(prefab);
                                 go.transform.parent = transform;
                                 go.transform.localPosition = Vector3.zero;
-                                var sca = obj.scaleRate / 100f;
-                                go.transform.localScale = new Vector3(sca, sca, 1f);
+                                var scale = obj.scaleRate / 100f;
+                                go.transform.localScale = new Vector3(scale, scale, 1f);
                             }
                   ).AddTo(this);
         }

@@ -47,7 +47,7 @@ namespace DRADELOR.MissionMap
 		public WorldIndices GenerateQuestIndicesByWorldNo()
 		{
 		    var prefab = Assets.Load<GameObject>(QUEST_INDICES_PREFAB_NAME);
-			var go = GameObject.Instantiate(prefab) as GameObject;
+			var go = GameObject.Instantiate(prefab);
 			var indices = go.GetComponent<WorldIndices>();
 			return indices;
 		}
@@ -59,7 +59,7 @@ namespace DRADELOR.MissionMap
 		public StageObjectIcon CreateStageObjectIcon()
 		{
 			var prefab = Assets.Load<GameObject>(QUEST_OBJECT_PREFAB_NAME);
-			var go = GameObject.Instantiate(prefab) as GameObject;
+			var go = GameObject.Instantiate(prefab);
 			var stageObject = go.GetComponent<StageObjectIcon>();
 			return stageObject;
 		}

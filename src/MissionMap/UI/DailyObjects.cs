@@ -96,7 +96,7 @@ namespace DRADELOR.MissionMap.UI
             lblOpenCount.text = string.Format("{0}/{1}", count, 2);
         }
 
-        public void SetBacgkroundTexture(Texture tex)
+        public void SetBackgroundTexture(Texture tex)
         {
             textureBackground.mainTexture = tex;
         }

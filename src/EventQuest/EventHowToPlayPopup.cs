@@ -71,8 +71,8 @@ namespace DRADELOR.EventQuest {
 				// Page numbers start at 1, so the last page is reached when current equals the
 				// description count; with no descriptions both are 0 and the button reads close.
 				isLatestPage = reactiveCurrentPage.CombineLatest(reactiveMaxPage, (current, max) => current == max).ToReadOnlyReactiveProperty().AddTo(this);
-				isLatestPage.Subscribe(flag => {
-					if (flag){
+				isLatestPage.Subscribe(isLatest => {
+					if (isLatest){
 						nextButtonLabel.text = Localization.Get("lbl_common_close");
 					}else{						
 						nextButtonLabel.text = Localization.Get("lbl_event_how_to_next");
@@ -100,11 +100,11 @@ namespace DRADELOR.EventQuest {
 		void OnCenterCallback(GameObject centeredObject)
 		{
 			if (centeredObject != null){
-			var EventHowToPlayPopupItem = centeredObject.GetComponent<EventHowToPlayPopupItem>();
-				if (EventHowToPlayPopupItem != null){
-					description.text = EventHowToPlayPopupItem.master.Sentence;
+			var item = centeredObject.GetComponent<EventHowToPlayPopupItem>();
+				if (item != null){
+					description.text = item.master.Sentence;
 					// Centring a page is the only place the page number moves forward.
-					reactiveCurrentPage.Value = EventHowToPlayPopupItem.index;
+					reactiveCurrentPage.Value = item.index;
 				}
 			}
 		}		

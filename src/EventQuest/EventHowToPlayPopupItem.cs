@@ -12,8 +12,8 @@ namespace DRADELOR.EventQuest {
 		public static EventHowToPlayPopupItem Create ()
 		{
 			var resName = "Prefabs/UI/EventQuest/EventHowToPlayItem";
-			var popupObject = GameObject.Instantiate (Assets.Load<GameObject> (resName));
-			var item = popupObject.GetComponent<EventHowToPlayPopupItem> ();
+			var itemObject = GameObject.Instantiate (Assets.Load<GameObject> (resName));
+			var item = itemObject.GetComponent<EventHowToPlayPopupItem> ();
 			return item;
 		}
 		

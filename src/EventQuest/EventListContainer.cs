@@ -23,17 +23,17 @@ namespace DRADELOR.EventQuest
 		/// without a bound check.
 		/// </summary>
 		public void Init (IEnumerable<Master.EventQuest> eventQuests) {
-			var descriptionCount = eventQuests.Count();
+			var questCount = eventQuests.Count();
 
 			// Cells are filled in ascending Order.
 			var orderedList = eventQuests.OrderBy (eq => eq.Order);
 
-			for (var i = 0; i < descriptionCount; i++) {				
+			for (var i = 0; i < questCount; i++) {				
 				cells [i].Init (orderedList.ElementAt (i));
 				cells[i].gameObject.SetActive(true);
 			}
 			// Cells left over from an earlier, longer Init are hidden.
-			for (var i = descriptionCount; i < cells.Length; i++) {
+			for (var i = questCount; i < cells.Length; i++) {
 				cells[i].gameObject.SetActive(false);
 			}
 			// Click stream is rebuilt on every Init and covers every cell, including ones that

@@ -47,9 +47,9 @@ namespace DRADELOR.EventQuest {
 
 			for (int i = 0; i < eventItems.Count(); i++) {
 				var eventItem = eventItems [i];
-				var d = eventList.ElementAtOrDefault (i);
-				if (d != null) {
-					eventItem.Init (d);
+				var ev = eventList.ElementAtOrDefault (i);
+				if (ev != null) {
+					eventItem.Init (ev);
 				}
                 // Slots beyond the event count are hidden; they keep whatever event they showed
                 // before.

@@ -59,7 +59,7 @@ namespace DRADELOR.EventQuest {
 
 			// Emits the quest held by the clicked set at click time, so it follows later Init
 			// calls.
-			OnClickAsObservable = Observable.Merge(sets.Select(a => a.OnClickAsObservable.Select(__ => __.master)));
+			OnClickAsObservable = Observable.Merge(sets.Select(a => a.OnClickAsObservable.Select(set => set.master)));
 
         }        
 

@@ -48,7 +48,7 @@ namespace DRADELOR.Friend
         private ReactiveCollection<InviteFriendIcon> items = new ReactiveCollection<InviteFriendIcon>();
 
         private ReactiveProperty<int> lastPageNum = new ReactiveProperty<int>(0);
-        private ReactiveProperty<int> cointAmount = new ReactiveProperty<int>(0);
+        private ReactiveProperty<int> coinAmount = new ReactiveProperty<int>(0);
         private ReactiveProperty<int> rewardID = new ReactiveProperty<int>();
         private ReactiveProperty<int> totalInvitation = new ReactiveProperty<int>();
 
@@ -89,7 +89,7 @@ namespace DRADELOR.Friend
             friendList.AddTo(this);
             items.AddTo(this);
             lastPageNum.AddTo(this);
-            cointAmount.AddTo(this);
+            coinAmount.AddTo(this);
             rewardID.AddTo(this);
             totalInvitation.AddTo(this);
         }
@@ -161,7 +161,7 @@ namespace DRADELOR.Friend
                                     .AddTo(this);
 
                 // 報酬コインの個数を表示
-                cointAmount.SubscribeToText(rewardCoinLabel, coin => string.Format(Localization.Get("lbl_friend_innovation2"), coin)).AddTo(this);
+                coinAmount.SubscribeToText(rewardCoinLabel, coin => string.Format(Localization.Get("lbl_friend_innovation2"), coin)).AddTo(this);
 
                 // ゲージのアイコンとポイントを表示
                 rewardID
@@ -199,7 +199,7 @@ namespace DRADELOR.Friend
                 // ゲージ
                 // gaugeMaxCnt > totalInvitationの場合はtotalInvitationを使用する
                 totalInvitation.CombineLatest(gaugeMaxCnt, (cnt, max) => (cnt <= max ? (float)cnt : (float)max) / max)
-                               .Subscribe(guage => rewardIconGauge.GetComponent<UIWidget>().SetDimensions((int)((1800 / 3.0f) * guage), 44))
+                               .Subscribe(gauge => rewardIconGauge.GetComponent<UIWidget>().SetDimensions((int)((1800 / 3.0f) * gauge), 44))
                                .AddTo(this);
 
                 // 友達招待回数
@@ -247,8 +247,8 @@ namespace DRADELOR.Friend
                     {
                         // Remaining invites for today; at zero or below the limit alert is shown
                         // and no confirmation opens.
-                        var maxLimit = LocalUser.Instance.RestFriendInvitationCount.Value;
-                        if (maxLimit > 0)
+                        var restCount = LocalUser.Instance.RestFriendInvitationCount.Value;
+                        if (restCount > 0)
                         {
                             selectedFriend = friend;
                             Push(confirmPopup);
@@ -312,8 +312,8 @@ namespace DRADELOR.Friend
                 // friendList.Count.
                 if (items.Count < friendList.Count)
                 {
-                    var icons = (friendList.Count - items.Count);
-                    for (var i = 0; i < icons; i++)
+                    var newIconCount = friendList.Count - items.Count;
+                    for (var i = 0; i < newIconCount; i++)
                     {
                         var item = UIUtils.MakePrefab(friendIconPrefab.gameObject, friendIconGrid.transform).GetComponent<InviteFriendIcon>();
                         items.Add(item);
@@ -380,7 +380,7 @@ namespace DRADELOR.Friend
                         friendList.Update(r);
 
                         rewardID.Value = r.reward_id;
-                        cointAmount.Value = r.coin_amount;
+                        coinAmount.Value = r.coin_amount;
                         totalInvitation.Value = r.total_invitation;
 
                         observer.OnNext(UniRx.Unit.Default);

@@ -122,8 +122,7 @@ namespace DRADELOR.Friend
             // back here; SelectedFriend must be non-null at this point.
             if(friendBattlePresenter.IsCharacterPopupTransition)
             {
-                var friendUserID = 0;
-                friendUserID = SelectedFriend.UserID;
+                var friendUserID = SelectedFriend.UserID;
                 var characterMeta = SpecialTransitionMetaFactory.BuildCharacterDetailMetaInformation(friendUserID, Scene.FriendTop);
                 TransitionHistoryManager.Instance.Push(Scene.FriendTop, characterMeta);
             }

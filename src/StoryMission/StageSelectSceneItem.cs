@@ -46,9 +46,9 @@ namespace DRADELOR.StoryMission
 
             if (quest.quest_mode == QuestMissionMode.HARD_STORY)
             {
-                var clearAlready = LocalUser.Instance.UserQuest.FirstOrDefault(q => q.QuestID == prev.quest_id);
+                var prevUserQuest = LocalUser.Instance.UserQuest.FirstOrDefault(q => q.QuestID == prev.quest_id);
 
-                if (clearAlready == null || clearAlready.ClearFlag == 0)
+                if (prevUserQuest == null || prevUserQuest.ClearFlag == 0)
                 {
                     quest = prev;
                     return false;
@@ -90,28 +90,28 @@ namespace DRADELOR.StoryMission
                 })
                 .AddTo(this);
 
-            var clear = LocalUser.Instance.UserQuest.FirstOrDefault(q => q.QuestID == quest.quest_id);
+            var userQuest = LocalUser.Instance.UserQuest.FirstOrDefault(q => q.QuestID == quest.quest_id);
             // "New" means the user has no record for this quest at all, not merely an uncleared
             // one.
-            newFlg.SetActive(clear == null);
+            newFlg.SetActive(userQuest == null);
             // Stars follow Score: 1 to 3 show that many stars, and 0 or no record hides all three.
             // Any other value leaves the stars as they were.
-            if (clear != null && clear.Score != 0)
+            if (userQuest != null && userQuest.Score != 0)
             {
-                if (clear.Score == 1)
+                if (userQuest.Score == 1)
                 {
                     score1.gameObject.SetActive(true);
                     score2.gameObject.SetActive(false);
                     score3.gameObject.SetActive(false);
                 }
-                else if (clear.Score == 2)
+                else if (userQuest.Score == 2)
                 {
                     score1.gameObject.SetActive(true);
                     score2.gameObject.SetActive(true);
                     score3.gameObject.SetActive(false);
                 }
 
-                if (clear.Score == 3)
+                if (userQuest.Score == 3)
                 {
                     score1.gameObject.SetActive(true);
                     score2.gameObject.SetActive(true);

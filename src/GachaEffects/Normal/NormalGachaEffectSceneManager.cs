@@ -19,7 +19,7 @@ namespace DRADELOR.GachaEffects.Normal
     public class NormalGachaEffectSceneManager : SceneManager
     {
         [SerializeField]
-        private NoamrlGachaEffectScenePresenter normalGachaEffectScenePresenter;
+        private NormalGachaEffectScenePresenter normalGachaEffectScenePresenter;
         private FiniteStateMachine fsm;
         /// <summary>
         /// Must be set before the scene loads; OnDataLoaded reads it without a null check.

@@ -9,7 +9,7 @@ using UniRx;
 
 namespace DRADELOR.GachaEffects.Normal
 {
-	public class NoamrlGachaEffectScenePresenter : StateMonoBehaviour
+	public class NormalGachaEffectScenePresenter : StateMonoBehaviour
 	{
 		
 		[SerializeField]

@@ -157,8 +157,8 @@ namespace DRADELOR.Gacha
                 {
 	                var SkillPrefabSrc =
 	                    Assets.LoadFromAssetBundle<GameObject>(
-	                        string.Format("PrefabSkill/{0}", feature.GetFeatureUnit.skill.prefab_name), null) as GameObject;
-	                var skillObj = Instantiate(SkillPrefabSrc) as GameObject;
+	                        string.Format("PrefabSkill/{0}", feature.GetFeatureUnit.skill.prefab_name), null);
+	                var skillObj = Instantiate(SkillPrefabSrc);
 	                skillObj.SetActive(true);
 	                var skill = skillObj.GetComponent<Skill>();
 
@@ -183,14 +183,15 @@ namespace DRADELOR.Gacha
                 }
             }
 
-            // Stats are shown for rarity row 6 at its max level, e.g. max_lv from that row becomes
-            // the Lv label.
-            var maxRarityRow = MSRarity.Get(6);
+            // Stats are shown for the maximum rarity's row at its max level, e.g. max_lv from that row
+            // becomes the Lv label.
+            var maxRarityRow = MSRarity.Get(Constants.MSMaxRarity);
 
             var maxLv = maxRarityRow.max_lv;
-            var maxHp = Math.Floor((double)DRADELOR.Model.Unit.CalcMaxHPBase(unit, 6, maxLv, 9));
-            // HP above 50000 gets the highlight colour; any other HP gets the plain colour back.
-            if (maxHp > 50000d)
+            var maxHp = Math.Floor(DRADELOR.Model.Unit.CalcMaxHPBase(unit, Constants.MSMaxRarity, maxLv, Constants.MSMaxGrade));
+            // HP above HigherStatusBoundaryHP gets the highlight colour; any other HP gets the plain
+            // colour back.
+            if (maxHp > Constants.HigherStatusBoundaryHP)
             {
                 HpLabel.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
                 HpLabel.transform.parent.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
@@ -234,8 +235,8 @@ namespace DRADELOR.Gacha
 
         void ChangeHighStatusColor(UILabel statusLabel, double status)
         {
-            // Attack or defence only counts as high when it exceeds int.MaxValue.
-            if (status > int.MaxValue)
+            // Attack or defence only counts as high when it exceeds HigherStatusBoundaryValue.
+            if (status > Constants.HigherStatusBoundaryValue)
             {
                 statusLabel.gameObject.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
                 statusLabel.transform.parent.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;

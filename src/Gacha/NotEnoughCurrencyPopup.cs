@@ -30,7 +30,7 @@ namespace DRADELOR.Gacha
         /// </summary>
         public static NotEnoughCurrencyPopup Create()
         {
-            var go = (GameObject.Instantiate(Assets.Load<GameObject>("Prefabs/UI/Gacha/NotEnoughCurrencyPopup"))) as GameObject;
+            var go = GameObject.Instantiate(Assets.Load<GameObject>("Prefabs/UI/Gacha/NotEnoughCurrencyPopup"));
             go.transform.SetParent(GameObject.Find("UI Root/Camera").transform, false);
             go.transform.localScale = Vector3.one;
             return go.GetComponent<NotEnoughCurrencyPopup>();

@@ -18,7 +18,7 @@ namespace DRADELOR.Gacha
         
         public static UnavalableGachaPopup Create()
         {
-            var go = (GameObject.Instantiate(Assets.Load<GameObject>("Prefabs/UI/Gacha/UnavalableGachaPopup"))) as GameObject;
+            var go = GameObject.Instantiate(Assets.Load<GameObject>("Prefabs/UI/Gacha/UnavalableGachaPopup"));
             go.transform.SetParent(GameObject.Find("UI Root/Camera").transform, false);
             go.transform.localScale = Vector3.one;
             return go.GetComponent<UnavalableGachaPopup>();

@@ -28,8 +28,7 @@ namespace DRADELOR.GachaEffects
         {
             var path = string.Format(operatorTexturePath, id.ToString());
             // Passing null as the owner; the texture comes from an already loaded bundle.
-            var texture = Assets.LoadFromAssetBundle<Texture>(path, null);
-            return texture;
+            return Assets.LoadFromAssetBundle<Texture>(path, null);
         }
 
         /// <summary>
@@ -48,9 +47,7 @@ namespace DRADELOR.GachaEffects
                     return null;
                 }
 
-                var pilot = obj.GetComponent<GachaPilot>();
-
-                return pilot;
+                return obj.GetComponent<GachaPilot>();
             }
             catch (System.Exception)
             {

@@ -64,9 +64,8 @@ namespace DRADELOR.GachaResult
 		public IResultLine CreateGachaResultLine(int resourcePairsCount)
 		{
 			var resultLinePath = GetPrefabNameByResourceType(resourcePairsCount);
-			var resultLineObject = GameObject.Instantiate(Assets.Load<GameObject>(resultLinePath)) as GameObject;
-			var result = resultLineObject.GetComponent<IResultLine>();
-			return result;
+			var resultLineObject = GameObject.Instantiate(Assets.Load<GameObject>(resultLinePath));
+			return resultLineObject.GetComponent<IResultLine>();
 		}
 	}
 }

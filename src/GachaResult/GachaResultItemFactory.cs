@@ -40,7 +40,7 @@ namespace DRADELOR.GachaResult
 		/// <summary>
 		/// Only 1–5 and 11 are mapped; any other count returns an empty path.
 		/// </summary>
-		string GetPrefabNameByResourceType(int count)
+		string GetPrefabPathByCount(int count)
 		{
 			switch(count)
 			{
@@ -63,7 +63,7 @@ namespace DRADELOR.GachaResult
 	
 		public IResultLine CreateGachaResultLine(int resourcePairsCount)
 		{
-			var resultLinePath = GetPrefabNameByResourceType(resourcePairsCount);
+			var resultLinePath = GetPrefabPathByCount(resourcePairsCount);
 			var resultLineObject = GameObject.Instantiate(Assets.Load<GameObject>(resultLinePath));
 			return resultLineObject.GetComponent<IResultLine>();
 		}

@@ -86,16 +86,16 @@ namespace DRADELOR.GachaEffects.Unit
             else
             {
                 // ガチャ実行の場合
-                var data = gachaResult
+                var resultUnits = gachaResult
                     .gacha_result
                     .Select(result => new Tuple<MS, Tuple<bool, int>>(MS.Get(result.resource_id), getBluePrintInfo(result)));
                 // ユニークに絞る
-                var distinctMsIds = gachaResult.gacha_result.Select(ms => ms.resource_id).Distinct().ToArray().Shuffle();
+                var distinctMsIds = gachaResult.gacha_result.Select(result => result.resource_id).Distinct().ToArray().Shuffle();
 
                 // ソートして、IsNewがtrueのものは末ぽじへ
                 MasterUnits = distinctMsIds
                     .SelectMany(id =>
-                        data.Where(d => d.Item1.ms_id == id).OrderBy(meta => meta.Item2.Item1 == true ? 1 : 0 ))
+                        resultUnits.Where(d => d.Item1.ms_id == id).OrderBy(meta => meta.Item2.Item1 == true ? 1 : 0 ))
                     .ToArray();
 
                 effect = new operator_effect(gachaResult.operator_id, gachaResult.operator_text, gachaResult.operator_name);
@@ -163,9 +163,9 @@ namespace DRADELOR.GachaEffects.Unit
         private Tuple<bool,int> getBluePrintInfo(gacha_result result)
         {
             var isBlueprint = result.item != null && result.item.Any();
-            var priority    = -1;
-            if( isBlueprint ){priority = result.item.ElementAt(0).amount;}
-            return new Tuple<bool, int>(isBlueprint, priority);
+            var amount      = -1;
+            if( isBlueprint ){amount = result.item.ElementAt(0).amount;}
+            return new Tuple<bool, int>(isBlueprint, amount);
         }
 
         void Update()

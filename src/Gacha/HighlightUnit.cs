@@ -171,10 +171,10 @@ namespace DRADELOR.Gacha
 
                     if (!skillCache.ContainsKey(unit.ms_id))
                     {
-                        var dic = new Dictionary<int, Skill>();
-                        dic.Add(feature.GetFeatureUnit.skill.skill_id, skill);
+                        var skillsById = new Dictionary<int, Skill>();
+                        skillsById.Add(feature.GetFeatureUnit.skill.skill_id, skill);
 
-                        skillCache.Add(unit.ms_id, dic);
+                        skillCache.Add(unit.ms_id, skillsById);
                     }
                     else
                     {
@@ -300,7 +300,7 @@ namespace DRADELOR.Gacha
 
         IEnumerator StartSkill(Skill skill)
         {
-            GameObject g = null;
+            GameObject unitObject = null;
             // The skill's objects are moved to the NGUI layer so the UI camera renders them.
             var layer = LayerMask.NameToLayer("NGUI");
 
@@ -322,13 +322,13 @@ namespace DRADELOR.Gacha
             // Uses prevRawUnit, which Set assigns to the unit being shown, and waits until its
             // GameObject exists.
             yield return prevRawUnit.Unit
-                .Where(_g => _g != null)
+                .Where(_unitObject => _unitObject != null)
                 .Take(1)
-                .StartAsCoroutine(_g => g = _g, Debug.LogError);
+                .StartAsCoroutine(_unitObject => unitObject = _unitObject, Debug.LogError);
             skill.Play(skill.SkillID, 
                 false, 
-                g, 
-                new [] { g }, 
+                unitObject, 
+                new [] { unitObject }, 
                 Enumerable.Empty<GameObject>(), 
                 false, 
                 null);

@@ -77,9 +77,9 @@ namespace DRADELOR.GachaEffects.Unit
         /// </summary>
         public void destroyUnits()
         {
-            foreach (var unit in cache.Values)
+            foreach (var effected in cache.Values)
             {
-                unit.Destroy();
+                effected.Destroy();
             }
             cache.Clear();
         }

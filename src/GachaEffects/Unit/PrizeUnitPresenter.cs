@@ -113,9 +113,9 @@ namespace DRADELOR.GachaEffects.Unit
                     (num, flag) => new {num = num, flag = flag}
                      )
                 .Where(a => a.flag == true)
-                .Subscribe(anon =>
+                .Subscribe(change =>
                 {
-                    var num = anon.num;
+                    var num = change.num;
 
                     // A new counter value cancels any reveal coroutine that is still running for
                     // the previous unit.

@@ -113,10 +113,10 @@ namespace DRADELOR.GachaEffects.Unit
 
 			// The Skip bool is polled every frame, and DistinctUntilChanged reacts only to a
 			// change, so a skip fires once per false-to-true flip.
-			var e = Observable
+			var skipFlags = Observable
 			            .EveryUpdate()
 			            .Select(_ => this.effectUnitGachaAnimator.GetBool("Skip"));
-			e.DistinctUntilChanged().Subscribe (flag => {
+			skipFlags.DistinctUntilChanged().Subscribe (flag => {
 				if(flag) {
 					this.prizeUnitPresenter.Begin(); // パール入手演出は Begin()が呼び出されて時に再生が始まるので
 					if (resultUnits.Count() == 1) // ガシャが１回だった時

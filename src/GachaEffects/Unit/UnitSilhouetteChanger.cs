@@ -13,7 +13,7 @@ namespace DRADELOR.GachaEffects.Unit
 	{
 		[SerializeField] Animator animator;
 		[SerializeField] BlackMS blackMS;
-		List<UnitWithColor> arr = new List<UnitWithColor>();
+		List<UnitWithColor> unitColors = new List<UnitWithColor>();
 
 		public ReactiveProperty<bool> IsFinished;
 
@@ -36,23 +36,23 @@ namespace DRADELOR.GachaEffects.Unit
 			{
 				// Each unit gets a silhouette colour derived from its rarity.
 				var u = new UnitWithColor(element.ms_id, RareSilhouetteColorBuilder.GetColorByRarity(element.rarity));
-				this.arr.Add(u);
+				this.unitColors.Add(u);
 				blackMS.Init(element, u.color);
 			}
 
 			// 演出に合わせてユニットを切り替える
-			var e = Observable
+			var move10Times = Observable
 						.EveryUpdate()
 						.Select(_ => this.animator.GetInteger("Move10Time"));
 			// With several units, the first distinct value (the initial read) is skipped, so only
 			// real changes of Move10Time advance to the next unit; with one unit, the first read
 			// switches it.
-			e.DistinctUntilChanged().Skip(resultUnits.Count() > 1 ? 1 : 0).Subscribe(time => {
+			move10Times.DistinctUntilChanged().Skip(resultUnits.Count() > 1 ? 1 : 0).Subscribe(time => {
 			                                                                        {
-				                                                                        var data = resultUnits.ElementAtOrDefault(count);
+				                                                                        var unit = resultUnits.ElementAtOrDefault(count);
 				                                                                        // A unit is matched by id, so duplicate ids resolve
 				                                                                        // to the first entry's colour.
-				                                                                        var u = arr.FirstOrDefault(q => q.unitId == data.ms_id);
+				                                                                        var u = unitColors.FirstOrDefault(q => q.unitId == unit.ms_id);
 				                                                                        if (u != null)
 				                                                                        {
 															        						blackMS.SetMsById(u.unitId);

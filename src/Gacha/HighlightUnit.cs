@@ -157,8 +157,8 @@ namespace DRADELOR.Gacha
                 {
 	                var SkillPrefabSrc =
 	                    Assets.LoadFromAssetBundle<GameObject>(
-	                        string.Format("PrefabSkill/{0}", feature.GetFeatureUnit.skill.prefab_name), null) as GameObject;
-	                var skillObj = Instantiate(SkillPrefabSrc) as GameObject;
+	                        string.Format("PrefabSkill/{0}", feature.GetFeatureUnit.skill.prefab_name), null);
+	                var skillObj = Instantiate(SkillPrefabSrc);
 	                skillObj.SetActive(true);
 	                var skill = skillObj.GetComponent<Skill>();
 
@@ -171,10 +171,10 @@ namespace DRADELOR.Gacha
 
                     if (!skillCache.ContainsKey(unit.ms_id))
                     {
-                        var dic = new Dictionary<int, Skill>();
-                        dic.Add(feature.GetFeatureUnit.skill.skill_id, skill);
+                        var skillsById = new Dictionary<int, Skill>();
+                        skillsById.Add(feature.GetFeatureUnit.skill.skill_id, skill);
 
-                        skillCache.Add(unit.ms_id, dic);
+                        skillCache.Add(unit.ms_id, skillsById);
                     }
                     else
                     {
@@ -183,14 +183,15 @@ namespace DRADELOR.Gacha
                 }
             }
 
-            // Stats are shown for rarity row 6 at its max level, e.g. max_lv from that row becomes
-            // the Lv label.
-            var maxRarityRow = MSRarity.Get(6);
+            // Stats are shown for the maximum rarity's row at its max level, e.g. max_lv from that row
+            // becomes the Lv label.
+            var maxRarityRow = MSRarity.Get(Constants.MSMaxRarity);
 
             var maxLv = maxRarityRow.max_lv;
-            var maxHp = Math.Floor((double)DRADELOR.Model.Unit.CalcMaxHPBase(unit, 6, maxLv, 9));
-            // HP above 50000 gets the highlight colour; any other HP gets the plain colour back.
-            if (maxHp > 50000d)
+            var maxHp = Math.Floor(DRADELOR.Model.Unit.CalcMaxHPBase(unit, Constants.MSMaxRarity, maxLv, Constants.MSMaxGrade));
+            // HP above HigherStatusBoundaryHP gets the highlight colour; any other HP gets the plain
+            // colour back.
+            if (maxHp > Constants.HigherStatusBoundaryHP)
             {
                 HpLabel.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
                 HpLabel.transform.parent.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
@@ -234,8 +235,8 @@ namespace DRADELOR.Gacha
 
         void ChangeHighStatusColor(UILabel statusLabel, double status)
         {
-            // Attack or defence only counts as high when it exceeds int.MaxValue.
-            if (status > int.MaxValue)
+            // Attack or defence only counts as high when it exceeds HigherStatusBoundaryValue.
+            if (status > Constants.HigherStatusBoundaryValue)
             {
                 statusLabel.gameObject.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
                 statusLabel.transform.parent.GetComponent<UIAnimatableColor>().color = Constants.GachaHighStatusColor;
@@ -299,7 +300,7 @@ namespace DRADELOR.Gacha
 
         IEnumerator StartSkill(Skill skill)
         {
-            GameObject g = null;
+            GameObject unitObject = null;
             // The skill's objects are moved to the NGUI layer so the UI camera renders them.
             var layer = LayerMask.NameToLayer("NGUI");
 
@@ -321,13 +322,13 @@ namespace DRADELOR.Gacha
             // Uses prevRawUnit, which Set assigns to the unit being shown, and waits until its
             // GameObject exists.
             yield return prevRawUnit.Unit
-                .Where(_g => _g != null)
+                .Where(_unitObject => _unitObject != null)
                 .Take(1)
-                .StartAsCoroutine(_g => g = _g, Debug.LogError);
+                .StartAsCoroutine(_unitObject => unitObject = _unitObject, Debug.LogError);
             skill.Play(skill.SkillID, 
                 false, 
-                g, 
-                new [] { g }, 
+                unitObject, 
+                new [] { unitObject }, 
                 Enumerable.Empty<GameObject>(), 
                 false, 
                 null);

@@ -34,15 +34,15 @@ namespace DRADELOR
                                 .Select(json => LitJson.JsonMapper.ToObject<DTO.Asset_Index>(json))
                                 .Select(r =>
                                 {
-                                    AssetInfo a = new AssetInfo();
+                                    AssetInfo info = new AssetInfo();
                                     // TotalSize adds the size of the first bundle entry for this
                                     // OS to the asset sizes; First throws if no entry matches,
                                     // which falls into the retry prompt below.
-                                    a.TotalSize = r.m_asset.Sum(m => m.size) +
+                                    info.TotalSize = r.m_asset.Sum(m => m.size) +
                                                     r.m_asset_bundle.First(m => m.os_type == os_type).size;
-                                    a.PartialSize = r.m_asset.Sum(m => m.size);
-                                    a.AssetIndex = r;
-                                    return a;
+                                    info.PartialSize = r.m_asset.Sum(m => m.size);
+                                    info.AssetIndex = r;
+                                    return info;
                                 })
                                 .Subscribe(_assetInfo =>
                                 {

@@ -10,14 +10,14 @@ namespace DRADELOR {
         /// </summary>
         public static t_user_ms GetDTO (this Unit unit) {
             return new t_user_ms {
-                lv = (int)unit.Lv.Value,
+                lv = unit.Lv.Value,
                 max_lv = unit.MaxLv.Value,
                 exp = unit.Exp.Value,
-                grade = (int)unit.Grade.Value,
+                grade = unit.Grade.Value,
                 ms_id = unit.ID,
                 user_pilot_id = unit.Pilot.Value.UserPilotID,
                 plan_cnt = unit.PlanCnt.Value,
-                rarity = (int)unit.Rarity.Value,
+                rarity = unit.Rarity.Value,
                 user_id = LocalUser.Instance.UserID
             };
         }

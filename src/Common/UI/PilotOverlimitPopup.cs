@@ -18,7 +18,7 @@ namespace DRADELOR.Common.UI
         public static PilotOverlimitPopup Create()
         {
             var prefab = Assets.Load<UnityEngine.GameObject>("Prefabs/UI/Popups/PilotOverlimitPopup");
-            var instance = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(prefab);
+            var instance = UnityEngine.Object.Instantiate(prefab);
             instance.transform.SetParent(UnityEngine.GameObject.Find("UI Root/Camera").transform, false);
             instance.transform.localScale = UnityEngine.Vector3.one;
             return instance.GetComponent<PilotOverlimitPopup>();

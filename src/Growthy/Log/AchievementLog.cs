@@ -22,7 +22,7 @@ namespace DRADELOR.Growthy.Log
 		/// </summary>
 		public static Dictionary<string, object> Create(string L_CAT="", string L_ANM="")
 		{
-			Dictionary<string, object> AchievementLogDictionary = new Dictionary<string, object> ()
+			return new Dictionary<string, object> ()
 			{ 
 				{ "L_LOGTYPE", "ACHIEVEMENT" }, 
 				{ "L_TAG", L_TAG.MISSION }, 
@@ -32,7 +32,6 @@ namespace DRADELOR.Growthy.Log
 				{ "L_ARLT", L_ARLT.SUCCESS }, 
 				{ "L_CDT", LogUtility.GetClientDeviceTime() }
 			};
-			return AchievementLogDictionary;
 		}
 	}
 }

@@ -44,10 +44,9 @@ namespace DRADELOR.Growthy.Log
         
         public static Dictionary<string, object> Create (Ship ship)
         {
-            var rarity = ship.Rarity.Value.ToString();
             // Ships carry no experience or grade here, so 0 is sent for both. Each ship skill is
             // logged at level 1 whatever its actual state.
-            return Create(ship.ID.ToString(), ship.ID.ToString(), ship.Lv.Value.ToString(), 0, rarity, L_CAT.BATTLESHIP, L_STAT.OWN, ship.MaxHp.Value, ship.AttackBullet.Value + ship.AttackBeam.Value, ship.DefenseBullet.Value + ship.DefenseBeam.Value, 0, ship.SkillList.ToDictionary(skill => skill.SkillID, skill => 1));
+            return Create(ship.ID.ToString(), ship.ID.ToString(), ship.Lv.Value.ToString(), 0, ship.Rarity.Value.ToString(), L_CAT.BATTLESHIP, L_STAT.OWN, ship.MaxHp.Value, ship.AttackBullet.Value + ship.AttackBeam.Value, ship.DefenseBullet.Value + ship.DefenseBeam.Value, 0, ship.SkillList.ToDictionary(skill => skill.SkillID, skill => 1));
         }
         
         public static Dictionary<string, object> Create (Pilot pilot, string L_STAT)

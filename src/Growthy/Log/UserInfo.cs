@@ -16,7 +16,7 @@ namespace DRADELOR.Growthy.Log
             // Keys are fixed. The friend, guild and free-currency slots are always sent as 0 or
             // empty. Level and tutorial scene are sent as strings, while the paid currencies and
             // stamina keep their own types.
-            var sendData = new Dictionary<string, object>()
+            return new Dictionary<string, object>()
             {
                 { "L_MID", SydaBex.Line.APIManager.Instance.Profile.mid },
                 { "L_ULV", DRADELOR.Model.LocalUser.Instance.Lv.Value.ToString() },
@@ -44,8 +44,6 @@ namespace DRADELOR.Growthy.Log
                         : (object)L_ITEM
                 },
             };
-
-            return sendData;
         }
     }
 }

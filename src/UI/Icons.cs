@@ -179,8 +179,8 @@ namespace DRADELOR.UI
                 // With a 200x100 box, a 400x100 image gives 400 and 50. Since 400 is not below
                 // 200, it becomes 200x50. A 100x200 image gives 50, which fits, so it becomes
                 // 50x100.
-                var scaleHeightWidth = (int)(this.maxHeight * ((float)t.width / (float)t.height));
-                var scaleWidthHeight = (int)(this.maxWidth * ((float)t.height / (float)t.width));
+                var scaleHeightWidth = (int)(this.maxHeight * ((float)t.width / t.height));
+                var scaleWidthHeight = (int)(this.maxWidth * ((float)t.height / t.width));
 
                 // A zero result would collapse the widget, so the previous dimensions are kept
                 // instead.
@@ -364,14 +364,14 @@ namespace DRADELOR.UI
         [SerializeField]
         private UISprite debuffSprite;
 
-        private CompositeDisposable compositDisposable;
+        private CompositeDisposable compositeDisposable;
 
         private void Awake()
         {
             this.IconId.AddTo(this);
             this.IconType.AddTo(this);
 
-            this.compositDisposable = new CompositeDisposable();
+            this.compositeDisposable = new CompositeDisposable();
 
             // The id-based subscriptions also drive buffSprite and debuffSprite, so those must be
             // assigned whenever texture is.
@@ -385,7 +385,7 @@ namespace DRADELOR.UI
                 )
                 .Switch()
                 .Subscribe(itemTexture => this.texture.mainTexture = itemTexture)
-                .AddTo(this.compositDisposable);
+                .AddTo(this.compositeDisposable);
 
                 this.IconId
                 .Subscribe(id =>
@@ -398,7 +398,7 @@ namespace DRADELOR.UI
                     var isDebuff = id >= 4000 && id < 5000;
                     this.debuffSprite.gameObject.SetActive(isDebuff);
                 })
-                .AddTo(this.compositDisposable);
+                .AddTo(this.compositeDisposable);
             }
             
             if (this.background != null)
@@ -422,9 +422,9 @@ namespace DRADELOR.UI
 
         protected virtual void OnDestroy()
         {
-            if (this.compositDisposable != null)
+            if (this.compositeDisposable != null)
             {
-                this.compositDisposable.Dispose();
+                this.compositeDisposable.Dispose();
             }
         }
 

@@ -59,8 +59,8 @@ namespace DRADELOR.UI {
                 icon.gameObject.SetActive(plan != null);
                 if (plan == null) continue;
                 icon.SetUnitPrice(plan.UnitPrice);
-                icon.Maxplans(plan.Count);
-                icon.ChangePlants.Value = plan.Count;
+                icon.SetMaxPlans(plan.Count);
+                icon.ChangePlans.Value = plan.Count;
             }
             totalPoint.text = plans.Sum(p => p.Count * p.UnitPrice).ToString();
             active.isEnabled = plans.Count > 0;

@@ -88,9 +88,9 @@ namespace DRADELOR.UI{
             //IconListに詰める
             icons.Add(partsPlanIconSellPrefab);
 
-            // Maxplans is called before SetUnitPrice and Render; this order is kept for every
+            // SetMaxPlans is called before SetUnitPrice and Render; this order is kept for every
             // icon.
-            partsPlanIconSellPrefab.Maxplans(localCharacter.PlanCnt.Value);
+            partsPlanIconSellPrefab.SetMaxPlans(localCharacter.PlanCnt.Value);
             if (localCharacter.IsShip()) {
                // Ships and MS units are read from different master tables by the same ID, and
                // their rarity sets the unit price.
@@ -129,8 +129,8 @@ namespace DRADELOR.UI{
          for (int i = icons.Count, j = 0; j < i; j++) {
             var check = icons[j];
             //選んだ数がゼロ以上ならば
-            if (check.ChangePlants.Value > 0) {
-               var select = new SelectPlan(check.character.ID, check.ChangePlants.Value, check.UnitPrice.Value);
+            if (check.ChangePlans.Value > 0) {
+               var select = new SelectPlan(check.character.ID, check.ChangePlans.Value, check.UnitPrice.Value);
                selectPlan.Add(select);
             }
          }

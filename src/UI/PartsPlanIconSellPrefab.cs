@@ -16,7 +16,7 @@ namespace DRADELOR.UI {
         [SerializeField] UIButton plusButton;
         [SerializeField] UIButton minusButton;
 
-        public readonly ReactiveProperty<int> ChangePlants = new ReactiveProperty<int>();
+        public readonly ReactiveProperty<int> ChangePlans = new ReactiveProperty<int>();
         public readonly ReactiveProperty<int> UnitPrice = new ReactiveProperty<int>();
         public readonly ReadOnlyReactiveProperty<int> TotalPrice;
         readonly ReactiveProperty<int> maxPlans = new ReactiveProperty<int>();
@@ -25,17 +25,17 @@ namespace DRADELOR.UI {
         public Model.Character character { get; private set; }
 
         PartsPlanIconSellPrefab() {
-            TotalPrice = ChangePlants.CombineLatest(UnitPrice, (count, price) => count * price).ToReadOnlyReactiveProperty();
+            TotalPrice = ChangePlans.CombineLatest(UnitPrice, (count, price) => count * price).ToReadOnlyReactiveProperty();
         }
 
         void Awake() {
-            plusButton.OnClickAsObservable().Where(_ => ChangePlants.Value < maxPlans.Value).Subscribe(_ => ChangePlants.Value++).AddTo(this);
-            minusButton.OnClickAsObservable().Where(_ => ChangePlants.Value > 0).Subscribe(_ => ChangePlants.Value--).AddTo(this);
-            ChangePlants.CombineLatest(maxPlans, (count, max) => count + "/" + max).Subscribe(text => planLabel.text = text).AddTo(this);
+            plusButton.OnClickAsObservable().Where(_ => ChangePlans.Value < maxPlans.Value).Subscribe(_ => ChangePlans.Value++).AddTo(this);
+            minusButton.OnClickAsObservable().Where(_ => ChangePlans.Value > 0).Subscribe(_ => ChangePlans.Value--).AddTo(this);
+            ChangePlans.CombineLatest(maxPlans, (count, max) => count + "/" + max).Subscribe(text => planLabel.text = text).AddTo(this);
             TotalPrice.Subscribe(total => priceLabel.text = total + "pt").AddTo(this);
         }
 
-        public void Maxplans(int count) {
+        public void SetMaxPlans(int count) {
             maxPlans.Value = count;
         }
 
@@ -65,7 +65,7 @@ namespace DRADELOR.UI {
         /// <summary>Starts again with none chosen, out of the plans held now.</summary>
         public void InitializationUpdate(int count) {
             maxPlans.Value = count;
-            ChangePlants.Value = 0;
+            ChangePlans.Value = 0;
         }
     }
 }

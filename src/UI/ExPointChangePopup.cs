@@ -109,15 +109,13 @@ namespace DRADELOR.UI{
       public static ExPointChangePopup Create() {
          var popupUri = "Prefabs/UI/Popups/ExPointChangePopup";
 
-         var popupObj = GameObject.Instantiate(Assets.Load<GameObject>(popupUri)) as GameObject;
+         var popupObj = GameObject.Instantiate(Assets.Load<GameObject>(popupUri));
          // worldPositionStays is true here, unlike PurchaseResultPopup, so localScale is reset on
          // the next line.
          popupObj.transform.SetParent(GameObject.Find("UI Root/Camera").transform, worldPositionStays: true);
          popupObj.transform.localScale = Vector3.one;
 
-         var popup = popupObj.GetComponent<ExPointChangePopup>();
-
-         return popup;
+         return popupObj.GetComponent<ExPointChangePopup>();
       }
 
       /// <summary>
@@ -127,10 +125,10 @@ namespace DRADELOR.UI{
       public List<SelectPlan> GetSelectedPlansList() {
          selectPlan.Clear();
          for (int i = icons.Count, j = 0; j < i; j++) {
-            var check = icons[j];
+            var icon = icons[j];
             //選んだ数がゼロ以上ならば
-            if (check.ChangePlans.Value > 0) {
-               var select = new SelectPlan(check.character.ID, check.ChangePlans.Value, check.UnitPrice.Value);
+            if (icon.ChangePlans.Value > 0) {
+               var select = new SelectPlan(icon.character.ID, icon.ChangePlans.Value, icon.UnitPrice.Value);
                selectPlan.Add(select);
             }
          }
@@ -143,37 +141,37 @@ namespace DRADELOR.UI{
          IEnumerable<Model.Character> localCharacters =
              DRADELOR.Model.LocalUser.Instance.UserMSList.Cast<Model.Character>()
                    .Concat(DRADELOR.Model.LocalUser.Instance.UserShipList.Cast<Model.Character>())
-                   .Where(cha => (int)cha.Rarity.Value >= 6);
+                   .Where(cha => cha.Rarity.Value >= 6);
 
-         int PlanHaveNum = 0;
+         int shownCount = 0;
 
          foreach (var localCharacter in localCharacters) {
             for (int i = icons.Count, j = 0; j < i; j++) {
-               var check = icons[j];
+               var icon = icons[j];
                // Matches icons by planId against the character ID; characters with no matching
                // icon are skipped, and icons with no matching character are left untouched.
-               if (check.planId == localCharacter.ID) {
-                  check.InitializationUpdate(localCharacter.PlanCnt.Value);
+               if (icon.planId == localCharacter.ID) {
+                  icon.InitializationUpdate(localCharacter.PlanCnt.Value);
                   // Icons for characters holding zero plans are hidden and are not counted in
-                  // PlanHaveNum.
+                  // shownCount.
                   var isShown = localCharacter.PlanCnt.Value > 0;
-                  check.gameObject.SetActive(isShown);
-                  if (isShown) PlanHaveNum++;
+                  icon.gameObject.SetActive(isShown);
+                  if (isShown) shownCount++;
                   break;
                }
             }
          }
 
-         int TotalPointNum = icons.Sum(i => i.TotalPrice.Value);
+         int total = icons.Sum(i => i.TotalPrice.Value);
          {
             // IconListのポイントが０以上ならば
-            var AbleTo = TotalPointNum > 0 && PlanHaveNum != 0;
-            this.selectPlanStatus.SetActive(AbleTo);
-            this.notSelectPlanStatus.SetActive(!AbleTo);
-            this.confirmCantChangePlans.SetActive(PlanHaveNum == 0);
-            this.active.isEnabled = AbleTo;
-            this.active.enabled = AbleTo;
-            this.totalPoint.text = TotalPointNum.ToString();
+            var canChange = total > 0 && shownCount != 0;
+            this.selectPlanStatus.SetActive(canChange);
+            this.notSelectPlanStatus.SetActive(!canChange);
+            this.confirmCantChangePlans.SetActive(shownCount == 0);
+            this.active.isEnabled = canChange;
+            this.active.enabled = canChange;
+            this.totalPoint.text = total.ToString();
             this.grid.enabled = true;
             this.grid.Reposition();
          }

@@ -43,7 +43,7 @@ namespace DRADELOR.MissionMap
         /// Ignores the page argument: one request returns the whole list, so loadedPageNum is
         /// always set to 1.
         /// </summary>
-        protected override IObservable<UniRx.Unit> GetFriendListAnsync(int page)
+        protected override IObservable<UniRx.Unit> GetFriendListAsync(int page)
         {
             return UniRx.Observable.Create<UniRx.Unit>(observer => API.Friend_GetQuestProgressDetail(quest_id,area_no)
                 .Select(r => r.Response)

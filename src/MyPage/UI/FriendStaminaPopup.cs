@@ -8,7 +8,7 @@ using UnityEngine;
 namespace DRADELOR.MyPage.UI {
     /// <summary>
     /// A popup listing friends, one row each (name and level), padded with blank rows up to
-    /// DefaultSpaceCount. Where the friends come from is the subclass's GetFriendListAnsync; it
+    /// DefaultSpaceCount. Where the friends come from is the subclass's GetFriendListAsync; it
     /// loads page 1 when stacked, and the next button the following page while the server has more.
     /// </summary>
     public abstract class FriendStaminaPopup : UIPopup {
@@ -24,7 +24,7 @@ namespace DRADELOR.MyPage.UI {
 
         protected abstract int DefaultSpaceCount { get; }
 
-        protected abstract IObservable<UniRx.Unit> GetFriendListAnsync(int page);
+        protected abstract IObservable<UniRx.Unit> GetFriendListAsync(int page);
 
         protected override void OnStacked() {
             base.OnStacked();
@@ -41,7 +41,7 @@ namespace DRADELOR.MyPage.UI {
 
         void Load(int page) {
             Loading.Instance.Show(false);
-            GetFriendListAnsync(page).Finally(() => Loading.Instance.Hide()).Subscribe(_ => Render()).AddTo(this);
+            GetFriendListAsync(page).Finally(() => Loading.Instance.Hide()).Subscribe(_ => Render()).AddTo(this);
         }
 
         void Render() {

@@ -29,7 +29,7 @@ namespace DRADELOR.PresentBox {
         public T Get<T>() {
             T result;
             try {
-                result = (T)((object)this.cache[typeof(T)]);
+                result = (T)this.cache[typeof(T)];
             } catch (Exception) {
                 throw new NotImplementedException(string.Format("{0} is not available.", typeof(T)));
             }

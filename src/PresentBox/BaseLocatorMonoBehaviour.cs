@@ -41,10 +41,10 @@ namespace DRADELOR.PresentBox {
             T result;
             try {
                 if (!this.objectCache.ContainsKey(typeof(T))) {
-                    t = (T)((object)this.methodCache[typeof(T)]());
-                    this.objectCache.Add(typeof(T), (object)t);
+                    t = (T)this.methodCache[typeof(T)]();
+                    this.objectCache.Add(typeof(T), t);
                 }
-                result = (T)((object)this.objectCache[typeof(T)]);
+                result = (T)this.objectCache[typeof(T)];
             } catch (Exception) {
                 // A missing factory, a failing factory or a wrong cast all end up in this one
                 // exception.

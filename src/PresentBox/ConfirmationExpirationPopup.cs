@@ -26,11 +26,10 @@ namespace DRADELOR.PresentBox {
         }
 
         public IObservable<UniRx.Unit> OnYesClicked { get { return btn.OnClickAsObservable(); } }
-        public void Init(IEnumerable<Present> notReceveid) {
+        public void Init(IEnumerable<Present> notReceived) {
             // One resource name per line; an empty input leaves the label empty.
-            string text = string.Join("\n", (from p in notReceveid
-                                             select p.ResourcePair.name).ToArray<string>());
-            lblNotReceived.text = text;
+            lblNotReceived.text = string.Join("\n", (from p in notReceived
+                                                      select p.ResourcePair.name).ToArray<string>());
         }
     }
 }

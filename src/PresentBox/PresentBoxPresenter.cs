@@ -88,17 +88,17 @@ namespace DRADELOR.PresentBox {
                 }).AddTo(this);
                 // Both paging buttons depend on the current and maximum page together, so they are
                 // recomputed whenever either changes.
-                var canPrevOrNextLabel = Observable.CombineLatest(currentPage, maxPage, (int current, int max) => new {
+                var pages = Observable.CombineLatest(currentPage, maxPage, (int current, int max) => new {
                     current,
                     max
                 });
                 // Next is shown only while a later page exists; with zero gifts max is 0, so it
                 // stays hidden.
-                canPrevOrNextLabel.Select(anon => anon.current < anon.max).Subscribe(delegate (bool isActive) {
+                pages.Select(p => p.current < p.max).Subscribe(delegate (bool isActive) {
                     PageNextBtn.gameObject.SetActive(isActive);
                 }).AddTo(this);
                 // Previous is shown only from page 2 onward.
-                canPrevOrNextLabel.Select(anon => 1 < anon.current).Subscribe(delegate (bool isActive) {
+                pages.Select(p => 1 < p.current).Subscribe(delegate (bool isActive) {
                     PagePrevBtn.gameObject.SetActive(isActive);
                 }).AddTo(this);
 
@@ -171,13 +171,13 @@ namespace DRADELOR.PresentBox {
         /// </summary>
         private void LoadPresentsAtPage(int page) {
             Loading.Instance.Show(false);
-            API.Presentbox_Index(page, 8)
+            API.Presentbox_Index(page, Constants.PresentBoxLimit)
                 .Finally(delegate {
                 Loading.Instance.Hide();
             })
                 .Subscribe(delegate (RequestObject<DTO.PresentBox_Index> r) {
                     // Rounds up: 17 gifts / 8 = 2.125, so 3 pages; 0 gifts gives 0 pages.
-                    maxPage.Value = Mathf.CeilToInt((float)r.Response.present_cnt / 8f);
+                    maxPage.Value = Mathf.CeilToInt((float)r.Response.present_cnt / Constants.PresentBoxLimit);
                     // Clamps to the last page when the list shrank; with 0 pages the current page
                     // also becomes 0.
                     currentPage.Value = Mathf.Min(page, maxPage.Value);

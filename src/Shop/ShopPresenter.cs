@@ -215,8 +215,8 @@ namespace DRADELOR.Shop {
 					navCharactorArea.Init();
                     navCharactorArea.BasicComment.Value = response.Response.navi_text;
 					// The items are built lazily from the response; LoadItems consumes them.
-					var itemObservables = response.Response.item_list.Select(t_i => new ShopItem(t_i, response.Response.shop_id as int?));
-					itemArea.LoadItems(itemObservables,shopType);
+					var items = response.Response.item_list.Select(dto => new ShopItem(dto, response.Response.shop_id));
+					itemArea.LoadItems(items,shopType);
 
                     shopAnimator.InitializeAnim();
                     headerNavigation.SetTitle(currentShop.ShopName);
@@ -232,7 +232,7 @@ namespace DRADELOR.Shop {
                         }
                         // Pilots are capped at 200 after the purchase. For example, 198 owned plus
                         // 3 bought is 201 and is refused, while 197 plus 3 is 200 and is allowed.
-                        if (item.ResourcePair.resource_type == ResourceType.Pilot && 200 <(LocalUser.Instance.UserPilotList.Count + item.ResourcePair.amount))
+                        if (item.ResourcePair.resource_type == ResourceType.Pilot && Constants.PilotMaxCount <(LocalUser.Instance.UserPilotList.Count + item.ResourcePair.amount))
                         {
                             SoundManager.Instance.PlaySE("20008");
                             DRADELOR.UI.UIPopup.Push(GetPilotCountOverPopup());
@@ -417,14 +417,14 @@ namespace DRADELOR.Shop {
             return soldOutPopup;
         }
         /// <summary>
-        /// The message is filled with the same 200 limit used in the purchase check.
+        /// The message is filled with the same PilotMaxCount limit used in the purchase check.
         /// </summary>
         AlertPopup GetPilotCountOverPopup()
         {
             if (pilotCountOverPopup == null)
             {
                 pilotCountOverPopup = AlertPopup.Create()
-                    .SetMessage(string.Format(Localization.Get("lbl_junk_maxpilot"), 200))
+                    .SetMessage(string.Format(Localization.Get("lbl_junk_maxpilot"), Constants.PilotMaxCount))
                     .SetPositiveLabel("OK");
 
                 pilotCountOverPopup.OnYes.Subscribe(_ =>
@@ -492,8 +492,8 @@ namespace DRADELOR.Shop {
 
 							// The new list replaces the shown items. The shop id comes from the
 							// cached shop, not the reset response.
-							var itemObservables = r.Response.item_list.Select(t_i => new ShopItem(t_i, currentShop.ShopId as int?));
-							itemArea.LoadItems(itemObservables,shopType);
+							var items = r.Response.item_list.Select(dto => new ShopItem(dto, currentShop.ShopId));
+							itemArea.LoadItems(items,shopType);
 
 							DRADELOR.Growthy.Event.Shop_Reset(currentShop.ResetResourceType, currentShop.AmountReset);
 

@@ -25,11 +25,11 @@ namespace DRADELOR.Shop {
       public static ItemCell Create(ShopItem item, ShopType shopType) {
          var itemURL = "Prefabs/UI/Shop/ShopItem";
 
-         var itemPrefab = UnityEngine.Object.Instantiate(Assets.Load<GameObject>(itemURL)) as GameObject;
+         var go = UnityEngine.Object.Instantiate(Assets.Load<GameObject>(itemURL));
 
-         var comp = itemPrefab.GetComponent<ItemCell>();
-         comp.Init(item, shopType);
-         return comp;
+         var cell = go.GetComponent<ItemCell>();
+         cell.Init(item, shopType);
+         return cell;
       }
 
       public IObservable<UniRx.Unit> OnClickAsObservable {
@@ -43,7 +43,7 @@ namespace DRADELOR.Shop {
       /// </summary>
       private void Init(ShopItem item, ShopType shopType) {
          this.item = item;
-         transform.localScale = new Vector3(1, 1, 1);
+         transform.localScale = Vector3.one;
          priceLabel.text = item.Price.ToString();
          itemName.text = item.ResourcePair.name;
          // This assignment overwrites the resource name set on the line above, so ItemName is what

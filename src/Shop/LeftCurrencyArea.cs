@@ -20,10 +20,10 @@ namespace DRADELOR.Shop {
 			
          // The line break goes in just before the localized shop word, only when that word is not
          // at the very start and the name has no "EX".
-         var posCount = leftShopName.IndexOf(Localization.Get("lbl_common_shop"));
+         var posShop = leftShopName.IndexOf(Localization.Get("lbl_common_shop"));
          var posEx = leftShopName.IndexOf("EX");
-         if (posCount >= 1 && posEx == -1)
-            leftShopName = leftShopName.Insert(posCount, "\n");
+         if (posShop >= 1 && posEx == -1)
+            leftShopName = leftShopName.Insert(posShop, "\n");
 			
          ShopName.text = leftShopName;
          switch (type) {

@@ -34,14 +34,13 @@ namespace DRADELOR.Shop {
       public static PurchaseResultPopup Create() {
          var popupURL = "Prefabs/UI/Shop/PurchaseResultPopup";
 
-         var popup = GameObject.Instantiate(Assets.Load<GameObject>(popupURL)) as GameObject;
+         var popup = GameObject.Instantiate(Assets.Load<GameObject>(popupURL));
          // Parented under the UI camera with local values kept, then given a scale of one so it
          // does not inherit the camera's scale.
          popup.transform.SetParent(GameObject.Find("UI Root/Camera").transform, false);
          popup.transform.localScale = Vector3.one;
 
-         var comp = popup.GetComponent<PurchaseResultPopup>();
-         return comp;
+         return popup.GetComponent<PurchaseResultPopup>();
       }
 
       /// <summary>

@@ -6,7 +6,7 @@ namespace DRADELOR.Shop
     [RequireComponent(typeof(SpriteRenderer))]
     public class SpriteRendererToUI2DSpriteMapper : MonoBehaviour
     {
-        private SpriteRenderer Renderer;
+        private SpriteRenderer spriteRenderer;
         private UI2DSprite ui2dSprite;
 
         [SerializeField]
@@ -15,7 +15,7 @@ namespace DRADELOR.Shop
 
         void Awake()
         {
-        	Renderer = GetComponent<SpriteRenderer>();
+        	spriteRenderer = GetComponent<SpriteRenderer>();
             ui2dSprite = GetComponent<UI2DSprite>();
         }
 
@@ -26,7 +26,7 @@ namespace DRADELOR.Shop
         /// </summary>
         void Update()
         {
-            ui2dSprite.nextSprite = Renderer.sprite;
+            ui2dSprite.nextSprite = spriteRenderer.sprite;
             // Re-applied each frame so the serialized depth wins over any other change.
             ui2dSprite.depth = ui2dspriteDepths;
 

@@ -46,15 +46,15 @@ namespace DRADELOR.Shop.UI
             // attached to.
             gameObject.transform.localScale = Vector3.one;
 
-            var ShopItemUpdateConfirmPopup = gameObject.GetComponent<ShopItemUpdateConfirmPopup>();
+            var popup = gameObject.GetComponent<ShopItemUpdateConfirmPopup>();
 
             /** フック打ち込み */
-            ShopItemUpdateConfirmPopup.Init(
+            popup.Init(
                 RefreshResourceType,
                 Price
                 );
 
-            return ShopItemUpdateConfirmPopup;
+            return popup;
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace DRADELOR.Shop.UI
         {
             // TitleText is filled per currency but not shown by this popup.
             string TitleText = null;
-            IObservable<int> DiamondPossession = null;
+            IObservable<int> balance = null;
             switch (RefreshResourceType)
             {
                 case ResourceType.Diamond :
@@ -82,31 +82,31 @@ namespace DRADELOR.Shop.UI
                     TitleText = Localization.Get("lbl_common_diamond");
                     CurrencyIcon.spriteName = "IconRuby";
                     stockCurrencyIcon.spriteName = "IconRuby";
-                    DiamondPossession = LocalUser.Instance.Diamond.Total.AsObservable();
+                    balance = LocalUser.Instance.Diamond.Total.AsObservable();
                     break;
                 case ResourceType.Coin:
                     TitleText = Localization.Get("lbl_common_coin");
                     CurrencyIcon.spriteName = "IconCoin";
                     stockCurrencyIcon.spriteName = "IconCoin";
-                    DiamondPossession = LocalUser.Instance.Coin.Total.AsObservable();
+                    balance = LocalUser.Instance.Coin.Total.AsObservable();
                     break;
                 case ResourceType.ArenaPoint:
                     TitleText = Localization.Get("lbl_junk_apoint");
                     CurrencyIcon.spriteName = "ArenaPoint";
                     stockCurrencyIcon.spriteName = "ArenaPoint";
-                    DiamondPossession = LocalUser.Instance.UserArena.ArenaPoint.AsObservable();
+                    balance = LocalUser.Instance.UserArena.ArenaPoint.AsObservable();
                     break;
                 case ResourceType.EXPoint:
                     TitleText = Localization.Get("lbl_expt_resource");
                     CurrencyIcon.spriteName = "ImgIconExPoint";
                     stockCurrencyIcon.spriteName = "ImgIconExPoint";
-                    DiamondPossession = LocalUser.Instance.ExPoint.Total.AsObservable();
+                    balance = LocalUser.Instance.ExPoint.Total.AsObservable();
                     break;
             }
             // The label follows the balance live for the popup's lifetime; AddTo(this) ends the
             // subscription when this object is destroyed, so no callback writes to a destroyed
             // label.
-            DiamondPossession
+            balance
             .Subscribe(possession =>
                 {
                     TopDiaStockLabel.text = string.Format("{0}", possession);
